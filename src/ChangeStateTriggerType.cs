@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Decides what moves an animation to its next state.
+/// </summary>
+public enum ChangeStateTriggerType
+{
+    Click,
+    EventCallBack,
+}

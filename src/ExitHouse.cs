@@ -1,0 +1,19 @@
+using UnityEngine;
+using UNetPkg;
+
+/// <summary>
+/// Only leaves when the room shown belongs to someone else.
+/// </summary>
+public class ExitHouse : MonoBehaviour
+{
+    void OnClick()
+    {
+        PlayerGameData ooData = DataManager.Instance.GetRoomInfoNow();
+
+        // In the player's own room the click does nothing.
+        if (!ooData.isMine)
+        {
+            IAccount.ExitFriendHouse(ooData.id, IAccountHandler.ExitFriendHouseHandler);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+public enum LEVEL
+{
+    /// <summary>
+    /// Order may map to scene indices; keep it stable.
+    /// </summary>
+    SPLASH,
+    LOTTERY,
+    MINIGAME,
+    LOADING
+};

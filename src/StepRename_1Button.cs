@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class StepRename_1Button : MonoBehaviour {
+    void OnClick()
+    {
+        UpdateReNameUI.NextNameStep();
+    }
+}

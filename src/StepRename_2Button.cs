@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class StepRename_2Button : MonoBehaviour {
+    public void CallBack()
+    {
+        UpdateReNameUI.NextNameStep();
+    }
+}
