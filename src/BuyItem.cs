@@ -46,7 +46,7 @@ public class BuyItem : MonoBehaviour {
 
         bool b_real = false;
 
-        if(shop.moneyType == ShopMoneyType.CanBuy)
+        if(shop.moneyType == ShopMoneyType.Cash)
         {
             b_real = true;
         }

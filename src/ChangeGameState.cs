@@ -3,8 +3,8 @@ using UnityEngine;
 public class ChangeGameState : MonoBehaviour
 {
 
-    public ChangeStateTriggerType TriggerType = ChangeStateTriggerType.LabelClick;
-    public GAME_STATE NextState = GAME_STATE.NOT_READY;
+    public ChangeStateTriggerType TriggerType = ChangeStateTriggerType.Click;
+    public GAME_STATE NextState = GAME_STATE.NONE;
 
     GameRunTimeEnv grte;
 
@@ -16,7 +16,7 @@ public class ChangeGameState : MonoBehaviour
 
     void OnClick()
     {
-        if (TriggerType == ChangeStateTriggerType.LabelClick)
+        if (TriggerType == ChangeStateTriggerType.Click)
         {
             //统计
             if (NextState == GAME_STATE.ROOM)

@@ -309,7 +309,7 @@ public class GameRunTimeEnv : MonoBehaviour {
     {
         switch (lv)
         {
-            case (int)LEVEL.INIT:
+            case (int)LEVEL.SPLASH:
                 SetGameState(GAME_STATE.InitNet);
                 break;
             case (int)LEVEL.LOTTERY:
@@ -855,7 +855,7 @@ public class GameRunTimeEnv : MonoBehaviour {
     /// </summary>
     void SetNextLevel(LEVEL next)
     {
-        if (Application.loadedLevel == (int)LEVEL.INIT)
+        if (Application.loadedLevel == (int)LEVEL.SPLASH)
         {
             LoadNextLevel.UseSplashLoading = true;
         }

@@ -6,5 +6,9 @@ public enum LEVEL
     SPLASH,
     LOTTERY,
     MINIGAME,
-    LOADING
+    LOADING,
+    /// <summary>
+    /// No level: the next level before one is chosen. No scene has this index.
+    /// </summary>
+    NONE = -1
 };

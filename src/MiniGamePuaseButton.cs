@@ -7,7 +7,7 @@ public class MiniGamePuaseButton : MonoBehaviour {
 	BoxCollider mButton;
 	void OnEnable(){
 		// Through tutorial step 14 the pause button collider is off so it cannot be tapped.
-		if (GameRunTimeEnv.tutorialStep <= 14) {
+		if (GameRunTimeEnv.tutorialStep <= TutorialStep.MiniGameEnd) {
 			if (mButton == null) {
 				mButton = transform.GetComponent<BoxCollider>();
 			}

@@ -281,13 +281,13 @@ public class MiniGameSkillManager
                     switch (itemsstate[i].skillId[j])
                     {
                         case 1:
-                            mItemAngelBuff += itemsstate[i].skillValue[j];
+                            mItemAngelBuff += (float)itemsstate[i].skillValue[j];
                             break;
                         case 2:
-                            mItemEnergy += itemsstate[i].skillValue[j];
+                            mItemEnergy += (float)itemsstate[i].skillValue[j];
                             break;
                         case 3:
-                            mItemScore += itemsstate[i].skillValue[j];
+                            mItemScore += (float)itemsstate[i].skillValue[j];
                             break;
                     }
                 }

@@ -13,7 +13,7 @@ namespace StateGame
 		
 		void OnClick ()
         {
-			if(TriggerType == ChangeStateTriggerType.OnClick)
+			if(TriggerType == ChangeStateTriggerType.Click)
             {
 				MiniGameData.Instance.State = MiniGameState;
 			}
