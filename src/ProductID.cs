@@ -4,7 +4,7 @@
 /// </summary>
 public enum ProductID
 {
-    DecidePayment,
+    DecidePayment = 1,
     ConsumablePayment,
     SubscribePayment,
     SubscribePayment2,
