@@ -4,7 +4,6 @@ using LitJson;
 using Ionic.Zlib;
 
 using UNetPkg;
-using LORRORIX;
 using StateGame;
 
 public class IRankListHandler

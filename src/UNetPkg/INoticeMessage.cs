@@ -1,0 +1,10 @@
+namespace UNetPkg
+{
+    /// <summary>
+    /// Codes the server pushes for the notice listener.
+    /// </summary>
+    public enum INoticeMessage
+    {
+        GetNoticeList_CO = 14001,
+    }
+}
