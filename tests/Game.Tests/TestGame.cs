@@ -1,0 +1,97 @@
+// Shared by the job tests: one server stand-in for the whole run, and the game started as the Player starts it,
+// on a fresh data folder. Tests run one at a time: the engine and the game keep static state.
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class TestGame
+{
+	public static readonly ServerSettings Settings = new ServerSettings();
+	public static GameServer Server;
+
+	static TestGame()
+	{
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId));
+	}
+
+	// A fresh install of the game: the engine ended and the data folder emptied, then level 0 as the Player builds
+	// it, with the test's own objects per level after the Player's.
+	public static void Boot(Action<int> testObjects = null, RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
+	{
+		if (Server == null)
+		{
+			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			int port = ((IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			Server = new GameServer(Settings);
+			Server.Start(port);
+			GameDefine.NET_ADDRESS = "http://127.0.0.1:" + port + "/";
+			GameDefine.DOWNLOAD_SERVER_PATH = "http://127.0.0.1:" + port;
+			UnitySendMessageBridge.Register();
+		}
+		EngineHost.Quit();
+		// The network thread that the quit stopped must end before the next Init starts another.
+		Thread.Sleep(150);
+		foreach (string file in Directory.GetFiles(Application.persistentDataPath))
+			File.Delete(file);
+		Application.platform = platform;
+		EngineHost.LevelBuilder = level =>
+		{
+			Levels.Build(level);
+			if (testObjects != null)
+				testObjects(level);
+		};
+		EngineHost.LoadFirstLevel();
+	}
+
+	// Boots and runs the start chain until the splash button shows: tables downloaded, logged in.
+	public static void Login(Action<int> testObjects = null, RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
+	{
+		Boot(testObjects, platform);
+		Assert.True(RunUntil(() => DisplaySplashButton.Instance && DisplaySplashButton.Instance.gameObject.activeSelf), "splash button");
+	}
+
+	// Logs in and clicks the splash button, until the lobby shows its first screen.
+	public static void EnterLobby(Action<int> testObjects = null)
+	{
+		Login(testObjects);
+		Assert.True(EngineHost.Click("SplashButton"));
+		Assert.True(RunUntil(() => Application.loadedLevel == (int)LEVEL.LOTTERY && GameRunTimeEnv.Instance.GameStateNow != GAME_STATE.SPLASH2LOGIN), "lobby");
+	}
+
+	// Runs frames of 1/30 s, giving the network thread time, until done holds; false after that many seconds.
+	public static bool RunUntil(Func<bool> done, float seconds = 20f)
+	{
+		DateTime end = DateTime.Now.AddSeconds(seconds);
+		while (!done())
+		{
+			if (DateTime.Now > end)
+				return false;
+			EngineHost.Step(1f / 30f);
+			Thread.Sleep(3);
+		}
+		return true;
+	}
+
+	public static void Run(float seconds)
+	{
+		for (float t = 0f; t < seconds; t += 1f / 30f)
+		{
+			EngineHost.Step(1f / 30f);
+			Thread.Sleep(3);
+		}
+	}
+
+	// A request sent outside a wait: runs until the server has answered it and its reply is handled.
+	public static void Settle()
+	{
+		Run(0.5f);
+	}
+}
