@@ -67,6 +67,7 @@ public class SocialTrentFriendButtonEvent : MonoBehaviour
 
     public void SendDeleteMessage()
     {
+        NetWaitingUI.Instance.EndWait(true);
     }
 
     /// <summary>
