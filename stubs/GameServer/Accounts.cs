@@ -31,6 +31,7 @@ public partial class GameServer
         public int GameItemMask;
         public Dictionary<int, int> Items = new Dictionary<int, int>(); // item id -> copies
         public int Litter;
+        public int Visiting; // the other player's room this one is in (10006), 0 after leaving it (10012)
         public long LitterMs;
         public HashSet<int> Friends = new HashSet<int>();
         public List<int> Applicants = new List<int>();

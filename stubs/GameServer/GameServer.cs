@@ -157,7 +157,7 @@ public partial class GameServer
             case 10005: ChangeName(a, r, w); break;
             case 10006: GotoFriendHouse(a, r, w); break;
             case 10011: CleanFriendHouse(a, r, w); break;
-            case 10012: r.ReadInt(); w.WriteByte(1); break; // leaving a room changes nothing
+            case 10012: if (r.ReadInt() == a.Visiting) a.Visiting = 0; w.WriteByte(1); break;
             case 10013: GetLoginPrize(a, w); break;
             case 10015: w.WriteInt(mSettings.ResVersion); break;
             case 10016: w.WriteLong(Now()); break;

@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -41,6 +42,8 @@ public static class TestGame
 		Thread.Sleep(150);
 		foreach (string file in Directory.GetFiles(Application.persistentDataPath))
 			File.Delete(file);
+		// Nor does the last run's player data (id, items, switches) stay: DataManager loads it once per process.
+		typeof(DataManager).GetField("sInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Application.platform = platform;
 		EngineHost.LevelBuilder = level =>
 		{
@@ -62,6 +65,8 @@ public static class TestGame
 	public static void EnterLobby(Action<int> testObjects = null)
 	{
 		Login(testObjects);
+		// The button's scripts start in the frame after it shows.
+		EngineHost.Step(1f / 30f);
 		Assert.True(EngineHost.Click("SplashButton"));
 		Assert.True(RunUntil(() => Application.loadedLevel == (int)LEVEL.LOTTERY && GameRunTimeEnv.Instance.GameStateNow != GAME_STATE.SPLASH2LOGIN), "lobby");
 	}
