@@ -202,7 +202,7 @@ public class IAccountHandler  {
         }
         
         bsr.Dispose();
-        DataManager.Instance.SetRoomInfoNow(data,isfriend);
+        DataManager.Instance.SetRoomInfoNow(data,!isfriend);
         NetWaitingUI.Instance.EndWait(true,null);
     }
 

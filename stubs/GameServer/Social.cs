@@ -83,8 +83,8 @@ public partial class GameServer
         int ownerId = r.ReadInt();
         Account o = FindAccount(ownerId);
         a.Visiting = o != null && o != a ? ownerId : 0;
-        // 0 shows the add-friend button (SetRoomInfoNow's needAddFriend): a stranger's room.
-        w.WriteByte(o != null && o != a && !a.Friends.Contains(o.Id) ? (byte)0 : (byte)1);
+        // 0: the owner is a friend.
+        w.WriteByte(o != null && a.Friends.Contains(o.Id) ? (byte)0 : (byte)1);
         w.WriteInt(ownerId);
         w.WriteUTF8WithLength(o != null ? o.Name : string.Empty);
         w.WriteInt(o != null ? o.Money : 0);

@@ -504,6 +504,7 @@ namespace UnityEngine
 						DestroyNow(go);
 				}
 				Application.sLoadedLevel = level;
+				Debug.Log("Loading level " + level);
 				Build(level);
 				foreach (MonoBehaviour b in sBehaviours.ToArray())
 				{
