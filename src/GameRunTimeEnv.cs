@@ -72,6 +72,7 @@ public class GameRunTimeEnv : MonoBehaviour {
             IItemHandler.GetItemListListener));
         net.AddMessageListener(new NET_LISTENER_CALL_BACK(
             IMessageCenterHandler.GetMessageListener));
+        net.AddMessageListener(new NET_LISTENER_CALL_BACK(INoticeHandler.GetNoticeListListener));
         net.UID = 0;
         net.Key = 0;
         net.GameVersion = ResDefine.CodeVersion;

@@ -46,7 +46,7 @@ public class IGlobalHandler
         MiniGameSkillManager.Instance.Update(ts.TotalSeconds);
         //房间打猪计时器
         UpdateCleanRoomItem.UpdateMyRoomLitter(ts.TotalSeconds);
-        GameRunTimeEnv.RefreshMessageListTime -= Time.deltaTime;
+        GameRunTimeEnv.RefreshMessageListTime -= (float)ts.TotalSeconds;
         UpdateFriendScrollList.UpdateRefreshListTime((float)ts.TotalSeconds);
         // Keeps the same server-minus-local offset that login sets.
         DataManager.ServerTime =  dt1970.Subtract(DateTime.Now);

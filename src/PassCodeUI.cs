@@ -29,6 +29,7 @@ public class PassCodeUI : MonoBehaviour {
 		// Strips every '|' from the label text, since the label can contain that character beside
 		// what was typed.
 		mPassCode = input.Replace("|",string.Empty);
+		NetWaitingUI.Instance.StartWait(SendVerifyPassCode,VerifyPassCodeResult);
 	}
 
 	public void SendVerifyPassCode()

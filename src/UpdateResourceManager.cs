@@ -63,6 +63,7 @@ public class UpdateResourceManager : MonoBehaviour
                 {
 
                     yield return StartCoroutine(DownLoadFile(UNetPkg.NetThread.Instance.ResVersion + ".zip")); 
+                    if (networkFailed) yield break;
                     UnZipBaseData();
                     mStep = UpdateProgressDefine.UpdateProgressMessage_PROGRESS_END;
                 }
