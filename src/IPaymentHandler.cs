@@ -20,24 +20,23 @@ public class IPaymentHandler  {
         if(Application.platform == RuntimePlatform.Android) {
             ratio = TalkingDataManager.CHANNEL_BAIDU_DUOKU;
             if(IPayment.productID == (int)(ProductID.SubscribePayment2)) {
-                // Product IDs map to BuyItem tables from index 3 up; the description index does
-                // not follow the same order.
-                DKSDKManager.Instance.buyProduct(BuyItem.ItemPrize[3], BuyItem.ItemRatio[3], BuyItem.ItemName[3], orderID.ToString(), BuyItem.ItemDesc[0]);
+                // Product IDs map to BuyItem tables from index 3 up.
+                DKSDKManager.Instance.buyProduct(BuyItem.ItemPrize[3], BuyItem.ItemRatio[3], BuyItem.ItemName[3], orderID.ToString(), BuyItem.ItemDesc[3]);
             }
             else if(IPayment.productID == (int)(ProductID.SubscribePayment3)) {
-                DKSDKManager.Instance.buyProduct(BuyItem.ItemPrize[4], BuyItem.ItemRatio[4], BuyItem.ItemName[4], orderID.ToString(), BuyItem.ItemDesc[1]);
+                DKSDKManager.Instance.buyProduct(BuyItem.ItemPrize[4], BuyItem.ItemRatio[4], BuyItem.ItemName[4], orderID.ToString(), BuyItem.ItemDesc[4]);
             }
             else if(IPayment.productID == (int)(ProductID.SubscribePayment4)) {
-                DKSDKManager.Instance.buyProduct(BuyItem.ItemPrize[5], BuyItem.ItemRatio[5], BuyItem.ItemName[5], orderID.ToString(), BuyItem.ItemDesc[2]);
+                DKSDKManager.Instance.buyProduct(BuyItem.ItemPrize[5], BuyItem.ItemRatio[5], BuyItem.ItemName[5], orderID.ToString(), BuyItem.ItemDesc[5]);
             }
             else if(IPayment.productID == (int)(ProductID.SubscribePayment5)) {
-                DKSDKManager.Instance.buyProduct(BuyItem.ItemPrize[6], BuyItem.ItemRatio[6], BuyItem.ItemName[6], orderID.ToString(), BuyItem.ItemDesc[2]);
+                DKSDKManager.Instance.buyProduct(BuyItem.ItemPrize[6], BuyItem.ItemRatio[6], BuyItem.ItemName[6], orderID.ToString(), BuyItem.ItemDesc[6]);
             }
             else if(IPayment.productID == (int)(ProductID.SubscribePayment6)) {
-                DKSDKManager.Instance.buyProduct(BuyItem.ItemPrize[7], BuyItem.ItemRatio[7], BuyItem.ItemName[7], orderID.ToString(), BuyItem.ItemDesc[2]);
+                DKSDKManager.Instance.buyProduct(BuyItem.ItemPrize[7], BuyItem.ItemRatio[7], BuyItem.ItemName[7], orderID.ToString(), BuyItem.ItemDesc[7]);
             }
             else if(IPayment.productID == (int)(ProductID.SubscribePayment7)) {
-                DKSDKManager.Instance.buyProduct(BuyItem.ItemPrize[8], BuyItem.ItemRatio[8], BuyItem.ItemName[8], orderID.ToString(), BuyItem.ItemDesc[2]);
+                DKSDKManager.Instance.buyProduct(BuyItem.ItemPrize[8], BuyItem.ItemRatio[8], BuyItem.ItemName[8], orderID.ToString(), BuyItem.ItemDesc[8]);
             }
         }
         NetWaitingUI.Instance.EndWait(true, null);

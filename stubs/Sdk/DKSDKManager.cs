@@ -1,9 +1,11 @@
 // Stand-in for the Duoku platform SDK's Unity manager (DKSDKManager): sign-in and billing are answered here,
-// through the callbacks the game registers, as LitJson JSON objects; nothing leaves the machine.
+// through the callbacks the game registers, as LitJson JSON objects; nothing leaves the machine. Like the SDK's
+// Java side (UnitySendMessage), an answer arrives on a later frame, from a persistent object of its own.
 // Sign-in succeeds with the account from the settings DUOKU_USER_NAME / DUOKU_USER_ID / DUOKU_SESSION
 // (defaults: the machine's user name, that name as id, "session-<id>"). A purchase is answered unpaid; only a
 // test's own NextPaymentPaid = true makes the next one paid.
 using System;
+using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
 
@@ -41,6 +43,21 @@ public class DKSDKManager
     private StringCallback mLoginCallBack;
     private StringCallback mPaymentCallBack;
     private StringCallback mExitCallBack;
+    private List<Action> mAnswers = new List<Action>();
+    private Receiver mReceiver;
+
+    private class Receiver : MonoBehaviour
+    {
+        void Update()
+        {
+            List<Action> answers = new List<Action>(Instance.mAnswers);
+            Instance.mAnswers.Clear();
+            foreach (Action answer in answers)
+            {
+                answer();
+            }
+        }
+    }
 
     public void setCallBackLoginResult(StringCallback callback)
     {
@@ -111,13 +128,21 @@ public class DKSDKManager
         return string.IsNullOrEmpty(value) ? defaultValue : value;
     }
 
-    private static void Answer(string call, StringCallback callback, JsonData json)
+    private void Answer(string call, StringCallback callback, JsonData json)
     {
         string s = json.ToJson();
         Debug.Log("DKSDKManager." + call + " answers " + s);
+        // Answers of an app that has ended end with it.
+        if (mReceiver == null)
+        {
+            mAnswers.Clear();
+            GameObject go = new GameObject("DKSDKManager");
+            GameObject.DontDestroyOnLoad(go);
+            mReceiver = go.AddComponent<Receiver>();
+        }
         if (callback != null)
         {
-            callback(s);
+            mAnswers.Add(() => callback(s));
         }
     }
 }
