@@ -16,6 +16,7 @@ public class IRankListHandler
     public static void GetWorldScoreRankListHandler(Byte[] vt)
     {
         DataManager ins = DataManager.Instance;
+        ins.ClearWorldRankGameScoreList();
         ByteStreamReader bsr = new ByteStreamReader(vt);
         short curCount = bsr.ReadShort();
         for (int i = 0; i < curCount; i++)
@@ -56,6 +57,7 @@ public class IRankListHandler
     public static void GetWorldFeverRankListHandler(Byte[] vt)
     {
         DataManager ins = DataManager.Instance;
+        ins.ClearWorldRankFeverList();
         ByteStreamReader bsr = new ByteStreamReader(vt);
         short curCount = bsr.ReadShort();
         for (int i = 0; i < curCount; i++)
@@ -88,8 +90,8 @@ public class IRankListHandler
     public static void GetFriendScoreRankListHandler(Byte[] vt)
     {
         DataManager ins = DataManager.Instance;
-        // The friend list is cleared first, unlike the world lists, so a repeated request replaces
-        // the friend entries instead of appending to them.
+        // The friend list is cleared first, so a repeated request replaces the friend entries
+        // instead of appending to them.
         ins.ClearFriendRankGameScoreList();
         ByteStreamReader bsr = new ByteStreamReader(vt);
         short curCount = bsr.ReadShort();

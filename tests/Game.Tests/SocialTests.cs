@@ -31,6 +31,14 @@ public class SocialTests
         Assert.Equal("Silver", Part(mine, "RankIcon").GetComponent<UISprite>().spriteName);
         Assert.Equal(50, Shown(Row(S.Friend.GridTrans0, "Pal23"), "RotateNum"));
         Assert.False(mine.HomeButton.activeSelf || mine.DeleteButton.activeSelf);
+
+        // Once the lists are due again, the world tab shows the new best score in place of the old one.
+        top.MaxScore = 8888888;
+        UpdateFriendScrollList.UpdateRefreshListTime(UpdateFriendScrollList.RefreshListTimeMax + 1f);
+        UpdateFriendScrollList.UpdateRefreshListTime(0f);
+        Tab(S.World);
+        Assert.True(TestGame.RunUntil(() => Shown(Row(S.World.GridTrans0, "Top23"), "RotateNum") == 8888888), "new score");
+        Assert.Single(Array.FindAll(Names(S.World.GridTrans0), n => n == "Top23"));
     }
 
     // J24
