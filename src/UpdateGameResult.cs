@@ -264,7 +264,7 @@ public class UpdateGameResult : MonoBehaviour {
     }
 
     /// <summary>
-    /// Both the ScoreBuff and ScoreBuffPay branches wait on ScoreBuff's TweenPosition.
+    /// Each branch waits on its own panel's TweenPosition; with both, on ScoreBuffPay's.
     /// </summary>
     public void UpdateStep4()
     {
@@ -280,7 +280,7 @@ public class UpdateGameResult : MonoBehaviour {
         {
             ScoreBuffPayPA.Play(true);
             ScoreBuffPayNum.SetActive(true);
-            tp = ScoreBuff.GetComponent<TweenPosition>();
+            tp = ScoreBuffPay.GetComponent<TweenPosition>();
         }
         if (tp == null)
         {

@@ -540,7 +540,7 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour b in sBehaviours.ToArray())
 			{
-				if (!b.mDestroyed)
+				if (!b.mDestroyed && b.mAwoken)
 					Send(b, "OnApplicationQuit");
 			}
 			foreach (GameObject go in sObjects.ToArray())

@@ -83,12 +83,12 @@ namespace UnityEngine
 		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 
-		// In degrees.
+		// In degrees; with a zero vector 90, as the normalized zero vector gives.
 		public static float Angle(Vector3 from, Vector3 to)
 		{
 			float m = from.magnitude * to.magnitude;
 			if (m < 1e-15f)
-				return 0f;
+				return 90f;
 			float c = (from.x * to.x + from.y * to.y + from.z * to.z) / m;
 			return (float)(Math.Acos(c < -1f ? -1f : (c > 1f ? 1f : c)) * 180.0 / Math.PI);
 		}
