@@ -96,7 +96,7 @@ public class AccountTests
     {
         TestGame.Login(Objects);
         TestGame.Server.FindAccount(NetThread.Instance.UID).Key++;
-        Enter();
+        TestGame.ToLobby();
         GameObject prompt = GameObject.Find("ReStartGameUI").transform.GetChild(0).gameObject;
         Assert.True(TestGame.RunUntil(() => prompt.activeSelf), "prompt");
         Assert.Equal(ReStartGameUI.Tips[(int)ReStartGameType.SessionTimeout], prompt.GetComponent<UILabel>().text);
@@ -111,7 +111,7 @@ public class AccountTests
     public void ANewPlayerIsGuidedThroughTheRoomAndTheLotteryToTheMiniGame()
     {
         TestGame.Login(Objects);
-        Enter();
+        TestGame.ToLobby();
         GameServer.Account a = TestGame.Server.FindAccount(NetThread.Instance.UID);
         Assert.Equal(GAME_STATE.Tutorial, GameRunTimeEnv.Instance.GameStateNow);
         Assert.True(Ui("Tutorial_step_2").activeSelf);
@@ -280,36 +280,11 @@ public class AccountTests
         return panel;
     }
 
-    // Logs in, sets the account on the server (past the tutorial, today's prize taken, then the test's change) and logs
-    // in again as a known player does (10002, then 10003 from GetSessionIDHandler), so the client reads it.
-    internal static GameServer.Account Relogin(Action<GameServer.Account> change)
-    {
-        TestGame.Login(Objects);
-        GameServer.Account a = TestGame.Server.FindAccount(NetThread.Instance.UID);
-        a.TutorialStep = (byte)TutorialStep.Free_End;
-        a.PrizeTaken = true;
-        if (change != null)
-            change(a);
-        bool done = false;
-        NetWaitingUI.Instance.StartWait(() => IAccount.GetSessionID(a.Id, IAccountHandler.GetSessionIDHandler), (b, param) => done = b);
-        Assert.True(TestGame.RunUntil(() => done), "login");
-        return a;
-    }
-
-    // The splash button (its scripts start in the frame after it shows), until the lobby's first screen has had its
-    // first frame.
-    internal static void Enter()
-    {
-        EngineHost.Step(1f / 30f);
-        Assert.True(EngineHost.Click("SplashButton"));
-        Assert.True(TestGame.RunUntil(() => Application.loadedLevel == (int)LEVEL.LOTTERY && GameRunTimeEnv.Instance.GameStateNow != GAME_STATE.SPLASH2LOGIN), "lobby");
-        TestGame.Run(0.1f);
-    }
-
+    // A returning player in the lobby, with these objects.
     internal static GameServer.Account EnterAs(Action<GameServer.Account> change)
     {
-        GameServer.Account a = Relogin(change);
-        Enter();
+        GameServer.Account a = TestGame.Returning(Objects, change);
+        TestGame.ToLobby();
         return a;
     }
 

@@ -424,23 +424,11 @@ public class LobbyTests
         return TestGame.Server.FindAccount(NetThread.Instance.UID);
     }
 
-    // Logs in, sets the player's account on the server (past the tutorial, today's prize taken, then the test's
-    // change) and logs in again as a known player does (10002, then 10003), so the client reads it; then the
-    // splash button, until the lobby shows its first screen.
+    // A returning player in the lobby, with these objects.
     static GameServer.Account Enter(Action<GameServer.Account> change)
     {
-        TestGame.Login(Objects);
-        GameServer.Account a = Account();
-        a.TutorialStep = (byte)TutorialStep.Free_End;
-        a.PrizeTaken = true;
-        if (change != null)
-            change(a);
-        bool done = false;
-        NetWaitingUI.Instance.StartWait(() => IAccount.GetSessionID(a.Id, IAccountHandler.GetSessionIDHandler), (b, param) => done = b);
-        Assert.True(TestGame.RunUntil(() => done), "login");
-        Assert.True(EngineHost.Click("SplashButton"));
-        Assert.True(TestGame.RunUntil(() => Application.loadedLevel == (int)LEVEL.LOTTERY && State != GAME_STATE.SPLASH2LOGIN), "lobby");
-        EngineHost.Step(1f / 30f); // the lobby's scripts start
+        GameServer.Account a = TestGame.Returning(Objects, change);
+        TestGame.ToLobby();
         return a;
     }
 

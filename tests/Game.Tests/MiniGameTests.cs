@@ -2,7 +2,6 @@
 // catches, the result, pause and quit, and on to the lottery or another run.
 using System;
 using UnityEngine;
-using UNetPkg;
 using StateGame;
 using Xunit;
 
@@ -323,24 +322,12 @@ public class MiniGameTests
         item.SendMessage("OnTriggerEnter", Find("Head").GetComponent<BoxCollider>());
     }
 
-    // Logs in, sets the player's account on the server (past the tutorial, then the test's change) and logs in
-    // again as a known player does (10002, then 10003 from GetSessionIDHandler), so the client reads it; then the
-    // splash button, and the lobby's game button (GAME_LOAD), until the mini-game shows its ready panel.
+    // A returning player in the lobby, then its game button (GAME_LOAD), until the mini-game shows its ready panel.
     static GameServer.Account Enter(Action<GameServer.Account> change)
     {
-        TestGame.Login(Build);
-        GameServer.Account a = TestGame.Server.FindAccount(NetThread.Instance.UID);
-        a.TutorialStep = (byte)TutorialStep.Free_End;
         // Distance level 1: 400 m, two rows of mini_game_scene.xml, enough catches for every test.
-        a.SkillLevel[1] = 1;
-        if (change != null)
-            change(a);
-        bool done = false;
-        NetWaitingUI.Instance.StartWait(() => IAccount.GetSessionID(a.Id, IAccountHandler.GetSessionIDHandler), (b, param) => done = b);
-        Assert.True(TestGame.RunUntil(() => done), "login");
-        Assert.True(EngineHost.Click("SplashButton"));
-        Assert.True(TestGame.RunUntil(() => Application.loadedLevel == (int)LEVEL.LOTTERY && GameRunTimeEnv.Instance.GameStateNow != GAME_STATE.SPLASH2LOGIN), "lobby");
-        EngineHost.Step(1f / 30f);
+        GameServer.Account a = TestGame.Returning(Build, x => { x.SkillLevel[1] = 1; if (change != null) change(x); });
+        TestGame.ToLobby();
         Assert.True(EngineHost.Click("GameButton"));
         Assert.True(TestGame.RunUntil(() => Application.loadedLevel == (int)LEVEL.MINIGAME && Data.State == GameState.Ready), "mini-game");
         return a;

@@ -12,8 +12,7 @@ public class MoneyTests
     [Fact]
     public void ShopSellsLivesForMoneyAndBuffTimeForPoints()
     {
-        TestGame.Login();
-        GameServer.Account a = Relogin(x => x.Points = 100);
+        GameServer.Account a = TestGame.Returning(null, x => x.Points = 100);
 
         new Shop(11).Buy.Buy(); // 5 lives for 20 money (24001)
         Assert.True(TestGame.RunUntil(() => MiniGameSkillManager.Instance.Life == 10), "lives");
@@ -31,8 +30,7 @@ public class MoneyTests
     [Fact]
     public void TooLittleMoneyOrPointsOpensTheNoMoneyPanelAndRealMoneyIsNotSoldOffAndroid()
     {
-        TestGame.Login();
-        GameServer.Account a = Relogin(x => { x.Money = 10; x.Points = 50; });
+        GameServer.Account a = TestGame.Returning(null, x => { x.Money = 10; x.Points = 50; });
         foreach (int id in new int[] { 11, 21 }) // 20 money; 100 points
         {
             Shop s = new Shop(id);
@@ -164,18 +162,6 @@ public class MoneyTests
     static long Now()
     {
         return (long)(DateTime.UtcNow - GameDefine.DT_1970).TotalMilliseconds;
-    }
-
-    // Changes the player's account on the server, then logs in again as GameRunTimeEnv.SendLogin does for a
-    // known player (10002, then 10003), so the client reads it.
-    static GameServer.Account Relogin(Action<GameServer.Account> change)
-    {
-        GameServer.Account a = TestGame.Server.FindAccount(NetThread.Instance.UID);
-        change(a);
-        bool done = false;
-        NetWaitingUI.Instance.StartWait(() => IAccount.GetSessionID(a.Id, IAccountHandler.GetSessionIDHandler), (b, param) => done = b);
-        Assert.True(TestGame.RunUntil(() => done), "login");
-        return a;
     }
 
     // A shop row's button on the shop screen (ClosedUI), with the no-money panel it opens.

@@ -337,25 +337,14 @@ public class SocialTests
 
     // ---- the player, the other players, and the screens ----
 
-    // A new player logs in, its account is set on the server (tutorial done, today's prize taken, and what the test
-    // adds), it logs in again as GameRunTimeEnv.SendLogin does for a known player (10002, 10003), and the splash
-    // button leads to the main menu.
+    // A returning player named Me, in the lobby's main menu.
     static GameServer.Account Lobby(Action<GameServer.Account> setup = null)
     {
-        TestGame.Login(Build);
-        GameServer.Account me = TestGame.Server.FindAccount(NetThread.Instance.UID);
-        me.Name = "Me";
-        me.TutorialStep = (byte)TutorialStep.Free_End;
-        me.PrizeTaken = true;
-        if (setup != null)
-            setup(me);
-        bool done = false;
-        NetWaitingUI.Instance.StartWait(() => IAccount.GetSessionID(me.Id, IAccountHandler.GetSessionIDHandler), (b, param) => done = b);
-        Assert.True(TestGame.RunUntil(() => done), "login");
+        GameServer.Account me = TestGame.Returning(Build, a => { a.Name = "Me"; if (setup != null) setup(a); });
         // The message centre is fetched on the main menu at most once a minute: an earlier test's fetch does not count.
         GameRunTimeEnv.RefreshMessageListTime = 0f;
-        Assert.True(EngineHost.Click("SplashButton"));
-        Assert.True(TestGame.RunUntil(() => GameRunTimeEnv.Instance.GameStateNow == GAME_STATE.MainMenu), "main menu");
+        TestGame.ToLobby();
+        Assert.Equal(GAME_STATE.MainMenu, GameRunTimeEnv.Instance.GameStateNow);
         TestGame.Settle();
         return me;
     }

@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
+using UNetPkg;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -65,10 +66,33 @@ public static class TestGame
 	public static void EnterLobby(Action<int> testObjects = null)
 	{
 		Login(testObjects);
-		// The button's scripts start in the frame after it shows.
+		ToLobby();
+	}
+
+	// A returning player: logs in, has its account set on the server (past the tutorial, today's prize taken, then
+	// the test's change) and logs in again as a known player does (10002, then 10003), so the game reads it.
+	public static GameServer.Account Returning(Action<int> testObjects, Action<GameServer.Account> change)
+	{
+		Login(testObjects);
+		GameServer.Account a = Server.FindAccount(NetThread.Instance.UID);
+		a.TutorialStep = (byte)TutorialStep.Free_End;
+		a.PrizeTaken = true;
+		if (change != null)
+			change(a);
+		bool done = false;
+		NetWaitingUI.Instance.StartWait(() => IAccount.GetSessionID(a.Id, IAccountHandler.GetSessionIDHandler), (b, param) => done = b);
+		Assert.True(RunUntil(() => done), "login");
+		return a;
+	}
+
+	// The splash button (its scripts start in the frame after it shows), until the lobby shows its first screen and
+	// that screen's scripts have started.
+	public static void ToLobby()
+	{
 		EngineHost.Step(1f / 30f);
 		Assert.True(EngineHost.Click("SplashButton"));
 		Assert.True(RunUntil(() => Application.loadedLevel == (int)LEVEL.LOTTERY && GameRunTimeEnv.Instance.GameStateNow != GAME_STATE.SPLASH2LOGIN), "lobby");
+		Run(0.1f);
 	}
 
 	// Runs frames of 1/30 s, giving the network thread time, until done holds; false after that many seconds.

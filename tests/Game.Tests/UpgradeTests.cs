@@ -1,7 +1,6 @@
 // Job J20: upgrade a mini-game skill with fever points from the upgrade panel (Panel_Game_Upgread).
 using System;
 using UnityEngine;
-using UNetPkg;
 using Xunit;
 
 [Collection("Game")]
@@ -10,8 +9,7 @@ public class UpgradeTests
     [Fact]
     public void ConfirmUpgradesTheSelectedSkillForItsPoints()
     {
-        TestGame.Login();
-        GameServer.Account a = Relogin(x => x.Fever = x.FeverRemain = 3 * GameDefine.Fever2SkillPoint);
+        GameServer.Account a = TestGame.Returning(null, x => x.Fever = x.FeverRemain = 3 * GameDefine.Fever2SkillPoint);
         Panel p = new Panel();
         Assert.Equal("003", p.Points.text);
 
@@ -35,9 +33,8 @@ public class UpgradeTests
     [Fact]
     public void TopLevelOrTooFewPointsChangeNothing()
     {
-        TestGame.Login();
         // A new player has no fever; Distance (server type 1) is at the top level.
-        GameServer.Account a = Relogin(x => x.SkillLevel[1] = 7);
+        GameServer.Account a = TestGame.Returning(null, x => x.SkillLevel[1] = 7);
         Panel p = new Panel();
         Assert.True(p.MaxLv.enabled);
         Assert.False(p.Button.enabled);
@@ -55,18 +52,6 @@ public class UpgradeTests
         Assert.Equal(7, a.SkillLevel[1]);
         Assert.Equal(0, a.SkillLevel[2]);
         Assert.Equal("000", p.Points.text);
-    }
-
-    // Changes the player's account on the server, then logs in again as GameRunTimeEnv.SendLogin does for a
-    // known player (10002, then 10003 from GetSessionIDHandler), so the client reads it.
-    static GameServer.Account Relogin(Action<GameServer.Account> change)
-    {
-        GameServer.Account a = TestGame.Server.FindAccount(NetThread.Instance.UID);
-        change(a);
-        bool done = false;
-        NetWaitingUI.Instance.StartWait(() => IAccount.GetSessionID(a.Id, IAccountHandler.GetSessionIDHandler), (b, param) => done = b);
-        Assert.True(TestGame.RunUntil(() => done), "login");
-        return a;
     }
 
     // The panel with its displays as their fields need them: the upgrade button (cost, level sprites, collider),
