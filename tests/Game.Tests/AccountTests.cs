@@ -37,6 +37,7 @@ public class AccountTests
             PassCodeUI.Instacne.InputBox.label.text = "1234|";
             PassCodeUI.Instacne.VerifyPassCode();
             TestGame.Settle();
+            Assert.False(NetWaitingUI.Instance.WaitGO.activeSelf); // the refusal ended the wait
             Assert.True(panel.activeSelf);
             Assert.False(DisplaySplashButton.Instance.gameObject.activeSelf);
             Assert.Equal(0, NetThread.Instance.UID);

@@ -396,6 +396,7 @@ public class LobbyTests
         Assert.True(TestGame.RunUntil(() => Find("LotteryText1") != null), "box 1 centred");
         LotteryFunc().StartLottery();
         TestGame.Settle();
+        Assert.False(NetWaitingUI.Instance.WaitGO.activeSelf); // the refusal ended the wait
         Assert.NotNull(Find("LotteryReady"));
         Assert.Null(Find("LotteryResult"));
         Assert.Equal(100, Me.money);

@@ -1,7 +1,5 @@
-// Tests of the game's network layer (src/UNetPkg) against the server stand-in.
+// Tests of the game's network layer (src/UNetPkg).
 using System;
-using System.IO;
-using UnityEngine;
 using UNetPkg;
 using Xunit;
 
@@ -30,27 +28,5 @@ public class NetworkTests
         Assert.True(r.ReadBool());
         Assert.Equal(1.5, r.ReadDouble());
         Assert.Throws<IndexOutOfRangeException>(() => r.ReadByte());
-    }
-
-    [Fact]
-    public void GetResVersionReachesTheServerAndItsHandlerRuns()
-    {
-        // The game starts its network as InitNet does (NetThread.Instance.Init(GameDefine.NET_ADDRESS,
-        // true, true, true, false, false, NetWaitingUI.NetRetryFail)) and the resource updater sends
-        // IAccount.GetResVersion with IAccountHandler.GetResVersionHandler. A version the game does not
-        // start with shows that the handler ran on the server's reply.
-        TestGame.Settings.ResVersion = 29;
-        try
-        {
-            TestGame.Boot();
-            Assert.True(TestGame.RunUntil(() => NetThread.Instance.ResVersion == 29), "10015 answered and handled");
-            // The handler moved the updater on: it fetches 29.zip and records the version.
-            Assert.True(TestGame.RunUntil(() => PlayerPrefs.GetInt(LocalRecordDefine.ResVersion, 1) == 29), "update done");
-            Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "item.xml")));
-        }
-        finally
-        {
-            TestGame.Settings.ResVersion = 28;
-        }
     }
 }

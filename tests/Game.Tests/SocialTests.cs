@@ -191,6 +191,7 @@ public class SocialTests
         row.DeleteFriendConfirm();
         Assert.True(EngineHost.Click("OKBtn"));
         TestGame.Settle();
+        Assert.False(NetWaitingUI.Instance.WaitGO.activeSelf); // the refusal ended the wait
         Assert.True(row.gameObject.activeSelf);
         Assert.True(S.ConfirmDialog.activeSelf);
     }

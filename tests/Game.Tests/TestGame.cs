@@ -38,9 +38,12 @@ public static class TestGame
 			GameDefine.DOWNLOAD_SERVER_PATH = "http://127.0.0.1:" + port;
 			UnitySendMessageBridge.Register();
 		}
+		// The network thread that the quit stops must end before the next Init starts another.
+		NetThread net = (NetThread)typeof(NetThread).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		Thread worker = net == null ? null : (Thread)typeof(NetThread).GetField("mNetThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(net);
 		EngineHost.Quit();
-		// The network thread that the quit stopped must end before the next Init starts another.
-		Thread.Sleep(150);
+		if (worker != null)
+			Assert.True(worker.Join(20000), "the last network thread ended");
 		foreach (string file in Directory.GetFiles(Application.persistentDataPath))
 			File.Delete(file);
 		// Nor does the last run's player data (id, items, switches) stay: DataManager loads it once per process.
@@ -118,9 +121,15 @@ public static class TestGame
 		}
 	}
 
-	// A request sent outside a wait: runs until the server has answered it and its reply is handled.
+	// Requests sent outside a wait: runs until the server has answered every request sent so far and the game has
+	// handled the replies. The network thread sends in order and the game handles the replies in order, so a request
+	// of the test's own (16001, which changes nothing) is answered last.
 	public static void Settle()
 	{
-		Run(0.5f);
+		Run(0.1f);
+		bool answered = false;
+		IGlobal.GetServerGlobalSetting(vt => answered = true);
+		Assert.True(RunUntil(() => answered), "settled");
+		Run(0.1f);
 	}
 }
