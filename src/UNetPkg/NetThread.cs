@@ -115,10 +115,9 @@ namespace UNetPkg
             mFailCallBack = failCB;
 
             mExitThread = false;
+            mInit = true;
             mNetThread = new Thread(new ThreadStart(ThreadRun));
             mNetThread.Start();
-
-            mInit = true;
         }
         
         public void AddRequest(NetMessage request){

@@ -10,8 +10,16 @@ public class StartChainTests
     [Fact]
     public void FreshInstallDownloadsTheTablesLogsInAndShowsTheSplashButton()
     {
-        // InitNet, 10015, <28>.zip, the tables, 16001, 10001, 10002, 10003, then the splash button.
-        TestGame.Login();
+        // InitNet, 10015, <28>.zip, the tables, 16001, 10001, 10002, 10003, then the splash button, with no retry
+        // dialog on the way: the network thread is ready from its first loop.
+        TestGame.Boot();
+        bool retryShown = false;
+        Assert.True(TestGame.RunUntil(() =>
+        {
+            retryShown |= NetWaitingUI.Instance.ConfirmGO.activeSelf;
+            return DisplaySplashButton.Instance && DisplaySplashButton.Instance.gameObject.activeSelf;
+        }), "splash button");
+        Assert.False(retryShown);
 
         // The zip was fetched and unpacked into the data folder, and its version recorded.
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "item.xml")));
