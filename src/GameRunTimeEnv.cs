@@ -850,7 +850,7 @@ public class GameRunTimeEnv : MonoBehaviour {
         Application.LoadLevel ((int)LEVEL.LOADING);
     }
     /// <summary>
-    /// Every load goes through the LOADING scene, which reads NextLevel. Leaving the INIT scene
+    /// Every load goes through the LOADING scene, which reads NextLevel. Leaving the SPLASH scene
     /// uses the splash loading screen and loads at once. Elsewhere the change-scene tween plays
     /// first and loads when it finishes.
     /// </summary>

@@ -378,7 +378,6 @@ public class MiniGameData
 			// Entering StartBefore resets the whole run and spawns fresh items; this is the only
 			// place a new run is prepared.
 			case GameState.StartBefore:
-				MiniGameSkillManager.Instance.LockSkillEffect(true);
 				StartBeforeStateHead.SetDisplay(true);
 
 
@@ -395,6 +394,7 @@ public class MiniGameData
 				mGameReadyUI.SetActive(false);
 				
 				ResetMiniGame();
+				MiniGameSkillManager.Instance.LockSkillEffect(true);
 				CreateItem.Instance.CreateGameItems();					
 				break;
 			case GameState.ResultBefor:

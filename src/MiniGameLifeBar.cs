@@ -11,9 +11,9 @@ public class MiniGameLifeBar : MonoBehaviour
 	public UILabel TimeLabel;
 
 	/// <summary>
-	/// Starts at 4 so a first frame with any other life count redraws the hearts.
+	/// Starts at -1, a count no life can have, so the first frame redraws the hearts.
 	/// </summary>
-	private int mLastLife = 4;
+	private int mLastLife = -1;
 	private MiniGameData mgd;
 	private MiniGameSkillManager mgsm;
 

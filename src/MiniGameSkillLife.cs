@@ -19,9 +19,12 @@ public class MiniGameSkillLife : MiniGameSkillBase
 
     public override void Elapse(double time)
     {
-        if (mLife < 5)
+        // Every full period in the time given regains a life, up to five.
+        while (mLife < 5)
         {
+            double left = TimeRemain.Subtract(GameDefine.DT_ZERO).TotalSeconds;
             base.Elapse(time);
+            time -= left;
             // Regaining needs the timer to hit exactly zero, which Elapse guarantees by clamping.
             if (TimeRemain.CompareTo(GameDefine.DT_ZERO) == 0)
             {
@@ -31,6 +34,10 @@ public class MiniGameSkillLife : MiniGameSkillBase
                     TimeRemain = GameDefine.DT_LIFE_RECOVER;
                 }
                 UnityEngine.Debug.Log("MiniGameSkillLife : life++");
+            }
+            else
+            {
+                break;
             }
         }
     }

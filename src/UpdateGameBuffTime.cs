@@ -92,13 +92,12 @@ public class UpdateGameBuffTime : MonoBehaviour {
             }
 
             //显示动画
-            if (PlayAnimInterval < 0)
+            if (PlayAnimInterval > 0)
             {
                 //时间循环使用
                 mPlayInterval -= Time.deltaTime;
-                // The animation timer only runs when PlayAnimInterval is negative. Since the
-                // countdown restarts at that same negative value, it fires on every frame the
-                // timer is already below zero.
+                // The animation timer runs when PlayAnimInterval is positive and restarts at it
+                // each time it runs out.
                 if (mPlayInterval < 0)
                 {
                     //构造随机播放/回读动画

@@ -8,8 +8,8 @@ public class UpdateMiniGameSetting : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		// Every start forces music on and sound off, whatever was set before.
-		MusicSwitch.SetOnOff(true);
-		SoundSwitch.SetOnOff(false);
+		// Every start shows the saved choices.
+		MusicSwitch.SetOnOff(DataManager.Instance.HasMusic);
+		SoundSwitch.SetOnOff(DataManager.Instance.HasSound);
 	}
 }

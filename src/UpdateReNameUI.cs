@@ -10,8 +10,8 @@ public class UpdateReNameUI : MonoBehaviour
 	
 	private static UpdateReNameUI mInstance;
 	/// <summary>
-	/// 0 shows the intro, 1 shows the name input, and 2 means the request was sent and the result
-	/// is shown.
+	/// 0 shows the intro, 1 shows the name input, and 2 means the server confirmed the name and the
+	/// result is shown.
 	/// </summary>
 	private int 		mTutorialNameStep;
 	private string		namestr = string.Empty;
@@ -46,9 +46,7 @@ public class UpdateReNameUI : MonoBehaviour
 		else if (mInstance.mTutorialNameStep == 1)
 		{
 			mInstance.SetNameStr();
-			// The step advances before the server answers. RenameResult only swaps the panels when
-			// the rename succeeds.
-			mInstance.mTutorialNameStep = 2;
+			// RenameResult advances the step and swaps the panels only when the rename succeeds.
 			NetWaitingUI.Instance.StartWait(mInstance.SendRename, mInstance.RenameResult);
 		}
 		else if (mInstance.mTutorialNameStep == 2)
@@ -72,6 +70,7 @@ public class UpdateReNameUI : MonoBehaviour
 			gd.name = namestr;
 			DataManager.Instance.SetMyGameData(gd);
 			
+			mInstance.mTutorialNameStep = 2;
 			mInstance.TutorialName2.SetActive(false);
 			mInstance.TutorialName3.SetActive(true);
 		}

@@ -195,7 +195,7 @@ public class AccountTests
     }
 
     [Fact]
-    public void AnEmptyNameIsRefused()
+    public void AnEmptyNameIsRefusedAndANameCanBeTypedAgain()
     {
         GameServer.Account a = EnterAs(x => x.TutorialStep = (byte)TutorialStep.Name);
         Assert.True(TestGame.RunUntil(() => GameObject.Find("TutorialName1") != null), "name 1");
@@ -207,47 +207,58 @@ public class AccountTests
         Assert.Null(GameObject.Find("TutorialName3"));
         Assert.Equal(string.Empty, a.Name);
         Assert.Equal(string.Empty, DataManager.Instance.GetMyGameData().name);
+
+        // The name can be typed again, and is sent.
+        GameObject.Find("NameInput").GetComponent<UIInput>().label.text = "Momo";
+        GameObject.Find("NameOKButton").GetComponent<StepRename_2Button>().CallBack();
+        Assert.True(TestGame.RunUntil(() => GameObject.Find("TutorialName3") != null), "name 3");
+        Assert.Equal("Momo", a.Name);
+        Assert.Equal(TutorialStep.Name, GameRunTimeEnv.tutorialStep);
     }
 
-    // The mini-game's ready panel: 3 hearts and the next one's countdown, the paid shield's 90 minutes, no score buff.
+    // The mini-game's ready panel: 4 hearts and the next one's countdown, the paid shield's 90 minutes and its idle
+    // animation now and then, no score buff.
     [Fact]
     public void TheReadyPanelShowsTheLivesAndTheActiveBuffs()
     {
         long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-        EnterAs(x => { x.Lives = 3; x.NextLifeMs = now + 4 * 60000; x.BuffEnd[7] = now + 90 * 60000; });
+        EnterAs(x => { x.Lives = 4; x.NextLifeMs = now + 4 * 60000; x.BuffEnd[7] = now + 90 * 60000; });
         Assert.True(EngineHost.Click("GameButton"));
         Assert.True(TestGame.RunUntil(() => Application.loadedLevel == (int)LEVEL.MINIGAME && GameObject.Find("LifeBar") != null), "ready");
         TestGame.Run(0.1f);
         MiniGameLifeBar bar = GameObject.Find("LifeBar").GetComponent<MiniGameLifeBar>();
-        Assert.Equal(new bool[] { true, true, true, false, false }, Array.ConvertAll(bar.HeartIcons, h => h.activeSelf));
+        Assert.Equal(new bool[] { true, true, true, true, false }, Array.ConvertAll(bar.HeartIcons, h => h.activeSelf));
         Assert.Matches(new Regex("^03:[0-5][0-9]$"), bar.TimeLabel.text);
 
         UpdateGameBuffTime shield = GameObject.Find("ShieldTime").GetComponent<UpdateGameBuffTime>();
         Assert.True(shield.TimeLabel.gameObject.activeSelf);
         Assert.Equal(">1h", shield.TimeLabel.text);
+        Assert.True(TestGame.RunUntil(() => shield.anim.isPlaying), "idle animation");
         Assert.False(GameObject.Find("ScoreTime").GetComponent<UpdateGameBuffTime>().TimeLabel.gameObject.activeSelf);
         Assert.True(GameObject.Find("ShieldIcon").GetComponent<DisplayActiveBuff>().ActiveIcon.enabled);
         Assert.False(GameObject.Find("ScoreIcon").GetComponent<DisplayActiveBuff>().ActiveIcon.enabled);
     }
 
-    // Away for ten minutes: the data is saved on leaving, the timers catch up with the server time (10016) on coming
-    // back, and quitting stops the network.
+    // Away for 27 minutes: the data is saved on leaving, the timers catch up with the server time (10016) on coming
+    // back, a life for every ten minutes, and quitting stops the network.
     [Fact]
     public void LeavingSavesAndComingBackCatchesUpTheTimers()
     {
         long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-        GameServer.Account a = EnterAs(x => { x.Lives = 4; x.NextLifeMs = now + 5 * 60000; });
+        GameServer.Account a = EnterAs(x => { x.Lives = 2; x.NextLifeMs = now + 450000; });
         GameObject controller = GameObject.Find("GameController");
         Assert.Equal(0, PlayerPrefs.GetInt(LocalRecordDefine.ID, 0));
         controller.SendMessage("OnApplicationPause", true);
         Assert.Equal(a.Id, PlayerPrefs.GetInt(LocalRecordDefine.ID, 0));
 
-        GameRunTimeEnv.LastServerTimeOnlyForPause = GameRunTimeEnv.LastServerTimeOnlyForPause.AddMinutes(-10);
-        Assert.Equal(4, MiniGameSkillManager.Instance.Life);
+        GameRunTimeEnv.LastServerTimeOnlyForPause = GameRunTimeEnv.LastServerTimeOnlyForPause.AddMinutes(-27);
+        Assert.Equal(2, MiniGameSkillManager.Instance.Life);
         Assert.True(GameRunTimeEnv.RefreshMessageListTime > 0);
         controller.SendMessage("OnApplicationPause", false);
         TestGame.Settle();
-        Assert.Equal(5, MiniGameSkillManager.Instance.Life);
+        // 7.5 minutes to the third life, ten more to the fourth, half a minute left to the fifth.
+        Assert.Equal(4, MiniGameSkillManager.Instance.Life);
+        Assert.InRange(MiniGameSkillManager.Instance.GetSkillTimeRemain(MiniGameSkillManager.SkillType.Life).Subtract(GameDefine.DT_ZERO).TotalSeconds, 20, 31);
         Assert.True(GameRunTimeEnv.RefreshMessageListTime <= 0);
 
         EngineHost.Quit();
@@ -401,6 +412,7 @@ public class AccountTests
         UpdateGameBuffTime time = Levels.Child(parent, name).AddComponent<UpdateGameBuffTime>();
         time.type = type;
         time.TimeLabel = Levels.Child(time, "Time").AddComponent<UILabel>();
+        time.anim = time.gameObject.AddComponent<Animation>();
         DisplayActiveBuff active = Levels.Child(parent, icon).AddComponent<DisplayActiveBuff>();
         active.type = type;
         active.ActiveIcon = active.gameObject.AddComponent<UISprite>();

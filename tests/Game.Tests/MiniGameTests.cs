@@ -163,10 +163,11 @@ public class MiniGameTests
     [Fact]
     public void TheResultUploadsTheScoreKeepsTheBestAndAddsThePoints()
     {
-        // A paid score buff (+50%) for an hour; the angel knocks the catches down. Too little money and points to
-        // draw a lottery capsule after.
+        // A paid score buff (+50%) for an hour, active when the run starts: it holds for the run, even past its end.
+        // The angel knocks the catches down. Too little money and points to draw a lottery capsule after.
         GameServer.Account a = Enter(x => { x.SkillLevel[5] = 7; x.BuffEnd[6] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + 3600000; x.Money = 20; });
         Dive();
+        MiniGameSkillManager.Instance.Update(7200);
         GameObject[] caught = new GameObject[3];
         caught[2] = Food();
         caught[1] = Food(caught[2]);

@@ -28,6 +28,16 @@ public class SettingsTests
         Assert.False(bgm.isPlaying);
         Assert.False(DataManager.Instance.HasSound);
 
+        // The mini-game's settings panel shows the saved choices and keeps them.
+        GameObject panel = Levels.Child(new GameObject("Panel_Game_Pause"), "Setting", false);
+        UpdateMiniGameSetting setting = panel.AddComponent<UpdateMiniGameSetting>();
+        setting.MusicSwitch = Switch(panel, "GameMusicSwitch", true);
+        setting.SoundSwitch = Switch(panel, "GameSoundSwitch", false);
+        panel.SetActive(true);
+        EngineHost.Step(1f / 30f);
+        Assert.False(setting.MusicSwitch.IsOn);
+        Assert.False(DataManager.Instance.HasMusic);
+
         EngineHost.Quit();
         Assert.Equal(0, PlayerPrefs.GetInt(LocalRecordDefine.MusicOn, 1));
         Assert.Equal(0, PlayerPrefs.GetInt(LocalRecordDefine.SoundOn, 1));
@@ -148,13 +158,14 @@ public class SettingsTests
         }
     }
 
-    static void Switch(GameObject screen, string name, bool music)
+    static SettingSwitch Switch(GameObject screen, string name, bool music)
     {
         SettingSwitch s = Levels.Child(screen, name).AddComponent<SettingSwitch>();
         s.isMusicButton = music;
         s.BG_ON = Tween<TweenAlpha>(s, "On");
         s.BG_OFF = Tween<TweenAlpha>(s, "Off");
         s.Button = Tween<TweenPosition>(s, "Knob");
+        return s;
     }
 
     static T Tween<T>(Component parent, string name) where T : UITweener
