@@ -1,14 +1,14 @@
 /* Stand-in for the iOS offer-wall SDKs (Waps and MobiSage) that the game reaches through
  * DllImport("__Internal"); Stubs.csproj builds it into lib__Internal.so beside the programs.
- * Only the functions src reaches, plus _registerUnitySendMessage for the host (UnitySendMessageBridge.cs).
- * Nothing goes over the network: each SDK keeps an init flag and a points balance; showing a wall credits
- * OFFER_POINTS as a finished offer would. Balances are answered as "Waps#N" / "MobiSage#N" (-1: balance
+ * Only the functions src reaches, plus _registerUnitySendMessage for the host (UnitySendMessageBridge.cs) and
+ * _testFinishOffers for a test. Nothing goes over the network: each SDK keeps an init flag and a points balance;
+ * showing a wall only reports the balance, and no offer is ever finished here, so the walls pay nothing unless a
+ * test's own call credits points. Balances are answered as "Waps#N" / "MobiSage#N" (-1: balance
  * unreadable, here the SDK was never initialised) to OfferWallManager.callBackGetPoints on the object named by
  * _setGameObjectName; the C# side compares the balance with the spend, so spending more than the balance
  * answers as a failed spend, and only then charges it with _costPoints*. */
 #include <stdio.h>
 
-#define OFFER_POINTS 100
 #define POINTS_UNREADABLE -1
 
 typedef void (*UnitySendMessageFunc)(const char *objectName, const char *methodName, const char *message);
@@ -56,7 +56,6 @@ static void Show(OfferWall *wall)
 		Log(wall->name, "show:", "not initialised");
 		return;
 	}
-	wall->points += OFFER_POINTS;
 	SendPoints(wall);
 }
 
@@ -100,14 +99,15 @@ void _costPoints(int pointsValue)
 	Cost(&mWaps, pointsValue);
 }
 
+/* For a test only: offers worth pointsValue were finished on the Waps wall. */
+void _testFinishOffers(int pointsValue)
+{
+	mWaps.points += pointsValue;
+}
+
 void showAlertMessageWaps(const char *error)
 {
 	Log(mWaps.name, "alert:", error);
-}
-
-int _getOfferWallSwitch(void)
-{
-	return mWaps.init;
 }
 
 void _connectInitMobiSage(const char *publishID, const char *URLScheme)

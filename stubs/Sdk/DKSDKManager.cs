@@ -42,7 +42,6 @@ public class DKSDKManager
 
     private StringCallback mLoginCallBack;
     private StringCallback mPaymentCallBack;
-    private StringCallback mExitCallBack;
     private List<Action> mAnswers = new List<Action>();
     private Receiver mReceiver;
 
@@ -69,9 +68,11 @@ public class DKSDKManager
         mPaymentCallBack = callback;
     }
 
+    /// <summary>
+    /// There is no SDK exit dialog here, so the exit callback is never called.
+    /// </summary>
     public void setCallBackExitApp(StringCallback callback)
     {
-        mExitCallBack = callback;
     }
 
     public void duokiLogin()

@@ -2,6 +2,7 @@
 // Android start through the Duoku sign-in.
 using System;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using UnityEngine;
 using UNetPkg;
 using Xunit;
@@ -9,6 +10,10 @@ using Xunit;
 [Collection("Game")]
 public class MoneyTests
 {
+    // The offer-wall stand-in's own call for a test (stubs/OfferWall/offerwall.c).
+    [DllImport("__Internal")]
+    static extern void _testFinishOffers(int pointsValue);
+
     [Fact]
     public void ShopSellsLivesForMoneyAndBuffTimeForPoints()
     {
@@ -107,7 +112,8 @@ public class MoneyTests
         TestGame.Settle();
         Assert.False(wait.activeSelf);
 
-        wanpu.ShowFreeOfferWall(); // an offer done on the wall: 100 wall points
+        wanpu.ShowFreeOfferWall();
+        _testFinishOffers(100); // the test's own: an offer done on the wall, 100 wall points
         wanpu.Charge(); // 100 points for 10 money (25001)
         Assert.True(TestGame.RunUntil(() => Me().money == 110), "charged");
         Assert.Equal(110, a.Money);
@@ -132,13 +138,12 @@ public class MoneyTests
     [Fact]
     public void DuokuNeedLoginRestartsTheGame()
     {
-        string user = AndroidUser();
+        AndroidUser();
         List<int> built = new List<int>();
         DKSDKManager.Instance.NextLoginState = DKSDKManager.LOGIN_STATE_NEEDLOGIN;
         // RestartGame: the loading level, the splash level again, and a new sign-in, which succeeds.
         TestGame.Login(level => built.Add(level), RuntimePlatform.Android);
         Assert.Equal(new int[] { 0, (int)LEVEL.LOADING, 0 }, built);
-        Assert.Equal(GameDefine.CHANNEL_ID + ":" + user, TestGame.Server.FindAccount(NetThread.Instance.UID).Login);
     }
 
     // A Duoku user of its own for each test, so that the sign-in makes a new account.

@@ -49,6 +49,8 @@ public static class TestGame
 		// Nor does the last run's player data (id, items, switches) stay: DataManager loads it once per process.
 		typeof(DataManager).GetField("sInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Application.platform = platform;
+		// A paid answer that an earlier test asked for and never used is not this test's.
+		DKSDKManager.Instance.NextPaymentPaid = false;
 		EngineHost.LevelBuilder = level =>
 		{
 			Levels.Build(level);
