@@ -36,6 +36,7 @@ public class AccountTests
         {
             PassCodeUI.Instacne.InputBox.label.text = "1234|";
             PassCodeUI.Instacne.VerifyPassCode();
+            Assert.True(TestGame.RunUntil(() => NetWaitingUI.Instance.WaitGO.activeSelf), "sent");
             TestGame.Settle();
             Assert.False(NetWaitingUI.Instance.WaitGO.activeSelf); // the refusal ended the wait
             Assert.True(panel.activeSelf);
@@ -111,8 +112,7 @@ public class AccountTests
     [Fact]
     public void ANewPlayerIsGuidedThroughTheRoomAndTheLotteryToTheMiniGame()
     {
-        TestGame.Login(Objects);
-        TestGame.ToLobby();
+        TestGame.EnterLobby(Objects);
         GameServer.Account a = TestGame.Server.FindAccount(NetThread.Instance.UID);
         Assert.Equal(GAME_STATE.Tutorial, GameRunTimeEnv.Instance.GameStateNow);
         Assert.True(Ui("Tutorial_step_2").activeSelf);
@@ -269,15 +269,15 @@ public class AccountTests
     public void TheDebugDisplaysShowWhatTheyRead()
     {
         GameServer.Account a = EnterAs(x => { x.Money = 1234; x.Points = 56; });
-        Assert.Equal("1234", Label("MoneyLabel"));
-        Assert.Equal("56", Label("PointsLabel"));
-        Assert.Equal(a.Id.ToString("N0"), Label("IdLabel"));
+        Assert.Equal("1234", TestGame.Text("MoneyLabel"));
+        Assert.Equal("56", TestGame.Text("PointsLabel"));
+        Assert.Equal(a.Id.ToString("N0"), TestGame.Text("IdLabel"));
 
         Assert.True(EngineHost.Click("GameButton"));
         Assert.True(TestGame.RunUntil(() => GameObject.Find("DistanceLabel") != null), "mini-game");
         MiniGameSkillManager.Instance.DistanceNow = 12.34f;
         TestGame.Run(0.1f);
-        Assert.Equal("===12.3M", Label("DistanceLabel"));
+        Assert.Equal("===12.3M", TestGame.Text("DistanceLabel"));
     }
 
     // ---- the ways in ----
@@ -305,11 +305,6 @@ public class AccountTests
         return Array.Find(GameObject.Find("Tutorial").GetComponent<TutorialUIManager>().UIs, u => u.name == name);
     }
 
-    static string Label(string name)
-    {
-        return GameObject.Find(name).GetComponent<UILabel>().text;
-    }
-
     // ---- the objects the jobs' scripts find or are wired to ----
 
     static GameObject sItemInfo;
@@ -332,10 +327,10 @@ public class AccountTests
         new GameObject("ScenePrefabList").AddComponent<ScenePrefabList>().Prefabs = new GameObject[] { litter };
 
         GameObject menu = GameObject.Find("MainMenu").transform.GetChild(0).gameObject;
-        Button(menu, "RoomButton", GAME_STATE.ROOM);
-        Button(menu, "FriendsButton", GAME_STATE.FRIENDS);
-        Button(menu, "SettingButton", GAME_STATE.SETTING);
-        Button(menu, "GameButton", GAME_STATE.GAME_LOAD);
+        TestGame.Button(menu, "RoomButton", GAME_STATE.ROOM);
+        TestGame.Button(menu, "FriendsButton", GAME_STATE.FRIENDS);
+        TestGame.Button(menu, "SettingButton", GAME_STATE.SETTING);
+        TestGame.Button(menu, "GameButton", GAME_STATE.GAME_LOAD);
         Levels.Child(menu, "MoneyLabel").AddComponent<UILabel>().gameObject.AddComponent<ShowMeTheMoney>();
         Levels.Child(menu, "PointsLabel").AddComponent<UILabel>().gameObject.AddComponent<ShowMeTheMoney>().isPoint = true;
         Levels.Child(menu, "IdLabel").AddComponent<UILabel>().gameObject.AddComponent<ShowMeTheID>();
@@ -346,7 +341,7 @@ public class AccountTests
         GameObject gift = Levels.Child(room, "Gift");
         gift.AddComponent<Animation>();
         gift.AddComponent<Step3_Gift>();
-        GameObject lottery = Button(room, "LotteryButton", GAME_STATE.LOTTERY);
+        GameObject lottery = TestGame.Button(room, "LotteryButton", GAME_STATE.LOTTERY).gameObject;
         lottery.AddComponent<Step3_LotteryButton>().anim = lottery.AddComponent<Animation>();
         Levels.Child(room, "RoomUI").AddComponent<DisplayRoomLotteryButton>().LotteryButton = lottery;
         Levels.Child(room, "Litter").AddComponent<BoxCollider>().gameObject.AddComponent<UpdateCleanRoomItem>();
@@ -376,14 +371,6 @@ public class AccountTests
         Levels.Child(name.TutorialName2, "NameOKButton").AddComponent<StepRename_2Button>();
         name.TutorialName3 = Levels.Child(name, "TutorialName3", false);
         Levels.Child(name.TutorialName3, "Name3Button").AddComponent<StepRename_1Button>();
-    }
-
-    static GameObject Button(GameObject parent, string name, GAME_STATE next)
-    {
-        GameObject go = Levels.Child(parent, name);
-        go.AddComponent<BoxCollider>();
-        go.AddComponent<ChangeGameState>().NextState = next;
-        return go;
     }
 
     // The panels MiniGameData finds, the start animation's object and the distance label; the ready panel holds the

@@ -9,12 +9,11 @@ public class EngineLoopTests
 	{
 		EngineHost.Quit();
 		NetWaitingUI ui = new GameObject("NetWaitingUI").AddComponent<NetWaitingUI>();
-		Assert.Same(ui, NetWaitingUI.Instance);
-		ui.WaitGO = Child(ui, "Wait");
-		ui.ConfirmGO = Child(ui, "Confirm");
-		ui.ButtonCancel = Child(ui, "Cancel");
-		ui.ButtonRetry = Child(ui, "Retry");
-		ui.ButtonRetryMiddle = Child(ui, "RetryMiddle");
+		ui.WaitGO = Levels.Child(ui, "Wait");
+		ui.ConfirmGO = Levels.Child(ui, "Confirm");
+		ui.ButtonCancel = Levels.Child(ui, "Cancel");
+		ui.ButtonRetry = Levels.Child(ui, "Retry");
+		ui.ButtonRetryMiddle = Levels.Child(ui, "RetryMiddle");
 		EngineHost.Step(0.02f);
 		Assert.False(ui.WaitGO.activeSelf);
 
@@ -32,12 +31,5 @@ public class EngineLoopTests
 		EngineHost.Step(0.02f);
 		Assert.False(ui.WaitGO.activeSelf);
 		Assert.False(ui.ConfirmGO.activeSelf);
-	}
-
-	static GameObject Child(Component parent, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go;
 	}
 }

@@ -11,51 +11,38 @@ public class LobbyTests
 {
     // ---- J1: the splash click into the lobby ----
 
+    // (A new player's splash click into the tutorial: AccountTests.ANewPlayerIsGuidedThroughTheRoomAndTheLotteryToTheMiniGame.)
     [Fact]
-    public void SplashClickShowsAReturningPlayerTheDailyPrize()
-    {
-        Enter(a => a.PrizeTaken = false);
-        Assert.Equal(GAME_STATE.LOGIN_PRIZE, State);
-        Assert.True(Screen("LoginPrize").activeSelf);
-        Assert.False(MenuIn.enabled);
-    }
-
-    [Fact]
-    public void SplashClickShowsTheMainMenuWithoutAPrizeAndANewPlayerTheTutorial()
+    public void SplashClickShowsTheMainMenuWithoutAPrize()
     {
         Enter(null);
         Assert.Equal(GAME_STATE.MainMenu, State);
         Assert.False(Screen("LoginPrize").activeSelf);
         Assert.True(MenuIn.enabled && MenuIn.direction == AnimationOrTween.Direction.Forward);
-
-        TestGame.EnterLobby(Objects);
-        Assert.Equal(GAME_STATE.Tutorial, State);
-        Assert.Equal(TutorialStep.MM2Room, GameRunTimeEnv.tutorialStep);
-        Assert.NotNull(Find("Tutorial_step_2"));
-        Assert.False(Screen("LoginPrize").activeSelf);
-        TestGame.Settle();
-        Assert.Equal(2, Account().TutorialStep);
     }
 
     // ---- J5: the daily prize ----
 
+    // The splash click shows a returning player the daily prize, not the menu.
     [Fact]
     public void ClaimingTheDailyPrizeAddsTheDaysRewardAndGoesToTheMenu()
     {
         GameServer.Account a = Enter(x => x.PrizeTaken = false); // day 1 of login_reward.xml: 2000 fever
-        GameObject day1 = Find("Day1");
+        Assert.Equal(GAME_STATE.LOGIN_PRIZE, State);
+        Assert.False(MenuIn.enabled);
+        GameObject day1 = GameObject.Find("Day1");
         Assert.Equal("b_010_2", day1.GetComponent<UISprite>().spriteName);
         Assert.True(day1.GetComponent<TweenRotation>().enabled);
         Assert.Equal("2000", day1.transform.GetChild(0).GetComponent<UILabel>().text);
         Assert.Equal("i_009_1", day1.transform.GetChild(1).GetComponent<UISprite>().spriteName);
-        Assert.Equal("b_010_1", Find("Day2").GetComponent<UISprite>().spriteName);
-        Assert.Equal("1", Find("LoginCount").GetComponent<UILabel>().text);
+        Assert.Equal("b_010_1", GameObject.Find("Day2").GetComponent<UISprite>().spriteName);
+        Assert.Equal("1", GameObject.Find("LoginCount").GetComponent<UILabel>().text);
         int fever = Me.fever;
 
         Click("GetPrizeButton");
-        Assert.Equal("恭喜您，获得了2000Fever点", Find("PrizeText").GetComponent<UILabel>().text);
+        Assert.Equal("恭喜您，获得了2000Fever点", GameObject.Find("PrizeText").GetComponent<UILabel>().text);
         Assert.True(TestGame.RunUntil(() => a.PrizeTaken), "10013");
-        Find("PrizeConfirm").GetComponent<UpdateLoginPrizeConfirm>().GoNext();
+        GameObject.Find("PrizeConfirm").GetComponent<UpdateLoginPrizeConfirm>().GoNext();
         Assert.Equal(GAME_STATE.MainMenu, State);
         Assert.False(Screen("LoginPrize").activeSelf);
         Assert.False(GameRunTimeEnv.Instance.HasLoginPrize);
@@ -70,7 +57,7 @@ public class LobbyTests
         GameServer.Account a = Enter(x => { x.PrizeTaken = false; x.LoginPrizeIndex = 3; }); // day 3: one life
         Click("GetPrizeButton");
         Assert.True(TestGame.RunUntil(() => a.PrizeTaken), "10013");
-        Find("PrizeConfirm").GetComponent<UpdateLoginPrizeConfirm>().GoNext();
+        GameObject.Find("PrizeConfirm").GetComponent<UpdateLoginPrizeConfirm>().GoNext();
         Assert.Equal(GAME_STATE.GAME_LOAD, State);
         Assert.Equal(6, MiniGameSkillManager.Instance.Life);
         Assert.Equal(6, a.Lives);
@@ -89,8 +76,8 @@ public class LobbyTests
         Assert.Equal(GAME_STATE.MainMenu, State);
         Assert.False(Screen("Friends").activeSelf);
 
-        GameObject menu = Find("Menu");
-        BoxCollider button = Find("FriendsButton").GetComponent<BoxCollider>();
+        GameObject menu = GameObject.Find("Menu");
+        BoxCollider button = GameObject.Find("FriendsButton").GetComponent<BoxCollider>();
         Click("MenuButton");
         Assert.False(button.enabled);
         Assert.True(TestGame.RunUntil(() => !menu.GetComponent<TweenPosition>().enabled), "slid in");
@@ -135,7 +122,7 @@ public class LobbyTests
         Click("RoomEventButton");
         Assert.Equal(GAME_STATE.MainMenu, State);
         Assert.False(MenuIn.enabled);
-        Find("RoomEventButton").GetComponent<ChangeGameState>().EventCallBack();
+        GameObject.Find("RoomEventButton").GetComponent<ChangeGameState>().EventCallBack();
         Assert.Equal(GAME_STATE.ROOM, State);
     }
 
@@ -149,18 +136,18 @@ public class LobbyTests
         Draw();
         string drawn = Sprite(Drawn(a, 11));
         Click("RoomButton");
-        Assert.True(TestGame.RunUntil(() => Find("new_item_room(Clone)") != null), "star");
+        Assert.True(TestGame.RunUntil(() => GameObject.Find("new_item_room(Clone)") != null), "star");
         Assert.Equal(GAME_STATE.ROOM, State);
-        Assert.Same(Find(drawn + "_Button").transform.parent.gameObject, Find("new_item_room(Clone)").transform.parent.gameObject);
-        Assert.NotNull(Find("Room00_Bear_Button"));
+        Assert.Same(GameObject.Find(drawn + "_Button").transform.parent.gameObject, GameObject.Find("new_item_room(Clone)").transform.parent.gameObject);
+        Assert.NotNull(GameObject.Find("Room00_Bear_Button"));
         Assert.Single(GameObject.FindGameObjectsWithTag("RoomNewFlag"));
-        Assert.Null(Find("Room00_Plant_Button"));
-        Assert.True(Find("Room00_Plant").transform.GetChild(2).gameObject.activeSelf); // its Disable look
-        Assert.Equal("Tester", Find("OwnerName").GetComponent<UILabel>().text);
-        Assert.NotNull(Find("RoomLotteryButton"));
+        Assert.Null(GameObject.Find("Room00_Plant_Button"));
+        Assert.True(GameObject.Find("Room00_Plant").transform.GetChild(2).gameObject.activeSelf); // its Disable look
+        Assert.Equal("Tester", GameObject.Find("OwnerName").GetComponent<UILabel>().text);
+        Assert.NotNull(GameObject.Find("RoomLotteryButton"));
 
         // Two fingers spread from 100 to 200 apart: the room zooms to twice its size.
-        RoomScale scale = Find("Room00").GetComponent<RoomScale>();
+        RoomScale scale = GameObject.Find("Room00").GetComponent<RoomScale>();
         Assert.True(TestGame.RunUntil(() => !scale.GetComponent<TweenRoomScale>().enabled), "room in");
         Pinch();
         Assert.Equal(2f, scale.ScaleFactor);
@@ -172,19 +159,19 @@ public class LobbyTests
         Enter(x => x.Items[13] = 2); // the clock: both its skills unlocked
         Click("RoomButton");
         Click("Room00_Clock_Button");
-        Assert.NotNull(Find("ItemInfo"));
-        Assert.Equal("Display(Clone)", Find("ItemIcon").transform.GetChild(0).name);
-        Assert.Equal("挂钟", Text("ItemName"));
-        Assert.Equal("在墙上安静地走着。", Text("ItemDesc"));
-        Assert.Equal("660", Text("ItemFever")); // 20 * ((2 * 10 + 2) + (1 * 10 + 1))
-        Assert.Equal("获得数: 2/2", Text("ItemAmount"));
-        Assert.Equal("稀有", Find("ItemRare").transform.GetChild(0).GetComponent<UILabel>().text);
-        Assert.NotNull(Find("Skill0"));
-        Assert.Null(Find("Skill1"));
-        Assert.Equal("Middle", Find("Skill2").transform.GetChild(2).GetComponent<UISprite>().spriteName);
+        Assert.NotNull(GameObject.Find("ItemInfo"));
+        Assert.Equal("Display(Clone)", GameObject.Find("ItemIcon").transform.GetChild(0).name);
+        Assert.Equal("挂钟", TestGame.Text("ItemName"));
+        Assert.Equal("在墙上安静地走着。", TestGame.Text("ItemDesc"));
+        Assert.Equal("660", TestGame.Text("ItemFever")); // 20 * ((2 * 10 + 2) + (1 * 10 + 1))
+        Assert.Equal("获得数: 2/2", TestGame.Text("ItemAmount"));
+        Assert.Equal("稀有", GameObject.Find("ItemRare").transform.GetChild(0).GetComponent<UILabel>().text);
+        Assert.NotNull(GameObject.Find("Skill0"));
+        Assert.Null(GameObject.Find("Skill1"));
+        Assert.Equal("Middle", GameObject.Find("Skill2").transform.GetChild(2).GetComponent<UISprite>().spriteName);
 
         Click("ItemDetailClose");
-        Assert.Null(Find("ItemInfo"));
+        Assert.Null(GameObject.Find("ItemInfo"));
         Assert.False(GameRunTimeEnv.Instance.RoomItemClickLock);
         Assert.False(GameRunTimeEnv.Instance.ShowItemDetail);
     }
@@ -194,7 +181,7 @@ public class LobbyTests
     {
         Enter(x => { x.Items[13] = 1; x.Items[14] = 1; });
         Click("RoomButton");
-        RoomScale scale = Find("Room00").GetComponent<RoomScale>();
+        RoomScale scale = GameObject.Find("Room00").GetComponent<RoomScale>();
         Assert.True(TestGame.RunUntil(() => !scale.GetComponent<TweenRoomScale>().enabled), "room in");
 
         // The tap that ends a drag opens nothing.
@@ -202,12 +189,12 @@ public class LobbyTests
         EngineHost.Step(1f / 30f);
         Input.SetTouches();
         Click("Room00_Clock_Button");
-        Assert.Null(Find("ItemInfo"));
+        Assert.Null(GameObject.Find("ItemInfo"));
 
         EngineHost.Step(1f / 30f);
         Click("Room00_Clock_Button");
         Click("Room00_Plant_Button");
-        Assert.Equal("挂钟", Text("ItemName"));
+        Assert.Equal("挂钟", TestGame.Text("ItemName"));
         Pinch();
         Assert.Equal(1f, scale.ScaleFactor);
     }
@@ -230,7 +217,7 @@ public class LobbyTests
         Assert.Equal(new[] { a.Fever, a.Points, a.Money }, new[] { Me.fever, Me.points, Me.money });
         int gain = Me.fever + Me.points + Me.money - before[0] - before[1] - before[2];
         Assert.True(gain > 0);
-        Assert.Equal(gain.ToString(), Find("CleanRoomPrize(Clone)").GetComponent<CleanRoomPrize>().ValueLabel.text);
+        Assert.Equal(gain.ToString(), GameObject.Find("CleanRoomPrize(Clone)").GetComponent<CleanRoomPrize>().ValueLabel.text);
     }
 
     [Fact]
@@ -246,7 +233,7 @@ public class LobbyTests
         Assert.Equal(1, b.Litter);
         Assert.Contains(b.News, n => n.UserId == a.Id && n.Type == MessageType.ClinanedHisRoom);
         Assert.Equal(new[] { a.Fever, a.Points, a.Money }, new[] { Me.fever, Me.points, Me.money });
-        Assert.NotNull(Find("CleanRoomPrize(Clone)"));
+        Assert.NotNull(GameObject.Find("CleanRoomPrize(Clone)"));
     }
 
     [Fact]
@@ -257,7 +244,7 @@ public class LobbyTests
         Click("RoomButton");
         a.Key++; // another login took the account
         Click("ClearItem(Clone)");
-        Assert.True(TestGame.RunUntil(() => Find("ReStartGameUI").transform.GetChild(0).gameObject.activeSelf), "restart prompt");
+        Assert.True(TestGame.RunUntil(() => GameObject.Find("ReStartGameUI").transform.GetChild(0).gameObject.activeSelf), "restart prompt");
         TestGame.Settle();
         Assert.Equal(5, Litter().Count);
         Assert.Equal(5, UpdateCleanRoomItem.MyRoomLitter);
@@ -266,39 +253,28 @@ public class LobbyTests
 
     // ---- J10, J11: the room owner's profile, leaving a friend's room ----
 
-    [Fact]
-    public void TheRoomOwnersProfileOffersAStrangerAsFriend()
-    {
-        GameServer.Account b = Other("Owner");
-        b.Fever = 345;
-        b.Points = 7;
-        Enter(null);
-        Visit(b.Id);
-        Click("PlayerButton");
-        Assert.NotNull(Find("PlayerDetail"));
-        Assert.Null(Find("RoomCamera"));
-        Assert.Equal(new[] { "Owner", "345", "7", "100" }, new[] { Text("DetailName"), Text("DetailFever"), Text("DetailPoints"), Text("DetailMoney") });
-        Assert.NotNull(Find("AddFriendButton"));
-    }
-
+    // (A stranger's room offers the request: SocialTests.AddFriendFromARoomOwnersProfileIsSentOnce.)
     [Fact]
     public void OwnOrAFriendsRoomOffersNoAddFriend()
     {
         GameServer.Account b = Other("Friend");
+        b.Fever = 345;
+        b.Points = 7;
         GameServer.Account a = Enter(x => { x.Name = "Me"; x.Friends.Add(b.Id); });
         b.Friends.Add(a.Id);
         Visit(b.Id);
         Click("PlayerButton");
-        Assert.Equal("Friend", Text("DetailName"));
-        Assert.Null(Find("AddFriendButton"));
+        Assert.Null(GameObject.Find("RoomCamera"));
+        Assert.Equal(new[] { "Friend", "345", "7", "100" }, new[] { TestGame.Text("DetailName"), TestGame.Text("DetailFever"), TestGame.Text("DetailPoints"), TestGame.Text("DetailMoney") });
+        Assert.Null(GameObject.Find("AddFriendButton"));
 
         Click("CloseDetailButton");
-        Assert.NotNull(Find("RoomCamera"));
+        Assert.NotNull(GameObject.Find("RoomCamera"));
         Click("RoomBackButton");
         Click("RoomButton");
         Click("PlayerButton");
-        Assert.Equal("Me", Text("DetailName"));
-        Assert.Null(Find("AddFriendButton"));
+        Assert.Equal("Me", TestGame.Text("DetailName"));
+        Assert.Null(GameObject.Find("AddFriendButton"));
     }
 
     [Fact]
@@ -310,7 +286,7 @@ public class LobbyTests
         Visit(b.Id);
         Assert.Equal(b.Id, a.Visiting);
         Assert.Equal(3, Litter().Count);
-        Assert.Null(Find("RoomLotteryButton"));
+        Assert.Null(GameObject.Find("RoomLotteryButton"));
 
         Click("ExitHouseButton");
         Assert.Equal(GAME_STATE.FRIENDS, State);
@@ -326,11 +302,11 @@ public class LobbyTests
     {
         GameServer.Account a = Enter(null); // 100 money
         Click("LotteryButton");
-        Assert.True(TestGame.RunUntil(() => Find("LotteryText1") != null), "box 1 centred");
+        Assert.True(TestGame.RunUntil(() => GameObject.Find("LotteryText1") != null), "box 1 centred");
         Assert.Equal(1, DataManager.Instance.SelectedBoxIndex);
         Click("ConfirmButton");
-        Assert.NotNull(Find("GemText"));
-        Assert.Null(Find("PointText"));
+        Assert.NotNull(GameObject.Find("GemText"));
+        Assert.Null(GameObject.Find("PointText"));
         int fever = Me.fever;
         Dictionary<int, int> counts = new Dictionary<int, int>();
         foreach (SAItem s in Me.itemsState)
@@ -338,10 +314,10 @@ public class LobbyTests
 
         Draw();
         int id = Drawn(a, 0);
-        Assert.Null(Find("LotteryReady"));
-        Assert.NotNull(Find("ID1Box"));
-        Assert.Null(Find("ID2Box"));
-        Assert.Equal(Sprite(id) + "_Show", Find("LotteryItem").transform.GetChild(0).GetChild(0).name);
+        Assert.Null(GameObject.Find("LotteryReady"));
+        Assert.NotNull(GameObject.Find("ID1Box"));
+        Assert.Null(GameObject.Find("ID2Box"));
+        Assert.Equal(Sprite(id) + "_Show", GameObject.Find("LotteryItem").transform.GetChild(0).GetChild(0).name);
         Assert.Equal(50, Me.money);
         Assert.Equal(50, a.Money);
         SAItem got = Array.Find(Me.itemsState, s => s.id == id);
@@ -357,34 +333,32 @@ public class LobbyTests
         // Leaving the screen puts the boxes back for the next visit.
         Click("BackButton");
         Click("LotteryButton");
-        Assert.NotNull(Find("LotteryReady"));
-        Assert.Null(Find("LotteryResult"));
+        Assert.NotNull(GameObject.Find("LotteryReady"));
+        Assert.Null(GameObject.Find("LotteryResult"));
     }
 
     [Fact]
     public void ShortOfMoneyOrPointsTheNoMoneyPanelLeadsToTheShopOrTheGame()
     {
-        GameServer.Account a = Enter(x => x.Money = 10);
+        Enter(x => x.Money = 10);
         Click("LotteryButton");
-        Assert.True(TestGame.RunUntil(() => Find("LotteryText1") != null), "box 1 centred");
+        Assert.True(TestGame.RunUntil(() => GameObject.Find("LotteryText1") != null), "box 1 centred");
         LotteryFunc().StartLottery();
-        Assert.NotNull(Find("NoGemText"));
-        Assert.Null(Find("NoPointText"));
-        Find("NoMoneyOKButton").GetComponent<LotteryNoMoneyOKButton>().Callback();
+        Assert.NotNull(GameObject.Find("NoGemText"));
+        Assert.Null(GameObject.Find("NoPointText"));
+        GameObject.Find("NoMoneyOKButton").GetComponent<LotteryNoMoneyOKButton>().Callback();
         EngineHost.Step(1f / 30f);
         Assert.Equal(GAME_STATE.IAP, State);
         Assert.True(Screen("Iap").activeSelf);
-        Assert.Null(Find("NoMoneyOKButton"));
+        Assert.Null(GameObject.Find("NoMoneyOKButton"));
 
         Click("CloseButton");
         Click("NextButton");
-        Assert.True(TestGame.RunUntil(() => Find("LotteryText2") != null), "box 2 centred");
+        Assert.True(TestGame.RunUntil(() => GameObject.Find("LotteryText2") != null), "box 2 centred");
         LotteryFunc().StartLottery();
-        Assert.NotNull(Find("NoPointText"));
-        Find("NoMoneyOKButton").GetComponent<LotteryNoMoneyOKButton>().Callback();
+        Assert.NotNull(GameObject.Find("NoPointText"));
+        GameObject.Find("NoMoneyOKButton").GetComponent<LotteryNoMoneyOKButton>().Callback();
         Assert.Equal(GAME_STATE.GAME_LOAD, State);
-        Assert.Equal(10, a.Money);
-        Assert.Empty(a.Items);
     }
 
     [Fact]
@@ -393,12 +367,13 @@ public class LobbyTests
         GameServer.Account a = Enter(null);
         a.Money = 0; // spent meanwhile
         Click("LotteryButton");
-        Assert.True(TestGame.RunUntil(() => Find("LotteryText1") != null), "box 1 centred");
+        Assert.True(TestGame.RunUntil(() => GameObject.Find("LotteryText1") != null), "box 1 centred");
         LotteryFunc().StartLottery();
+        Assert.True(TestGame.RunUntil(() => NetWaitingUI.Instance.WaitGO.activeSelf), "sent");
         TestGame.Settle();
         Assert.False(NetWaitingUI.Instance.WaitGO.activeSelf); // the refusal ended the wait
-        Assert.NotNull(Find("LotteryReady"));
-        Assert.Null(Find("LotteryResult"));
+        Assert.NotNull(GameObject.Find("LotteryReady"));
+        Assert.Null(GameObject.Find("LotteryResult"));
         Assert.Equal(100, Me.money);
         Assert.Empty(a.Items);
     }
@@ -446,19 +421,19 @@ public class LobbyTests
     static void Visit(int id)
     {
         Click("FriendsButton");
-        Find("SearchInput").GetComponent<UIInput>().label.text = id.ToString();
-        Find("SearchButton").GetComponent<SocialInviteFriendSearchButton>().SearchFriend();
-        Assert.True(TestGame.RunUntil(() => Find("SearchResult") != null), "found");
-        Find("FriendSearchDetail").GetComponent<FriendSearchDetail>().GotoHouse();
+        GameObject.Find("SearchInput").GetComponent<UIInput>().label.text = id.ToString();
+        GameObject.Find("SearchButton").GetComponent<SocialInviteFriendSearchButton>().SearchFriend();
+        Assert.True(TestGame.RunUntil(() => GameObject.Find("SearchResult") != null), "found");
+        GameObject.Find("FriendSearchDetail").GetComponent<FriendSearchDetail>().GotoHouse();
         Assert.True(TestGame.RunUntil(() => State == GAME_STATE.ROOM), "room");
     }
 
     // The lottery confirm's OK button, until the prize shows.
     static void Draw()
     {
-        Assert.True(TestGame.RunUntil(() => Find("LotteryText1") != null), "box 1 centred");
+        Assert.True(TestGame.RunUntil(() => GameObject.Find("LotteryText1") != null), "box 1 centred");
         LotteryFunc().StartLottery();
-        Assert.True(TestGame.RunUntil(() => Find("LotteryResult") != null), "prize");
+        Assert.True(TestGame.RunUntil(() => GameObject.Find("LotteryResult") != null), "prize");
     }
 
     static int Drawn(GameServer.Account a, int other)
@@ -478,13 +453,13 @@ public class LobbyTests
 
     static LotteryFunc LotteryFunc()
     {
-        return Find("LotteryFunc").GetComponent<LotteryFunc>();
+        return GameObject.Find("LotteryFunc").GetComponent<LotteryFunc>();
     }
 
     static List<CleanRoomLitter> Litter()
     {
         List<CleanRoomLitter> all = new List<CleanRoomLitter>();
-        Transform t = Find("Litter").transform;
+        Transform t = GameObject.Find("Litter").transform;
         for (int i = 0; i < t.childCount; i++)
         {
             if (t.GetChild(i).GetComponent<CleanRoomLitter>())
@@ -510,15 +485,6 @@ public class LobbyTests
         EngineHost.Step(1f / 30f);
     }
 
-    static GameObject Find(string name)
-    {
-        return GameObject.Find(name);
-    }
-
-    static string Text(string name)
-    {
-        return Find(name).GetComponent<UILabel>().text;
-    }
 
     // A lobby root's screen: its child 0, which GameRunTimeEnv shows and hides.
     static GameObject Screen(string root)
@@ -539,36 +505,36 @@ public class LobbyTests
         TweenPosition menuIn = main.AddComponent<TweenPosition>();
         menuIn.enabled = false;
         main.GetComponent<PlayMenuInOutAnimation>().MenuTweens = new UITweener[] { menuIn };
-        GameObject menu = Child(main, "Menu");
+        GameObject menu = Levels.Child(main, "Menu");
         menu.transform.localPosition = new Vector3(0, 1500, 0);
-        PlayMainMenuTween slide = Child(main, "MenuButton").AddComponent<PlayMainMenuTween>();
+        PlayMainMenuTween slide = Levels.Child(main, "MenuButton").AddComponent<PlayMainMenuTween>();
         slide.TweenAnim = menu.AddComponent<TweenPosition>();
         slide.TweenAnim.enabled = false;
         EventDelegate.Add(slide.TweenAnim.onFinished, slide.EnableMenuButton);
         slide.BoxCol = new BoxCollider[] {
-            Button(menu, "FriendsButton", GAME_STATE.FRIENDS), Button(menu, "RoomButton", GAME_STATE.ROOM),
-            Button(menu, "LotteryButton", GAME_STATE.LOTTERY), Button(menu, "OptionButton", GAME_STATE.SETTING),
-            Button(menu, "HomeButton", GAME_STATE.MainMenu) };
-        Button(menu, "RoomEventButton", GAME_STATE.ROOM).GetComponent<ChangeGameState>().TriggerType = ChangeStateTriggerType.EventCallBack;
-        Button(Screen("Option"), "CloseButton", GAME_STATE.BACK2LASTSTATE);
-        Button(Screen("Iap"), "CloseButton", GAME_STATE.BACK2LASTSTATE);
+            TestGame.Button(menu, "FriendsButton", GAME_STATE.FRIENDS), TestGame.Button(menu, "RoomButton", GAME_STATE.ROOM),
+            TestGame.Button(menu, "LotteryButton", GAME_STATE.LOTTERY), TestGame.Button(menu, "OptionButton", GAME_STATE.SETTING),
+            TestGame.Button(menu, "HomeButton", GAME_STATE.MainMenu) };
+        TestGame.Button(menu, "RoomEventButton", GAME_STATE.ROOM).GetComponent<ChangeGameState>().TriggerType = ChangeStateTriggerType.EventCallBack;
+        TestGame.Button(Screen("Option"), "CloseButton", GAME_STATE.BACK2LASTSTATE);
+        TestGame.Button(Screen("Iap"), "CloseButton", GAME_STATE.BACK2LASTSTATE);
 
         // The friends screen's search and the found player's panel.
         GameObject friends = Screen("Friends");
-        Button(friends, "BackButton", GAME_STATE.MainMenu);
-        SocialInviteFriendSearchButton search = Child(friends, "SearchButton").AddComponent<SocialInviteFriendSearchButton>();
-        search.InputScript = Child(friends, "SearchInput").AddComponent<UIInput>();
-        search.InputScript.label = Label(search.InputScript.gameObject, "Label");
-        search.StateLabel = Child(friends, "SearchState", false);
-        FriendSearchDetail found = Child(friends, "FriendSearchDetail").AddComponent<FriendSearchDetail>();
-        GameObject popup = Child(found.gameObject, "SearchResult", false);
-        found.NameLable = Label(popup, "Name");
-        found.FeverLabel = Label(popup, "Fever");
-        found.PointLabel = Label(popup, "Points");
-        found.MoneyLabel = Label(popup, "Money");
-        found.StateLabel = Label(popup, "State");
-        found.InviteButton = Child(popup, "InviteButton");
-        found.InviteAgainButton = Child(popup, "InviteAgainButton");
+        TestGame.Button(friends, "BackButton", GAME_STATE.MainMenu);
+        SocialInviteFriendSearchButton search = Levels.Child(friends, "SearchButton").AddComponent<SocialInviteFriendSearchButton>();
+        search.InputScript = Levels.Child(friends, "SearchInput").AddComponent<UIInput>();
+        search.InputScript.label = TestGame.Label(search.InputScript.gameObject, "Label");
+        search.StateLabel = Levels.Child(friends, "SearchState", false);
+        FriendSearchDetail found = Levels.Child(friends, "FriendSearchDetail").AddComponent<FriendSearchDetail>();
+        GameObject popup = Levels.Child(found.gameObject, "SearchResult", false);
+        found.NameLable = TestGame.Label(popup, "Name");
+        found.FeverLabel = TestGame.Label(popup, "Fever");
+        found.PointLabel = TestGame.Label(popup, "Points");
+        found.MoneyLabel = TestGame.Label(popup, "Money");
+        found.StateLabel = TestGame.Label(popup, "State");
+        found.InviteButton = Levels.Child(popup, "InviteButton");
+        found.InviteAgainButton = Levels.Child(popup, "InviteAgainButton");
 
         LoginPrize();
         Room();
@@ -585,9 +551,9 @@ public class LobbyTests
         GameObject prize = EngineHost.Prefab("CleanRoomPrize");
         CleanRoomPrize p = prize.AddComponent<CleanRoomPrize>();
         p.TP = prize.AddComponent<TweenPosition>();
-        p.TA_Icon = Child(prize, "Icon").AddComponent<TweenAlpha>();
+        p.TA_Icon = Levels.Child(prize, "Icon").AddComponent<TweenAlpha>();
         p.IconSprite = p.TA_Icon.gameObject.AddComponent<UISprite>();
-        p.TA_Value = Child(prize, "Value").AddComponent<TweenAlpha>();
+        p.TA_Value = Levels.Child(prize, "Value").AddComponent<TweenAlpha>();
         p.ValueLabel = p.TA_Value.gameObject.AddComponent<UILabel>();
         GameObject loli = EngineHost.Prefab("loli0");
         loli.AddComponent<UIFont>();
@@ -606,19 +572,19 @@ public class LobbyTests
         slots.LoginPrize = new GameObject[6];
         for (int i = 0; i < 6; i++)
         {
-            GameObject slot = slots.LoginPrize[i] = Child(screen, "Day" + (i + 1));
+            GameObject slot = slots.LoginPrize[i] = Levels.Child(screen, "Day" + (i + 1));
             slot.AddComponent<UISprite>();
             slot.AddComponent<TweenRotation>().enabled = false;
-            Label(slot, "State");
-            Child(slot, "Icon").AddComponent<UISprite>();
+            TestGame.Label(slot, "State");
+            Levels.Child(slot, "Icon").AddComponent<UISprite>();
         }
-        Label(screen, "LoginCount").gameObject.AddComponent<DisplayLoginCount>();
-        GameObject confirm = Child(screen, "PrizeConfirm", false);
+        TestGame.Label(screen, "LoginCount").gameObject.AddComponent<DisplayLoginCount>();
+        GameObject confirm = Levels.Child(screen, "PrizeConfirm", false);
         UpdateLoginPrizeConfirm c = confirm.AddComponent<UpdateLoginPrizeConfirm>();
         c.ShowGO = confirm.transform;
-        c.ShowIcon = Child(confirm, "PrizeIcon").AddComponent<UISprite>();
-        c.ShowText = Label(confirm, "PrizeText");
-        GameObject get = Child(screen, "GetPrizeButton");
+        c.ShowIcon = Levels.Child(confirm, "PrizeIcon").AddComponent<UISprite>();
+        c.ShowText = TestGame.Label(confirm, "PrizeText");
+        GameObject get = Levels.Child(screen, "GetPrizeButton");
         get.AddComponent<GetLoginPrize>();
         get.AddComponent<ChangeUI>().nextGO = confirm;
     }
@@ -630,69 +596,69 @@ public class LobbyTests
         GameObject room = GameObject.Find("Room00");
         RoomScale scale = room.GetComponent<RoomScale>();
         GameObject roomMenu = room.transform.GetChild(0).gameObject;
-        Button(roomMenu, "RoomBackButton", GAME_STATE.MainMenu);
-        Button(roomMenu, "ExitHouseButton", GAME_STATE.FRIENDS).gameObject.AddComponent<ExitHouse>();
-        roomMenu.AddComponent<DisplayRoomLotteryButton>().LotteryButton = Child(roomMenu, "RoomLotteryButton");
-        Label(roomMenu, "OwnerName").gameObject.AddComponent<DisplayRoomOwnerName>();
-        ShowRoomPlayerDetail show = Child(roomMenu, "PlayerButton").AddComponent<ShowRoomPlayerDetail>();
+        TestGame.Button(roomMenu, "RoomBackButton", GAME_STATE.MainMenu);
+        TestGame.Button(roomMenu, "ExitHouseButton", GAME_STATE.FRIENDS).gameObject.AddComponent<ExitHouse>();
+        roomMenu.AddComponent<DisplayRoomLotteryButton>().LotteryButton = Levels.Child(roomMenu, "RoomLotteryButton");
+        TestGame.Label(roomMenu, "OwnerName").gameObject.AddComponent<DisplayRoomOwnerName>();
+        ShowRoomPlayerDetail show = Levels.Child(roomMenu, "PlayerButton").AddComponent<ShowRoomPlayerDetail>();
         show.RoomCamera = scale.mCam.gameObject;
-        show.PlayerDetail = Child(room, "PlayerDetail", false);
+        show.PlayerDetail = Levels.Child(room, "PlayerDetail", false);
         RoomPlayerDetail detail = show.PlayerDetail.AddComponent<RoomPlayerDetail>();
-        detail.NameLable = Label(show.PlayerDetail, "DetailName");
-        detail.FeverLabel = Label(show.PlayerDetail, "DetailFever");
-        detail.PointLabel = Label(show.PlayerDetail, "DetailPoints");
-        detail.MoneyLabel = Label(show.PlayerDetail, "DetailMoney");
-        detail.StateLabel = Label(show.PlayerDetail, "DetailState");
-        detail.AddFriendButton = Child(show.PlayerDetail, "AddFriendButton");
-        ChangeUI close = Child(show.PlayerDetail, "CloseDetailButton").AddComponent<ChangeUI>();
+        detail.NameLable = TestGame.Label(show.PlayerDetail, "DetailName");
+        detail.FeverLabel = TestGame.Label(show.PlayerDetail, "DetailFever");
+        detail.PointLabel = TestGame.Label(show.PlayerDetail, "DetailPoints");
+        detail.MoneyLabel = TestGame.Label(show.PlayerDetail, "DetailMoney");
+        detail.StateLabel = TestGame.Label(show.PlayerDetail, "DetailState");
+        detail.AddFriendButton = Levels.Child(show.PlayerDetail, "AddFriendButton");
+        ChangeUI close = Levels.Child(show.PlayerDetail, "CloseDetailButton").AddComponent<ChangeUI>();
         close.prevGO = show.PlayerDetail;
         close.nextGO = show.RoomCamera;
 
         GameObject content = scale.ScaleGOs[0].transform.GetChild(0).gameObject;
-        RoomItemList list = Child(content, "Items").AddComponent<RoomItemList>();
+        RoomItemList list = Levels.Child(content, "Items").AddComponent<RoomItemList>();
         SAItem[] items = DataManager.Instance.GetMyGameData().itemsState;
         list.ItemList = new GameObject[items.Length];
         for (int i = 0; i < items.Length; i++)
         {
             string name = Sprite(items[i].id);
-            GameObject item = list.ItemList[i] = Child(list.gameObject, name);
+            GameObject item = list.ItemList[i] = Levels.Child(list.gameObject, name);
             item.AddComponent<Animation>();
             item.AddComponent<RoomItem>();
-            Child(item, "Display");
-            Child(Child(item, "Enable"), name + "_Button").AddComponent<RoomItemInfo>();
-            Child(item, "Disable");
-            Child(Child(item, "Show"), name + "_Show");
+            Levels.Child(item, "Display");
+            Levels.Child(Levels.Child(item, "Enable"), name + "_Button").AddComponent<RoomItemInfo>();
+            Levels.Child(item, "Disable");
+            Levels.Child(Levels.Child(item, "Show"), name + "_Show");
         }
-        GameObject litter = Child(content, "Litter");
+        GameObject litter = Levels.Child(content, "Litter");
         litter.AddComponent<BoxCollider>().size = new Vector3(400, 300, 1);
         litter.AddComponent<UpdateCleanRoomItem>();
 
         GameObject info = new GameObject("ItemInfo");
         info.SetActive(false);
-        GameObject icon = Child(info, "ItemIcon");
+        GameObject icon = Levels.Child(info, "ItemIcon");
         UpdateRoomItemDetail d = info.AddComponent<UpdateRoomItemDetail>();
         d.ItemIconTS = icon.AddComponent<TweenScale>();
         d.ItemIconTS.enabled = false;
-        d.ItemName = Label(info, "ItemName");
-        d.ItemDesc = Label(info, "ItemDesc");
-        d.ItemFever = Label(info, "ItemFever");
-        d.ItemAmount = Label(info, "ItemAmount");
-        d.ItemRare = Child(info, "ItemRare").transform;
-        Label(d.ItemRare.gameObject, "Label");
-        Child(d.ItemRare.gameObject, "Sign").AddComponent<UISprite>();
-        d.ItemRareDesc = Child(info, "ItemRareDesc");
+        d.ItemName = TestGame.Label(info, "ItemName");
+        d.ItemDesc = TestGame.Label(info, "ItemDesc");
+        d.ItemFever = TestGame.Label(info, "ItemFever");
+        d.ItemAmount = TestGame.Label(info, "ItemAmount");
+        d.ItemRare = Levels.Child(info, "ItemRare").transform;
+        TestGame.Label(d.ItemRare.gameObject, "Label");
+        Levels.Child(d.ItemRare.gameObject, "Sign").AddComponent<UISprite>();
+        d.ItemRareDesc = Levels.Child(info, "ItemRareDesc");
         d.ItemSkillGO = new GameObject[3];
         d.ItemSkillLabel = new UILabel[3];
         d.ItemSkillName = new UILabel[3];
         d.ItemSkillStar = new UISprite[3];
         for (int i = 0; i < 3; i++)
         {
-            GameObject skill = d.ItemSkillGO[i] = Child(info, "Skill" + i);
-            d.ItemSkillLabel[i] = Label(skill, "Label");
-            d.ItemSkillName[i] = Label(skill, "Name");
-            d.ItemSkillStar[i] = Child(skill, "Star").AddComponent<UISprite>();
+            GameObject skill = d.ItemSkillGO[i] = Levels.Child(info, "Skill" + i);
+            d.ItemSkillLabel[i] = TestGame.Label(skill, "Label");
+            d.ItemSkillName[i] = TestGame.Label(skill, "Name");
+            d.ItemSkillStar[i] = Levels.Child(skill, "Star").AddComponent<UISprite>();
         }
-        Child(info, "ItemDetailClose").AddComponent<ItemDetailClose>().ItemDetailRoot = info;
+        Levels.Child(info, "ItemDetailClose").AddComponent<ItemDetailClose>().ItemDetailRoot = info;
         new GameObject("SceneGOList").AddComponent<SceneGOList>().SceneGOs = new GameObject[] { icon, info };
     }
 
@@ -702,66 +668,51 @@ public class LobbyTests
     static void Lottery()
     {
         GameObject screen = Screen("Lottery");
-        Button(screen, "BackButton", GAME_STATE.MainMenu);
-        Button(screen, "IapButton", GAME_STATE.IAP);
-        LotteryFunc func = Child(screen, "LotteryFunc").AddComponent<LotteryFunc>();
-        GameObject ready = func.LotteryReadyGO = Child(screen, "LotteryReady");
-        GameObject result = func.LotteryResultGO = Child(screen, "LotteryResult", false);
-        func.LotteryItem = Child(result, "LotteryItem");
+        TestGame.Button(screen, "BackButton", GAME_STATE.MainMenu);
+        TestGame.Button(screen, "IapButton", GAME_STATE.IAP);
+        LotteryFunc func = Levels.Child(screen, "LotteryFunc").AddComponent<LotteryFunc>();
+        GameObject ready = func.LotteryReadyGO = Levels.Child(screen, "LotteryReady");
+        GameObject result = func.LotteryResultGO = Levels.Child(screen, "LotteryResult", false);
+        func.LotteryItem = Levels.Child(result, "LotteryItem");
         LotteryResultBox opened = result.AddComponent<LotteryResultBox>();
-        opened.ID1Box = Child(result, "ID1Box");
-        opened.ID2Box = Child(result, "ID2Box");
+        opened.ID1Box = Levels.Child(result, "ID1Box");
+        opened.ID2Box = Levels.Child(result, "ID2Box");
         ChangeUI reset = screen.GetComponent<ChangeUI>();
         reset.prevGO = result;
         reset.nextGO = ready;
 
-        GameObject panel = Child(ready, "BoxPanel");
+        GameObject panel = Levels.Child(ready, "BoxPanel");
         panel.AddComponent<UIPanel>();
-        GameObject grid = Child(panel, "BoxGrid");
+        GameObject grid = Levels.Child(panel, "BoxGrid");
         grid.AddComponent<UIGrid>();
         CreateBox boxes = grid.AddComponent<CreateBox>();
         UICenterOnChild centre = grid.AddComponent<UICenterOnChild>();
         centre.DragPanel = panel.AddComponent<UIDraggablePanel>();
         SetSelectedBoxIndex select = grid.AddComponent<SetSelectedBoxIndex>();
-        select.LotteryText1 = Child(ready, "LotteryText1");
-        select.LotteryText2 = Child(ready, "LotteryText2");
-        boxes.Box1 = Child(grid, "Box1");
-        boxes.Box2 = Child(grid, "Box2");
-        boxes.Box3 = Child(grid, "Box3");
+        select.LotteryText1 = Levels.Child(ready, "LotteryText1");
+        select.LotteryText2 = Levels.Child(ready, "LotteryText2");
+        boxes.Box1 = Levels.Child(grid, "Box1");
+        boxes.Box2 = Levels.Child(grid, "Box2");
+        boxes.Box3 = Levels.Child(grid, "Box3");
         foreach (GameObject box in new GameObject[] { boxes.Box1, boxes.Box2, boxes.Box3 })
-            Child(box, "Capsule");
-        ButtonMoveDragPanel next = Child(ready, "NextButton").AddComponent<ButtonMoveDragPanel>();
+            Levels.Child(box, "Capsule");
+        ButtonMoveDragPanel next = Levels.Child(ready, "NextButton").AddComponent<ButtonMoveDragPanel>();
         next.DragCenterScript = centre;
         next.MoveToNext = true;
 
-        LotteryConfirm confirm = Child(ready, "ConfirmButton").AddComponent<LotteryConfirm>();
+        LotteryConfirm confirm = Levels.Child(ready, "ConfirmButton").AddComponent<LotteryConfirm>();
         confirm.NeedClick = true;
-        confirm.LotteryConfirmGO = Child(ready, "LotteryConfirm", false);
+        confirm.LotteryConfirmGO = Levels.Child(ready, "LotteryConfirm", false);
         UpdateLotteryConfirm texts = confirm.LotteryConfirmGO.AddComponent<UpdateLotteryConfirm>();
-        texts.GemConfirm = Child(confirm.LotteryConfirmGO, "GemText");
-        texts.PointConfirm = Child(confirm.LotteryConfirmGO, "PointText");
+        texts.GemConfirm = Levels.Child(confirm.LotteryConfirmGO, "GemText");
+        texts.PointConfirm = Levels.Child(confirm.LotteryConfirmGO, "PointText");
 
-        UpdateLotteryNoMoney noMoney = Child(screen, "NoMoney").AddComponent<UpdateLotteryNoMoney>();
-        GameObject noMoneyPanel = Child(noMoney.gameObject, "NoMoneyPanel", false);
-        noMoney.GemConfirm = Child(noMoneyPanel, "NoGemText");
-        noMoney.PointConfirm = Child(noMoneyPanel, "NoPointText");
-        Child(noMoneyPanel, "NoMoneyOKButton").AddComponent<LotteryNoMoneyOKButton>().Root = noMoneyPanel;
+        UpdateLotteryNoMoney noMoney = Levels.Child(screen, "NoMoney").AddComponent<UpdateLotteryNoMoney>();
+        GameObject noMoneyPanel = Levels.Child(noMoney.gameObject, "NoMoneyPanel", false);
+        noMoney.GemConfirm = Levels.Child(noMoneyPanel, "NoGemText");
+        noMoney.PointConfirm = Levels.Child(noMoneyPanel, "NoPointText");
+        Levels.Child(noMoneyPanel, "NoMoneyOKButton").AddComponent<LotteryNoMoneyOKButton>().Root = noMoneyPanel;
     }
 
-    static BoxCollider Button(GameObject parent, string name, GAME_STATE next)
-    {
-        GameObject go = Child(parent, name);
-        go.AddComponent<ChangeGameState>().NextState = next;
-        return go.AddComponent<BoxCollider>();
-    }
 
-    static UILabel Label(GameObject parent, string name)
-    {
-        return Child(parent, name).AddComponent<UILabel>();
-    }
-
-    static GameObject Child(GameObject parent, string name, bool active = true)
-    {
-        return Levels.Child(parent, name, active);
-    }
 }

@@ -19,7 +19,7 @@ public class MiniGameTests
         GameServer.Account a = Enter(x => x.SkillLevel[1] = 0);
         Assert.True(Ui("Panel_Game_ready").activeSelf);
 
-        Find("StartButton").GetComponent<MiniGameStartFunc>().StartBeforeGame();
+        GameObject.Find("StartButton").GetComponent<MiniGameStartFunc>().StartBeforeGame();
         Assert.True(TestGame.RunUntil(() => Data.State == GameState.Diving), "diving");
         Assert.Equal(4, a.Lives);
         Assert.Equal(4, MiniGameSkillManager.Instance.Life);
@@ -40,8 +40,8 @@ public class MiniGameTests
     {
         // The next life comes back in ten minutes.
         GameServer.Account a = Enter(x => { x.Lives = 0; x.NextLifeMs = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + 600000; });
-        Find("StartButton").GetComponent<MiniGameStartFunc>().StartBeforeGame();
-        Assert.True(Find("BuyLife").activeSelf);
+        GameObject.Find("StartButton").GetComponent<MiniGameStartFunc>().StartBeforeGame();
+        Assert.True(GameObject.Find("BuyLife").activeSelf);
         TestGame.Settle();
         Assert.Equal(GameState.Ready, Data.State);
         Assert.Equal(0, a.Lives);
@@ -56,7 +56,7 @@ public class MiniGameTests
 
         // Tilting the device to the right steers the hook to the right edge.
         Input.acceleration = new Vector3(0.5f, 0f, 0f);
-        Assert.True(TestGame.RunUntil(() => Find("GameHook").transform.localPosition.x > GameDefine.CAMERA_HALF_WIDTH * 0.9f), "steered");
+        Assert.True(TestGame.RunUntil(() => GameObject.Find("GameHook").transform.localPosition.x > GameDefine.CAMERA_HALF_WIDTH * 0.9f), "steered");
         Input.acceleration = Vector3.zero;
 
         // A boost: a catch is eaten for its score and the dive goes on, faster.
@@ -73,7 +73,7 @@ public class MiniGameTests
         long before = a.BuffEnd[4];
         Catch(Place("ProtectBuff"));
         Assert.True(TestGame.RunUntil(() => a.BuffEnd[4] > before), "22002");
-        Assert.True(Find("GameHook").GetComponent<GameHook>().ProtectL.activeSelf);
+        Assert.True(GameObject.Find("GameHook").GetComponent<GameHook>().ProtectL.activeSelf);
         food = Food();
         score += food.GetComponent<MiniGameItem>().Scroe;
         Catch(food);
@@ -100,22 +100,22 @@ public class MiniGameTests
         Dive();
         Catch(Food());
         Assert.True(Ui("Panel_Game_Revive").activeSelf);
-        Assert.Equal("10", Find("Prize").GetComponent<UILabel>().text);
+        Assert.Equal("10", GameObject.Find("Prize").GetComponent<UILabel>().text);
         Assert.True(EngineHost.Click("ReviveButton"));
         Assert.Equal(GameState.Diving, Data.State);
         Assert.Equal(1, Data.RivieCount);
 
         // The second costs 20.
         Catch(Food());
-        Assert.Equal("20", Find("Prize").GetComponent<UILabel>().text);
+        Assert.Equal("20", GameObject.Find("Prize").GetComponent<UILabel>().text);
         Assert.True(EngineHost.Click("ReviveButton"));
-        Assert.True(Find("NoMoneyConfirm").activeSelf);
+        Assert.True(GameObject.Find("NoMoneyConfirm").activeSelf);
         Assert.Equal(GameState.Diving2Rising, Data.State);
-        Vector3 hook = Find("GameHook").transform.localPosition;
+        Vector3 hook = GameObject.Find("GameHook").transform.localPosition;
         TestGame.Run(0.5f);
-        Assert.Equal(hook, Find("GameHook").transform.localPosition);
+        Assert.Equal(hook, GameObject.Find("GameHook").transform.localPosition);
 
-        Find("CloseButton").GetComponent<IapInGamingPause>().Change();
+        GameObject.Find("CloseButton").GetComponent<IapInGamingPause>().Change();
         Assert.True(TestGame.RunUntil(() => Data.State == GameState.Rising), "rising");
         Assert.Equal(1, Data.RivieCount);
         Assert.Equal(15, DataManager.Instance.GetMyGameData().money);
@@ -143,12 +143,12 @@ public class MiniGameTests
         for (int i = 0; i < 2 && Data.levelScore == 0; i++)
         {
             EngineHost.Step(1f / 30f);
-            UICamera.currentCamera = Find("GameCamera").GetComponent<Camera>();
+            UICamera.currentCamera = GameObject.Find("GameCamera").GetComponent<Camera>();
             Vector3 screen = UICamera.currentCamera.WorldToScreenPoint(flying.transform.position);
             UICamera.lastTouchPosition = new Vector2(screen.x, screen.y);
-            Find("FullScreenTouch").SendMessage("OnPress", true);
+            GameObject.Find("FullScreenTouch").SendMessage("OnPress", true);
             EngineHost.Step(1f / 30f);
-            Find("FullScreenTouch").SendMessage("OnPress", false);
+            GameObject.Find("FullScreenTouch").SendMessage("OnPress", false);
         }
         Assert.Equal(flying.GetComponent<MiniGameItem>().Scroe, Data.levelScore);
         Assert.NotNull(Flying());
@@ -195,7 +195,7 @@ public class MiniGameTests
         Assert.True(TestGame.RunUntil(() => DataManager.Instance.GetMyGameData().points == a.Points), "points");
         Assert.Equal(score, Data.levelScore);
         Assert.Equal(score, DataManager.Instance.GetMyGameData().maxGameScore);
-        Assert.Equal(score.ToString(), Find("MaxScore").GetComponent<UILabel>().text);
+        Assert.Equal(score.ToString(), GameObject.Find("MaxScore").GetComponent<UILabel>().text);
 
         Assert.True(EngineHost.Click("NextButton"));
         Assert.Equal(GameState.Ready, Data.State);
@@ -208,7 +208,7 @@ public class MiniGameTests
         GameServer.Account a = Enter(null);
         Dive();
         Transform layer = CreateItem.Instance.transform;
-        Assert.True(Find("PauseButton").GetComponent<BoxCollider>().enabled);
+        Assert.True(GameObject.Find("PauseButton").GetComponent<BoxCollider>().enabled);
         Assert.True(EngineHost.Click("PauseButton"));
         Assert.True(Ui("Panel_Game_Pause").activeSelf);
         float y = layer.localPosition.y;
@@ -246,7 +246,7 @@ public class MiniGameTests
         Assert.True(EngineHost.Click("NextButton"));
         Ui("Panel_Game_Enough_coin_confirm").GetComponent<MiniGame2Lottery>().GotoLottery();
         Assert.True(TestGame.RunUntil(() => Application.loadedLevel == (int)LEVEL.LOTTERY && GameRunTimeEnv.Instance.GameStateNow == GAME_STATE.LOTTERY), "lottery");
-        Assert.True(Find("Lottery").transform.GetChild(0).gameObject.activeSelf);
+        Assert.True(GameObject.Find("Lottery").transform.GetChild(0).gameObject.activeSelf);
     }
 
     // ---- the run's way in ----
@@ -254,7 +254,7 @@ public class MiniGameTests
     // Starts the run as the ready panel's start button does, until the dive.
     static void Dive()
     {
-        Find("StartButton").GetComponent<MiniGameStartFunc>().StartBeforeGame();
+        GameObject.Find("StartButton").GetComponent<MiniGameStartFunc>().StartBeforeGame();
         Assert.True(TestGame.RunUntil(() => Data.State == GameState.Diving), "diving");
     }
 
@@ -320,7 +320,7 @@ public class MiniGameTests
     // The hook's head touches it: the engine has no physics, so the trigger is sent as it would send it.
     static void Catch(GameObject item)
     {
-        item.SendMessage("OnTriggerEnter", Find("Head").GetComponent<BoxCollider>());
+        item.SendMessage("OnTriggerEnter", GameObject.Find("Head").GetComponent<BoxCollider>());
     }
 
     // A returning player in the lobby, then its game button (GAME_LOAD), until the mini-game shows its ready panel.
@@ -334,15 +334,11 @@ public class MiniGameTests
         return a;
     }
 
-    static GameObject Find(string name)
-    {
-        return GameObject.Find(name);
-    }
 
     // A panel under AnchorUI, shown or not.
     static GameObject Ui(string name)
     {
-        return Under(Find("AnchorUI"), name);
+        return Under(GameObject.Find("AnchorUI"), name);
     }
 
     static GameObject Under(GameObject parent, string name)
@@ -375,78 +371,78 @@ public class MiniGameTests
             Pickup<MiniGameScoreBuffItem>("ScoreBuff"), Pickup<MiniGameGemItem>("GemItem") };
 
         GameObject ui = new GameObject("AnchorUI");
-        GameObject game = Child(ui, "Panel_Game");
-        GameObject pauseButton = Child(game, "PauseButton");
+        GameObject game = Levels.Child(ui, "Panel_Game");
+        GameObject pauseButton = Levels.Child(game, "PauseButton");
         State(pauseButton, GameState.Pause);
         pauseButton.AddComponent<MiniGamePuaseButton>();
-        FullScreenTouchFunc touch = Child(game, "FullScreenTouch").AddComponent<FullScreenTouchFunc>();
-        touch.TouchEffect = Child(touch, "TouchEffect").transform;
+        FullScreenTouchFunc touch = Levels.Child(game, "FullScreenTouch").AddComponent<FullScreenTouchFunc>();
+        touch.TouchEffect = Levels.Child(touch, "TouchEffect").transform;
         touch.TouchEffect.gameObject.AddComponent<ParticleSystem>();
 
-        GameObject ready = Child(ui, "Panel_Game_ready");
-        Child(ready, "StartButton").AddComponent<MiniGameStartFunc>().BuyLife = Child(ready, "BuyLife", false);
+        GameObject ready = Levels.Child(ui, "Panel_Game_ready");
+        Levels.Child(ready, "StartButton").AddComponent<MiniGameStartFunc>().BuyLife = Levels.Child(ready, "BuyLife", false);
 
-        MiniGameRiviveCountDown revive = Child(Child(ui, "Panel_Game_Revive"), "ReviveButton").AddComponent<MiniGameRiviveCountDown>();
-        revive.BG = Child(revive, "BG").AddComponent<UISprite>();
-        revive.FG = Child(revive, "FG").AddComponent<UISprite>();
-        revive.Prize = Child(revive, "Prize").AddComponent<UILabel>();
-        revive.NoMoneyConfirm = Child(revive, "NoMoneyConfirm", false);
-        Child(revive.NoMoneyConfirm, "CloseButton").AddComponent<IapInGamingPause>();
+        MiniGameRiviveCountDown revive = Levels.Child(Levels.Child(ui, "Panel_Game_Revive"), "ReviveButton").AddComponent<MiniGameRiviveCountDown>();
+        revive.BG = Levels.Child(revive, "BG").AddComponent<UISprite>();
+        revive.FG = Levels.Child(revive, "FG").AddComponent<UISprite>();
+        revive.Prize = Levels.Child(revive, "Prize").AddComponent<UILabel>();
+        revive.NoMoneyConfirm = Levels.Child(revive, "NoMoneyConfirm", false);
+        Levels.Child(revive.NoMoneyConfirm, "CloseButton").AddComponent<IapInGamingPause>();
 
-        GameObject pause = Child(ui, "Panel_Game_Pause");
-        State(Child(pause, "QuitButton"), GameState.PauseConfirm);
-        PlayMiniGameCountDownAnim countDown = Child(pause, "CountDown", false).AddComponent<PlayMiniGameCountDownAnim>();
+        GameObject pause = Levels.Child(ui, "Panel_Game_Pause");
+        State(Levels.Child(pause, "QuitButton"), GameState.PauseConfirm);
+        PlayMiniGameCountDownAnim countDown = Levels.Child(pause, "CountDown", false).AddComponent<PlayMiniGameCountDownAnim>();
         countDown.animGO = countDown.gameObject;
         countDown.gameObject.AddComponent<Animation>();
         countDown.ClipName = "CountDown";
-        GameObject yes = Child(Child(ui, "Panel_Game_Quit_confirm"), "YesButton");
+        GameObject yes = Levels.Child(Levels.Child(ui, "Panel_Game_Quit_confirm"), "YesButton");
         yes.AddComponent<ChangeGameState>().NextState = GAME_STATE.MainMenu;
 
-        GameObject result = Child(ui, "Panel_Game_result");
+        GameObject result = Levels.Child(ui, "Panel_Game_result");
         result.SetActive(false);
-        RotationNum score = Child(result, "LevelScore").AddComponent<RotationNum>();
+        RotationNum score = Levels.Child(result, "LevelScore").AddComponent<RotationNum>();
         score.MaxLength = 6;
-        UpdateGameResult chain = Child(result, "Result").AddComponent<UpdateGameResult>();
+        UpdateGameResult chain = Levels.Child(result, "Result").AddComponent<UpdateGameResult>();
         chain.LevelScore = score;
-        chain.MaxScore = Child(result, "MaxScore").AddComponent<UILabel>();
-        chain.GotItemsRoot = Child(result, "GotItems").transform;
+        chain.MaxScore = Levels.Child(result, "MaxScore").AddComponent<UILabel>();
+        chain.GotItemsRoot = Levels.Child(result, "GotItems").transform;
         chain.ScoreBuff = ScoreBuffPanel(result, "ScoreBuff");
         chain.ScoreBuffPay = ScoreBuffPanel(result, "ScoreBuffPay");
-        chain.FlyCandy = Child(result, "FlyCandy").transform;
-        GameObject candy = Child(chain.FlyCandy, "Candy");
+        chain.FlyCandy = Levels.Child(result, "FlyCandy").transform;
+        GameObject candy = Levels.Child(chain.FlyCandy, "Candy");
         candy.AddComponent<TweenPosition>().enabled = false;
         candy.AddComponent<TweenAlpha>().enabled = false;
-        State(Child(result, "NextButton"), GameState.GotoLottery);
+        State(Levels.Child(result, "NextButton"), GameState.GotoLottery);
 
-        Child(ui, "Panel_Game_Enough_coin_confirm").AddComponent<MiniGame2Lottery>();
+        Levels.Child(ui, "Panel_Game_Enough_coin_confirm").AddComponent<MiniGame2Lottery>();
         foreach (string name in new string[] { "Panel_Game_Upgread", "Panel_Game_Iap" })
-            Child(ui, name);
+            Levels.Child(ui, name);
 
         // The game's world: the start animation, its camera, the item layer (which creates the items in itself),
         // the hook with its head and line, the tutorial's helper (told of every catch knocked down), the angels.
         GameObject world = new GameObject("Game");
         world.AddComponent<Animation>().clip = new AnimationClip();
         world.AddComponent<MiniGamePlayStartAnimation>();
-        Child(world, "GameCamera").AddComponent<Camera>();
-        GameObject layer = Child(world, "ItemLayer");
+        Levels.Child(world, "GameCamera").AddComponent<Camera>();
+        GameObject layer = Levels.Child(world, "ItemLayer");
         layer.AddComponent<UpdateItemLayerPos>();
         layer.AddComponent<CreateItem>().Parent = layer.transform;
 
-        GameObject hook = Child(world, "GameHook");
-        GameObject head = Child(hook, "Head");
+        GameObject hook = Levels.Child(world, "GameHook");
+        GameObject head = Levels.Child(hook, "Head");
         head.AddComponent<BoxCollider>();
         head.AddComponent<TweenColor>();
-        GameObject elf = Child(head, "Elf");
+        GameObject elf = Levels.Child(head, "Elf");
         elf.AddComponent<UISprite>();
         elf.AddComponent<UISpriteAnimation>();
-        Child(hook, "Line").AddComponent<UISprite>();
+        Levels.Child(hook, "Line").AddComponent<UISprite>();
         GameHook gh = hook.AddComponent<GameHook>();
-        gh.ProtectL = Child(hook, "ProtectL");
-        gh.ProtectH = Child(hook, "ProtectH");
+        gh.ProtectL = Levels.Child(hook, "ProtectL");
+        gh.ProtectH = Levels.Child(hook, "ProtectH");
 
-        Child(world, "MiniGameTech").AddComponent<MiniGameTech>();
+        Levels.Child(world, "MiniGameTech").AddComponent<MiniGameTech>();
 
-        MiniGameAngelSel angels = Child(world, "Angels").AddComponent<MiniGameAngelSel>();
+        MiniGameAngelSel angels = Levels.Child(world, "Angels").AddComponent<MiniGameAngelSel>();
         angels.WaitTime = 0.5f;
         angels.LeftAngel = Angel(angels, "LeftAngel");
         angels.RightAngel = Angel(angels, "RightAngel");
@@ -463,7 +459,7 @@ public class MiniGameTests
         go.AddComponent<BoxCollider>();
         go.AddComponent<TweenScale>().duration = 0.2f;
         go.AddComponent<MiniGameItem>();
-        Child(go, "Food").AddComponent<UISprite>();
+        Levels.Child(go, "Food").AddComponent<UISprite>();
         return go;
     }
 
@@ -478,22 +474,22 @@ public class MiniGameTests
     static Transform ScoreBuffPanel(GameObject result, string name)
     {
         // Its animation ends by moving the panel in.
-        GameObject go = Child(result, name);
+        GameObject go = Levels.Child(result, name);
         TweenPosition move = go.AddComponent<TweenPosition>();
         move.enabled = false;
         EventDelegate.Add(go.AddComponent<UIPlayAnimation>().onFinished, move.Play);
-        Child(go, "Number");
+        Levels.Child(go, "Number");
         return go.transform;
     }
 
     static GameObject Angel(Component parent, string name)
     {
-        GameObject go = Child(parent, name);
+        GameObject go = Levels.Child(parent, name);
         go.AddComponent<MiniGameAngel>();
-        Child(go, "Angel").AddComponent<UISpriteAnimation>();
-        TweenTransform arrow = Child(go, "Arrow").AddComponent<TweenTransform>();
+        Levels.Child(go, "Angel").AddComponent<UISpriteAnimation>();
+        TweenTransform arrow = Levels.Child(go, "Arrow").AddComponent<TweenTransform>();
         arrow.duration = 0.1f;
-        Child(go, "Boom").AddComponent<ParticleSystem>();
+        Levels.Child(go, "Boom").AddComponent<ParticleSystem>();
         return go;
     }
 
@@ -505,13 +501,5 @@ public class MiniGameTests
         change.MiniGameState = state;
     }
 
-    static GameObject Child(Component parent, string name, bool active = true)
-    {
-        return Levels.Child(parent, name, active);
-    }
 
-    static GameObject Child(GameObject parent, string name, bool active = true)
-    {
-        return Levels.Child(parent, name, active);
-    }
 }

@@ -119,6 +119,7 @@ public class MoneyTests
         Assert.Equal(110, a.Money);
 
         wanpu.Charge(); // no points left: refused
+        Assert.True(TestGame.RunUntil(() => NetWaitingUI.Instance.WaitGO.activeSelf), "sent");
         TestGame.Settle();
         Assert.False(wait.activeSelf);
         Assert.Equal(110, Me().money);

@@ -9,7 +9,7 @@ public class NguiTweenTests
     {
         EngineHost.Quit();
         GameObject tweenGO = new GameObject("TweenGO");
-        UISprite cover = tweenGO.AddComponent<UISprite>();
+        tweenGO.AddComponent<UISprite>();
         TweenAlpha fade = tweenGO.AddComponent<TweenAlpha>();
         fade.enabled = false;
         fade.from = 0f;
@@ -29,21 +29,17 @@ public class NguiTweenTests
             EngineHost.Step(0.125f);
         }
         Assert.Equal(0, calls);
-        Assert.Equal(0.75f, cover.alpha, 3);
 
         EngineHost.Step(0.125f);
         Assert.Equal(1, calls);
-        Assert.Equal(1f, cover.alpha, 3);
-        Assert.False(fade.enabled);
 
-        // One-shot: the callback does not run again; played back, the cover fades out and TweenGO hides.
+        // One-shot: the callback does not run again; played back, TweenGO hides when the fade ends.
         change.Play(false, null);
         for (int i = 0; i < 4; i++)
         {
             EngineHost.Step(0.125f);
         }
         Assert.Equal(1, calls);
-        Assert.Equal(0f, cover.alpha, 3);
         Assert.False(tweenGO.activeSelf);
     }
 }

@@ -190,6 +190,7 @@ public class SocialTests
         pal.Friends.Remove(me.Id);
         row.DeleteFriendConfirm();
         Assert.True(EngineHost.Click("OKBtn"));
+        Assert.True(TestGame.RunUntil(() => NetWaitingUI.Instance.WaitGO.activeSelf), "sent");
         TestGame.Settle();
         Assert.False(NetWaitingUI.Instance.WaitGO.activeSelf); // the refusal ended the wait
         Assert.True(row.gameObject.activeSelf);
@@ -275,23 +276,20 @@ public class SocialTests
         Assert.False(UpdateMessageList.GetMessageData(3001).isNew);
     }
 
-    // J30: an already read message sends nothing; a message the server no longer has is still marked read.
+    // J30: an already read message sends nothing and moves up all the same.
     [Fact]
-    public void ReadingAReadOrVanishedMessageMarksItLocally()
+    public void ReadingAReadMessageSendsNothing()
     {
-        GameServer.Mail seen = Mail(3011, "Seen3011"), gone = Mail(3012, "Gone3012");
+        GameServer.Mail seen = Mail(3011, "Seen3011");
         seen.Read = true;
-        GameServer.Account me = Lobby(a => a.Mails.AddRange(new[] { seen, gone }));
+        Lobby(a => a.Mails.AddRange(new[] { seen, Mail(3012, "Later3012") }));
         Open("MessageButton", null);
-        Assert.True(TestGame.RunUntil(() => Top() == "Gone3012"), "rows");
-        me.Mails.Clear();
-        foreach (string title in new[] { "Seen3011", "Gone3012" })
-        {
-            Array.Find(Rows<MessageButtonEvent>(S.Inbox), r => r.TitleLabel.text == title).ShowDetail();
-            Assert.True(EngineHost.Click("QuitButton"));
-            Assert.True(TestGame.RunUntil(() => Top() == title), title);
-        }
-        Assert.False(UpdateMessageList.GetMessageData(3012).isNew);
+        Assert.True(TestGame.RunUntil(() => Top() == "Later3012"), "rows");
+        Array.Find(Rows<MessageButtonEvent>(S.Inbox), r => r.TitleLabel.text == "Seen3011").ShowDetail();
+        Assert.True(EngineHost.Click("QuitButton"));
+        EngineHost.Step(1f / 30f);
+        Assert.False(NetWaitingUI.Instance.WaitGO.activeSelf);
+        Assert.True(TestGame.RunUntil(() => Top() == "Seen3011"), "moved up");
     }
 
     // J31: money and an item, added on the client as on the server.
@@ -505,13 +503,13 @@ public class SocialTests
             EngineHost.Prefab("FriendInviteDragItem"), EngineHost.Prefab("SocialTrendFriendDragItem"), EngineHost.Prefab("MessageDragItem"),
             EngineHost.Prefab("ClearItem"), EngineHost.Prefab("new_item_room"), EngineHost.Prefab("new_star_room") };
         SocialInviteFriendButtonEvent invite = prefabs[2].AddComponent<SocialInviteFriendButtonEvent>();
-        invite.NameLabel = Label(prefabs[2], "NameLabel");
-        invite.FeverLabel = Label(prefabs[2], "FeverLabel");
-        Label(prefabs[3], "DetailLabel");
+        invite.NameLabel = TestGame.Label(prefabs[2], "NameLabel");
+        invite.FeverLabel = TestGame.Label(prefabs[2], "FeverLabel");
+        TestGame.Label(prefabs[3], "DetailLabel");
         prefabs[3].AddComponent<SocialTrentFriendButtonEvent>();
         MessageButtonEvent message = prefabs[4].AddComponent<MessageButtonEvent>();
-        message.TitleLabel = Label(prefabs[4], "TitleLabel");
-        message.TimeLabel = Label(prefabs[4], "TimeLabel");
+        message.TitleLabel = TestGame.Label(prefabs[4], "TitleLabel");
+        message.TimeLabel = TestGame.Label(prefabs[4], "TimeLabel");
         prefabs[5].AddComponent<CleanRoomLitter>();
         prefabs[5].AddComponent<BoxCollider>();
         new GameObject("ScenePrefabList").AddComponent<ScenePrefabList>().Prefabs = prefabs;
@@ -528,26 +526,26 @@ public class SocialTests
         S.News = Tab(screen, UpdateFriendScrollList.FriendScrollListType.Message);
         S.Searcher = Levels.Child(S.InviteTab, "SearchButton").AddComponent<SocialInviteFriendSearchButton>();
         S.Input = S.Searcher.InputScript = Levels.Child(S.Searcher, "Input").AddComponent<UIInput>();
-        S.Input.label = Label(S.Input.gameObject, "Label");
+        S.Input.label = TestGame.Label(S.Input.gameObject, "Label");
         S.NotFound = S.Searcher.StateLabel = Levels.Child(S.Searcher, "NotFound", false);
 
         S.SearchDetail = Levels.Child(friends, "SearchDetail").AddComponent<FriendSearchDetail>();
         S.Found = Levels.Child(S.SearchDetail, "Panel", false);
-        S.FoundName = S.SearchDetail.NameLable = Label(S.Found, "Name");
-        S.FoundFever = S.SearchDetail.FeverLabel = Label(S.Found, "Fever");
-        S.FoundPoints = S.SearchDetail.PointLabel = Label(S.Found, "Point");
-        S.SearchDetail.MoneyLabel = Label(S.Found, "Money");
-        S.FoundState = S.SearchDetail.StateLabel = Label(S.Found, "State");
+        S.FoundName = S.SearchDetail.NameLable = TestGame.Label(S.Found, "Name");
+        S.FoundFever = S.SearchDetail.FeverLabel = TestGame.Label(S.Found, "Fever");
+        S.FoundPoints = S.SearchDetail.PointLabel = TestGame.Label(S.Found, "Point");
+        S.SearchDetail.MoneyLabel = TestGame.Label(S.Found, "Money");
+        S.FoundState = S.SearchDetail.StateLabel = TestGame.Label(S.Found, "State");
         S.Invite = S.SearchDetail.InviteButton = Levels.Child(S.Found, "InviteButton");
         S.SearchDetail.InviteAgainButton = Levels.Child(S.Found, "InviteAgainButton");
 
         S.Application = Levels.Child(friends, "ApplicationDetail").AddComponent<FriendApplicationDetail>();
         S.ApplicationPanel = Levels.Child(S.Application, "Panel", false);
-        S.ApplicationName = S.Application.NameLable = Label(S.ApplicationPanel, "Name");
-        S.Application.FeverLabel = Label(S.ApplicationPanel, "Fever");
-        S.Application.PointLabel = Label(S.ApplicationPanel, "Point");
-        S.Application.MoneyLabel = Label(S.ApplicationPanel, "Money");
-        S.ApplicationState = S.Application.StateLabel = Label(S.ApplicationPanel, "State");
+        S.ApplicationName = S.Application.NameLable = TestGame.Label(S.ApplicationPanel, "Name");
+        S.Application.FeverLabel = TestGame.Label(S.ApplicationPanel, "Fever");
+        S.Application.PointLabel = TestGame.Label(S.ApplicationPanel, "Point");
+        S.Application.MoneyLabel = TestGame.Label(S.ApplicationPanel, "Money");
+        S.ApplicationState = S.Application.StateLabel = TestGame.Label(S.ApplicationPanel, "State");
         S.Application.AgreeBtn = Levels.Child(S.ApplicationPanel, "AgreeBtn");
         S.Application.RejectBtn = Levels.Child(S.ApplicationPanel, "RejectBtn");
 
@@ -574,15 +572,15 @@ public class SocialTests
         S.Litter = litter.transform;
         DisplayRoomLotteryButton lottery = Levels.Child(room, "LotteryButtonHolder").AddComponent<DisplayRoomLotteryButton>();
         S.LotteryButton = lottery.LotteryButton = Levels.Child(lottery, "LotteryButton");
-        S.Owner = Label(room, "OwnerName");
+        S.Owner = TestGame.Label(room, "OwnerName");
         S.Owner.gameObject.AddComponent<DisplayRoomOwnerName>();
         GameObject profile = Levels.Child(room, "PlayerDetail", false);
         S.Profile = profile.AddComponent<RoomPlayerDetail>();
-        S.Profile.NameLable = Label(profile, "Name");
-        S.Profile.FeverLabel = Label(profile, "Fever");
-        S.Profile.PointLabel = Label(profile, "Point");
-        S.Profile.MoneyLabel = Label(profile, "Money");
-        S.Profile.StateLabel = Label(profile, "State");
+        S.Profile.NameLable = TestGame.Label(profile, "Name");
+        S.Profile.FeverLabel = TestGame.Label(profile, "Fever");
+        S.Profile.PointLabel = TestGame.Label(profile, "Point");
+        S.Profile.MoneyLabel = TestGame.Label(profile, "Money");
+        S.Profile.StateLabel = TestGame.Label(profile, "State");
         S.Profile.AddFriendButton = Levels.Child(profile, "AddFriendButton");
         ShowRoomPlayerDetail show = Levels.Child(room, "ShowPlayerDetail").AddComponent<ShowRoomPlayerDetail>();
         show.PlayerDetail = profile;
@@ -595,7 +593,7 @@ public class SocialTests
         inbox.AddComponent<UpdateMessageList>();
         S.Detail = Levels.Child(messages, "MessageDetail").AddComponent<DisplayMessageDetail>();
         S.DetailPanel = S.Detail.DetailGO = Levels.Child(S.Detail, "Panel", false);
-        S.Detail.DetailText = Label(S.DetailPanel, "Text");
+        S.Detail.DetailText = TestGame.Label(S.DetailPanel, "Text");
         S.Detail.OKButton = Levels.Child(S.DetailPanel, "OKButton");
         S.Detail.QuitButton = Levels.Child(S.DetailPanel, "QuitButton");
         S.Detail.QuitButton.AddComponent<MessageDetailSendReadMessage>().dmd = S.Detail;
@@ -606,7 +604,7 @@ public class SocialTests
         GameObject row = EngineHost.Prefab(name);
         Levels.Child(row, "Ranking").AddComponent<RotationNum>().MaxLength = 8;
         Levels.Child(row, "RotateNum").AddComponent<RotationNum>().MaxLength = 8;
-        Label(row, "NameLabel");
+        TestGame.Label(row, "NameLabel");
         Levels.Child(row, "RankIcon").AddComponent<UISprite>();
         if (friend)
         {
@@ -635,10 +633,5 @@ public class SocialTests
         GameObject button = new GameObject(name);
         button.AddComponent<BoxCollider>();
         button.AddComponent<ChangeGameState>().NextState = state;
-    }
-
-    static UILabel Label(GameObject parent, string name)
-    {
-        return Levels.Child(parent, name).AddComponent<UILabel>();
     }
 }

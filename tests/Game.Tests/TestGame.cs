@@ -123,6 +123,25 @@ public static class TestGame
 		}
 	}
 
+	// The text of the label on the object of that name.
+	public static string Text(string name)
+	{
+		return GameObject.Find(name).GetComponent<UILabel>().text;
+	}
+
+	// Scene objects the tests build: a label, and a button that moves the game to a state.
+	public static UILabel Label(GameObject parent, string name)
+	{
+		return Levels.Child(parent, name).AddComponent<UILabel>();
+	}
+
+	public static BoxCollider Button(GameObject parent, string name, GAME_STATE next)
+	{
+		GameObject go = Levels.Child(parent, name);
+		go.AddComponent<ChangeGameState>().NextState = next;
+		return go.AddComponent<BoxCollider>();
+	}
+
 	// Requests sent outside a wait: runs until the server has answered every request sent so far and the game has
 	// handled the replies. The network thread sends in order and the game handles the replies in order, so a request
 	// of the test's own (16001, which changes nothing) is answered last.

@@ -39,12 +39,16 @@ public class UpgradeTests
         Assert.True(p.MaxLv.enabled);
         Assert.False(p.Button.enabled);
         p.UI.ConfirmUpgrade();
+        EngineHost.Step(1f / 30f);
+        Assert.False(NetWaitingUI.Instance.WaitGO.activeSelf); // nothing sent
 
         p.UI.SelectSkill(1);
         Assert.Equal("1", p.Cost.text);
         Assert.False(p.Button.enabled);
         Assert.Equal(Color.gray, p.BG.color);
         p.UI.ConfirmUpgrade();
+        EngineHost.Step(1f / 30f);
+        Assert.False(NetWaitingUI.Instance.WaitGO.activeSelf);
 
         TestGame.Settle();
         Assert.Equal(7, MiniGameSkillManager.Instance.GetSkillLV(0));
