@@ -7,10 +7,9 @@ using System.Net.Http;
 namespace UNetPkg
 {
     /// <summary>
-    /// Sends one framed request and returns the framed reply. Over HTTP the bytes are POSTed to the
-    /// address and the reply is the response body; otherwise they go over a socket (address
-    /// "host:port") that is opened for the request and read until the server closes it.
-    /// Compression and encryption are asked for by no caller and are not done.
+    /// Sends one framed request and returns the framed reply: the bytes are POSTed to the address
+    /// and the reply is the response body. The game asks for HTTP POST without compression or
+    /// encryption (GameRunTimeEnv.InitNet), and only that is done.
     /// </summary>
     public class NetClient
     {
@@ -18,14 +17,12 @@ namespace UNetPkg
 
         private string mAddress;
         private bool mUseShortConnection;
-        private bool mUseHttp;
         private HttpClient mHttp = null;
 
         public NetClient(string address, bool useShortConnection, bool useHttp, bool usePost, bool useCompress, bool useEncrypt)
         {
             mAddress = address;
             mUseShortConnection = useShortConnection;
-            mUseHttp = useHttp;
         }
 
         /// <summary>
@@ -35,11 +32,7 @@ namespace UNetPkg
         {
             try
             {
-                if (mUseHttp)
-                {
-                    return HttpRequest(req, ref resp);
-                }
-                return SocketRequest(req, ref resp);
+                return HttpRequest(req, ref resp);
             }
             catch (Exception e)
             {
@@ -70,17 +63,6 @@ namespace UNetPkg
                 resp = ms.ToArray();
                 return true;
             }
-        }
-
-        /// <summary>
-        /// A SocketClient cannot connect again once closed, so each request uses a new one.
-        /// </summary>
-        private bool SocketRequest(byte[] req, ref byte[] resp)
-        {
-            SocketClient sc = new SocketClient(mAddress, TIME_OUT, TIME_OUT);
-            bool ok = sc.Connect() && sc.Send(req) && sc.Receive(ref resp);
-            sc.Close();
-            return ok;
         }
 
         /// <summary>

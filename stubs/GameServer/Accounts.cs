@@ -40,8 +40,7 @@ public partial class GameServer
         public HashSet<string> GiftCodesUsed = new HashSet<string>();
     }
 
-    private const long LifeMs = 10 * 60 * 1000; // GameDefine.DT_LIFE_RECOVER_MIN
-    private static readonly byte[] UpgradeTypes = { 1, 2, 3, 4, 5 }; // MiniGameSkillManager.ServerSkillType below Skill_Upgrade_Count
+    private static readonly long LifeMs = GameDefine.DT_LIFE_RECOVER_MIN * 60000L;
 
     private Dictionary<int, Account> mAccounts = new Dictionary<int, Account>();
     private int mNextId = 10001;
@@ -117,15 +116,16 @@ public partial class GameServer
         w.WriteByte(a.TutorialStep);
         w.WriteInt(a.LoginCount);
         w.WriteInt(a.LoginPrizeIndex);
-        w.WriteByte(a.PrizeTaken ? (byte)1 : (byte)0);
+        w.WriteBool(a.PrizeTaken);
         w.WriteLong(now);
         w.WriteInt(a.Lives);
         w.WriteLong(a.NextLifeMs);
         w.WriteInt(a.GameItemMask);
-        byte[] types = { 1, 2, 5, 3, 4, 6, 7 };
-        w.WriteShort((short)types.Length);
-        foreach (byte t in types)
+        // The timed skills, as the client lists them (all but the life).
+        w.WriteShort((short)MiniGameSkillManager.Skill_Life);
+        for (int i = 0; i < MiniGameSkillManager.Skill_Life; i++)
         {
+            byte t = MiniGameSkillManager.ServerSkillType[i];
             w.WriteByte(t);
             w.WriteByte((byte)a.SkillLevel[t]);
             w.WriteLong(a.BuffEnd[t]);
@@ -182,7 +182,7 @@ public partial class GameServer
         {
             a.Name = name;
         }
-        w.WriteByte(name.Length > 0 ? (byte)1 : (byte)0);
+        w.WriteBool(name.Length > 0);
     }
 
     private void GetLoginPrize(Account a, ByteStreamWriter w)
@@ -195,7 +195,7 @@ public partial class GameServer
             ApplyPrize(a, row[0], row[1]);
             a.PrizeTaken = true;
         }
-        w.WriteByte(ok ? (byte)1 : (byte)0);
+        w.WriteBool(ok);
     }
 
     private void UploadTutorialStep(Account a, ByteStreamReader r, ByteStreamWriter w)
@@ -241,7 +241,7 @@ public partial class GameServer
                 a.NextLifeMs = now + LifeMs;
             }
         }
-        w.WriteByte(ok ? (byte)1 : (byte)0);
+        w.WriteBool(ok);
     }
 
     private void UploadHighScore(Account a, ByteStreamReader r, ByteStreamWriter w)
@@ -287,14 +287,16 @@ public partial class GameServer
     {
         Skill s = FindSkill(r.ReadInt());
         Skill next = s != null ? FindSkill(s.Type, s.Level + 1) : null;
-        bool ok = next != null && Array.IndexOf(UpgradeTypes, (byte)s.Type) >= 0 && a.SkillLevel[s.Type] == s.Level
+        // Only the skills below Skill_Upgrade_Count are upgraded; the paid buffs are bought.
+        int slot = s != null ? Array.IndexOf(MiniGameSkillManager.ServerSkillType, (byte)s.Type) : -1;
+        bool ok = next != null && slot >= 0 && slot < MiniGameSkillManager.Skill_Upgrade_Count && a.SkillLevel[s.Type] == s.Level
             && s.Level < 7 && a.FeverRemain / GameDefine.Fever2SkillPoint >= next.Cost;
         if (ok)
         {
             a.FeverRemain -= next.Cost * GameDefine.Fever2SkillPoint;
             a.SkillLevel[s.Type] = next.Level;
         }
-        w.WriteByte(ok ? (byte)1 : (byte)0);
+        w.WriteBool(ok);
     }
 
     /// <summary>
@@ -309,7 +311,7 @@ public partial class GameServer
         {
             AddBuff(a, s.Type, s.AddTime);
         }
-        w.WriteByte(ok ? (byte)1 : (byte)0);
+        w.WriteBool(ok);
     }
 
     private void AddBuff(Account a, int type, int minutes)
@@ -325,12 +327,12 @@ public partial class GameServer
     {
         switch (id)
         {
-            case 10001: a.Fever += num; a.FeverRemain += num; break;
-            case 10002: a.Points += num; break;
-            case 10003: AddLives(a, num); break;
-            case 10004: AddBuff(a, 7, num); break;
-            case 10005: a.Money += num; break;
-            case 10006: AddBuff(a, 6, num); break;
+            case (int)LoginPrizeType.Fever: a.Fever += num; a.FeverRemain += num; break;
+            case (int)LoginPrizeType.Point: a.Points += num; break;
+            case (int)LoginPrizeType.Life: AddLives(a, num); break;
+            case (int)LoginPrizeType.GameProtector: AddBuff(a, 7, num); break;
+            case (int)LoginPrizeType.Money: a.Money += num; break;
+            case (int)LoginPrizeType.GameScoreBuff: AddBuff(a, 6, num); break;
             default: GiveItem(a, FindItem(id), num); break;
         }
     }

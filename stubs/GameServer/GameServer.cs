@@ -115,15 +115,14 @@ public partial class GameServer
             {
                 // Another login took the account, or it is unknown: the client restarts.
                 ByteStreamWriter restart = new ByteStreamWriter();
-                restart.WriteByte(1); // ReStartGameType SessionTimeout
+                restart.WriteByte((byte)ReStartGameType.SessionTimeout);
                 Push((int)ISubSocialMessage.RestartGame_CO, restart);
             }
             else
             {
                 ByteStreamWriter w = new ByteStreamWriter();
-                int at = mOut.Count;
                 Handle(id, a, r, w);
-                mOut.Insert(at, new KeyValuePair<int, byte[]>(id, w.GetBuffer()));
+                mOut.Insert(0, new KeyValuePair<int, byte[]>(id, w.GetBuffer()));
             }
 
             ByteStreamWriter f = new ByteStreamWriter();
@@ -192,6 +191,6 @@ public partial class GameServer
 
     private static long Now()
     {
-        return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        return Utils.GetLocalUTCMilliSecond();
     }
 }

@@ -51,10 +51,10 @@ public partial class GameServer
             bool prize = !m.Claimed && m.PrizeIds.Length > 0;
             x.WriteInt(m.Id);
             x.WriteUTF8WithLength(m.Title);
-            x.WriteByte(prize ? (byte)1 : (byte)0);
+            x.WriteBool(prize);
             x.WriteUTF8WithLength(m.Text);
             x.WriteLong(m.Ms);
-            x.WriteByte(m.Read ? (byte)1 : (byte)0);
+            x.WriteBool(m.Read);
             if (prize)
             {
                 x.WriteShort((short)m.PrizeIds.Length);
@@ -77,7 +77,7 @@ public partial class GameServer
         {
             m.Read = true;
         }
-        w.WriteByte(m != null ? (byte)1 : (byte)0);
+        w.WriteBool(m != null);
     }
 
     /// <summary>
@@ -102,7 +102,7 @@ public partial class GameServer
             item = item ?? FindItem(m.PrizeIds[i]);
         }
         w.WriteByte(1);
-        w.WriteByte(item != null ? (byte)1 : (byte)0);
+        w.WriteBool(item != null);
         if (item != null)
         {
             WriteItem(w, a, item, false);

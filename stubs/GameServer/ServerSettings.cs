@@ -4,9 +4,9 @@ using System.IO;
 
 public class ServerSettings
 {
-    // Resource version answered to 10015 and served as <version>.zip. 28 is ResDefine.ResVersion:
-    // a fresh client (stored version 1) downloads it once and then stores 28.
-    public int ResVersion = 28;
+    // Resource version answered to 10015 and served as <version>.zip: the game's own, which a fresh
+    // client (stored version 1) downloads once and then stores.
+    public int ResVersion = ResDefine.ResVersion;
     // Empty: no pass code is asked for (16001) and 16003 accepts any code.
     public string PassCode = string.Empty;
     // Each code can be redeemed once per account; it leaves a message holding GiftPrizeNum of

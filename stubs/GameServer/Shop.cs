@@ -137,16 +137,16 @@ public partial class GameServer
     }
 
     /// <summary>
-    /// Rows paid in money (1) or points (2); real-money rows (0) go through 15000/15001.
+    /// Rows paid in money (Stone) or points (Point); real-money rows (Cash) go through 15000/15001.
     /// </summary>
     private void Buy(Account a, ByteStreamReader r, ByteStreamWriter w)
     {
         int id = r.ReadInt();
         ShopRow row = mShop.Find(x => x.Id == id);
-        bool ok = row != null && ((row.MoneyType == 1 && a.Money >= row.Price) || (row.MoneyType == 2 && a.Points >= row.Price));
+        bool ok = row != null && ((row.MoneyType == ShopMoneyType.Stone && a.Money >= row.Price) || (row.MoneyType == ShopMoneyType.Point && a.Points >= row.Price));
         if (ok)
         {
-            if (row.MoneyType == 1)
+            if (row.MoneyType == ShopMoneyType.Stone)
             {
                 a.Money -= row.Price;
             }
@@ -156,7 +156,7 @@ public partial class GameServer
             }
             Grant(a, row);
         }
-        w.WriteByte(ok ? (byte)1 : (byte)0);
+        w.WriteBool(ok);
     }
 
     /// <summary>
@@ -166,7 +166,7 @@ public partial class GameServer
     {
         r.ReadByte(); // channel
         int product = r.ReadInt();
-        ShopRow row = mShop.Find(x => x.Id == product && x.MoneyType == 0);
+        ShopRow row = mShop.Find(x => x.Id == product && x.MoneyType == ShopMoneyType.Cash);
         int orderId = 0;
         if (row != null)
         {
@@ -204,6 +204,6 @@ public partial class GameServer
         {
             a.Money += 10;
         }
-        w.WriteByte(ok ? (byte)1 : (byte)0);
+        w.WriteBool(ok);
     }
 }

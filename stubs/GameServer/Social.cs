@@ -196,7 +196,7 @@ public partial class GameServer
     private void FindFriend(Account a, ByteStreamReader r, ByteStreamWriter w)
     {
         Account o = FindAccount(r.ReadInt());
-        w.WriteByte(o != null ? (byte)1 : (byte)0);
+        w.WriteBool(o != null);
         if (o != null)
         {
             WritePlayer(w, o);

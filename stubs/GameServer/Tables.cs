@@ -29,7 +29,7 @@ public partial class GameServer
     {
         public int Id;
         public int ItemId;
-        public int MoneyType; // 0 real money, 1 money, 2 points
+        public ShopMoneyType MoneyType;
         public int Price;
         public int PrizeId;
         public int PrizeAmount;
@@ -67,7 +67,7 @@ public partial class GameServer
         }
         foreach (string[] c in Rows(dir, "shop.xml"))
         {
-            mShop.Add(new ShopRow { Id = int.Parse(c[0]), ItemId = int.Parse(c[1]), MoneyType = int.Parse(c[2]), Price = int.Parse(c[3]), PrizeId = int.Parse(c[4]), PrizeAmount = int.Parse(c[5]) });
+            mShop.Add(new ShopRow { Id = int.Parse(c[0]), ItemId = int.Parse(c[1]), MoneyType = (ShopMoneyType)int.Parse(c[2]), Price = int.Parse(c[3]), PrizeId = int.Parse(c[4]), PrizeAmount = int.Parse(c[5]) });
         }
         foreach (string[] c in Rows(dir, "login_reward.xml"))
         {

@@ -67,14 +67,12 @@ public class SpringPanel : MonoBehaviour
         Transform t = transform;
         Vector3 before = t.localPosition;
         Vector3 after = mTarget;
-        float dx = mTarget.x - before.x;
-        float dy = mTarget.y - before.y;
-        float dz = mTarget.z - before.z;
-        bool arrived = dx * dx + dy * dy + dz * dz < 0.0001f || mStrength <= 0f;
+        Vector3 d = mTarget - before;
+        bool arrived = d.magnitude < 0.01f || mStrength <= 0f;
         if (!arrived)
         {
             float k = 1f - (float)System.Math.Exp(-mStrength * Time.deltaTime);
-            after = new Vector3(before.x + dx * k, before.y + dy * k, before.z + dz * k);
+            after = before + d * k;
         }
         t.localPosition = after;
 
@@ -151,9 +149,18 @@ public class UICenterOnChild : MonoBehaviour
 
         Transform t = DragPanel.panel.cachedTransform;
         Vector3 delta = t.InverseTransformPoint(mCenteredObject.transform.position) - t.InverseTransformPoint(centre);
-        if (DragPanel.scale.x == 0f) delta.x = 0f;
-        if (DragPanel.scale.y == 0f) delta.y = 0f;
-        if (DragPanel.scale.z == 0f) delta.z = 0f;
+        if (DragPanel.scale.x == 0f)
+        {
+            delta.x = 0f;
+        }
+        if (DragPanel.scale.y == 0f)
+        {
+            delta.y = 0f;
+        }
+        if (DragPanel.scale.z == 0f)
+        {
+            delta.z = 0f;
+        }
         SpringPanel.Begin(DragPanel.gameObject, t.localPosition - delta, springStrength).onFinished = UpdateCenteredObject;
     }
 
@@ -198,11 +205,7 @@ public class UICenterOnChild : MonoBehaviour
             {
                 continue;
             }
-            Vector3 p = child.position;
-            float dx = p.x - worldPos.x;
-            float dy = p.y - worldPos.y;
-            float dz = p.z - worldPos.z;
-            float d = dx * dx + dy * dy + dz * dz;
+            float d = (child.position - worldPos).magnitude;
             if (d < best)
             {
                 best = d;
@@ -214,20 +217,12 @@ public class UICenterOnChild : MonoBehaviour
 }
 
 /// <summary>
-/// Lays out its active children in hierarchy order: a row (x = i * cellWidth) or a column
-/// (y = -i * cellHeight). Setting repositionNow does it in the next Update.
+/// Lays out its active children in hierarchy order in a row (x = i * cellWidth). Setting repositionNow
+/// does it in the next Update.
 /// </summary>
 public class UIGrid : MonoBehaviour
 {
-    public enum Arrangement
-    {
-        Horizontal,
-        Vertical,
-    }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
     public float cellWidth = 200f;
-    public float cellHeight = 200f;
     public bool repositionNow;
 
     void Update()
@@ -251,16 +246,8 @@ public class UIGrid : MonoBehaviour
                 continue;
             }
             Vector3 pos = child.localPosition;
-            if (arrangement == Arrangement.Horizontal)
-            {
-                pos.x = cellWidth * index;
-                pos.y = 0f;
-            }
-            else
-            {
-                pos.x = 0f;
-                pos.y = -cellHeight * index;
-            }
+            pos.x = cellWidth * index;
+            pos.y = 0f;
             child.localPosition = pos;
             ++index;
         }

@@ -62,13 +62,11 @@ public class ActiveAnimation : MonoBehaviour
 }
 
 /// <summary>
-/// Plays target (or the first Animation on this object or its children) when the object is clicked or
-/// Play is called, and fires onFinished when it ends; with no animation it fires at once.
+/// Plays the first Animation on this object or its children when the object is clicked or Play is
+/// called, and fires onFinished when it ends; with no animation it fires at once.
 /// </summary>
 public class UIPlayAnimation : MonoBehaviour
 {
-    public Animation target;
-    public string clipName;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     void OnClick()
@@ -78,13 +76,13 @@ public class UIPlayAnimation : MonoBehaviour
 
     public void Play(bool forward)
     {
-        Animation anim = target != null ? target : GetComponentInChildren<Animation>();
+        Animation anim = GetComponentInChildren<Animation>();
         if (anim == null)
         {
             EventDelegate.Execute(onFinished);
             return;
         }
-        ActiveAnimation aa = ActiveAnimation.Play(anim, clipName, forward ? Direction.Forward : Direction.Reverse);
+        ActiveAnimation aa = ActiveAnimation.Play(anim, forward ? Direction.Forward : Direction.Reverse);
         EventDelegate.Add(aa.onFinished, OnAnimationFinished, true);
     }
 

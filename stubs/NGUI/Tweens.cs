@@ -103,16 +103,6 @@ public abstract class UITweener : MonoBehaviour
     }
 
     protected abstract void OnUpdate(float factor, bool isFinished);
-
-    internal static float Lerp(float from, float to, float factor)
-    {
-        return from + (to - from) * factor;
-    }
-
-    internal static Vector3 Lerp(Vector3 from, Vector3 to, float factor)
-    {
-        return new Vector3(Lerp(from.x, to.x, factor), Lerp(from.y, to.y, factor), Lerp(from.z, to.z, factor));
-    }
 }
 
 /// <summary>
@@ -125,7 +115,7 @@ public class TweenPosition : UITweener
 
     protected override void OnUpdate(float factor, bool isFinished)
     {
-        transform.localPosition = Lerp(from, to, factor);
+        transform.localPosition = Vector3.Lerp(from, to, factor);
     }
 }
 
@@ -147,7 +137,7 @@ public class TweenAlpha : UITweener
         }
         if (mWidget != null)
         {
-            mWidget.alpha = Lerp(from, to, factor);
+            mWidget.alpha = Mathf.Lerp(from, to, factor);
         }
     }
 }
@@ -162,7 +152,7 @@ public class TweenScale : UITweener
 
     protected override void OnUpdate(float factor, bool isFinished)
     {
-        transform.localScale = Lerp(from, to, factor);
+        transform.localScale = Vector3.Lerp(from, to, factor);
     }
 }
 
@@ -184,12 +174,7 @@ public class TweenColor : UITweener
         }
         if (mWidget != null)
         {
-            Color c = from;
-            c.r = Lerp(from.r, to.r, factor);
-            c.g = Lerp(from.g, to.g, factor);
-            c.b = Lerp(from.b, to.b, factor);
-            c.a = Lerp(from.a, to.a, factor);
-            mWidget.color = c;
+            mWidget.color = Color.Lerp(from, to, factor);
         }
     }
 }
@@ -204,7 +189,7 @@ public class TweenRotation : UITweener
 
     protected override void OnUpdate(float factor, bool isFinished)
     {
-        transform.localEulerAngles = Lerp(from, to, factor);
+        transform.localEulerAngles = Vector3.Lerp(from, to, factor);
     }
 }
 
@@ -220,8 +205,8 @@ public class TweenTransform : UITweener
     {
         if (from != null && to != null)
         {
-            transform.position = Lerp(from.position, to.position, factor);
-            transform.localScale = Lerp(from.localScale, to.localScale, factor);
+            transform.position = Vector3.Lerp(from.position, to.position, factor);
+            transform.localScale = Vector3.Lerp(from.localScale, to.localScale, factor);
         }
     }
 }

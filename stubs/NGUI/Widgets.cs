@@ -115,14 +115,7 @@ public class UISpriteAnimation : MonoBehaviour
     public string namePrefix
     {
         get { return mPrefix; }
-        set
-        {
-            if (mPrefix != value)
-            {
-                mPrefix = value;
-                mActive = true;
-            }
-        }
+        set { mPrefix = value; }
     }
 
     public bool isPlaying

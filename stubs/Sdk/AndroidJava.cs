@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public class AndroidJavaObject : IDisposable
     {
-        protected string mClassName;
+        private string mClassName;
 
         internal AndroidJavaObject(string className)
         {

@@ -173,7 +173,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; internal set; }
-		public static float time { get; internal set; }
 	}
 
 	// To the console; safe from the game's network thread.

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine): Component, Behaviour, MonoBehaviour and Coroutine.
-using System;
 using System.Collections;
 
 namespace UnityEngine
@@ -22,17 +21,11 @@ namespace UnityEngine
 		public string tag
 		{
 			get { return mGameObject.tag; }
-			set { mGameObject.tag = value; }
 		}
 
 		public T GetComponent<T>()
 		{
 			return mGameObject.GetComponent<T>();
-		}
-
-		public Component GetComponent(Type type)
-		{
-			return mGameObject.GetComponent(type);
 		}
 
 		public T GetComponentInChildren<T>()
@@ -58,11 +51,6 @@ namespace UnityEngine
 		public ParticleSystem particleSystem
 		{
 			get { return GetComponent<ParticleSystem>(); }
-		}
-
-		public Rigidbody rigidbody
-		{
-			get { return GetComponent<Rigidbody>(); }
 		}
 	}
 

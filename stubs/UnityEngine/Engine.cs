@@ -242,20 +242,11 @@ namespace UnityEngine
 
 		// ---- copies ----
 
-		// A deep copy of the object with its children and components; references to objects inside the copied
-		// hierarchy point to their copies. Fields copied as Unity serializes them (public or [SerializeField]).
+		// A deep copy of the game object with its children and components; references to objects inside the copied
+		// hierarchy point to their copies. Script fields copied as Unity serializes them (public ones).
 		internal static Object Clone(Object original)
 		{
-			GameObject go = original as GameObject;
-			Component comp = original as Component;
-			if (go == null && comp != null)
-				go = comp.mGameObject;
-			if (go == null)
-			{
-				Object o = original.ShallowCopy();
-				o.mName = original.mName + "(Clone)";
-				return o;
-			}
+			GameObject go = (GameObject)original;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			List<Component> made = new List<Component>();
 			GameObject copy = CopyTree(go, null, map, made);
@@ -269,7 +260,7 @@ namespace UnityEngine
 			}
 			foreach (Component n in copies)
 				Wake(n);
-			return comp != null ? map[comp] : copy;
+			return copy;
 		}
 
 		static GameObject CopyTree(GameObject src, Transform parent, Dictionary<Object, Object> map, List<Component> made)
@@ -312,7 +303,7 @@ namespace UnityEngine
 				bool engine = t.Namespace == "UnityEngine";
 				foreach (FieldInfo f in t.GetFields(Members))
 				{
-					if (!engine && (f.IsDefined(typeof(NonSerializedAttribute), false) || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false))))
+					if (!engine && !f.IsPublic)
 						continue;
 					if (Copyable(f.FieldType))
 						f.SetValue(to, Copy(f.GetValue(from), map));
@@ -326,9 +317,7 @@ namespace UnityEngine
 				return false;
 			if (t.IsArray)
 				return Copyable(t.GetElementType());
-			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
-				return Copyable(t.GetGenericArguments()[0]);
-			return t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || (t.IsClass && t.IsDefined(typeof(SerializableAttribute), false));
+			return t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t);
 		}
 
 		static object Copy(object v, Dictionary<Object, Object> map)
@@ -341,24 +330,11 @@ namespace UnityEngine
 				Object m;
 				return map.TryGetValue(o, out m) ? m : o;
 			}
-			Array a = v as Array;
-			if (a != null)
-			{
-				Array n = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
-				for (int i = 0; i < a.Length; i++)
-					n.SetValue(Copy(a.GetValue(i), map), i);
-				return n;
-			}
-			object r = Activator.CreateInstance(v.GetType(), true);
-			IList list = v as IList;
-			if (list != null)
-			{
-				foreach (object e in list)
-					((IList)r).Add(Copy(e, map));
-			}
-			else
-				CopyFields(v, r, map);
-			return r;
+			Array a = (Array)v;
+			Array n = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
+			for (int i = 0; i < a.Length; i++)
+				n.SetValue(Copy(a.GetValue(i), map), i);
+			return n;
 		}
 
 		// ---- coroutines and Invoke ----
@@ -436,7 +412,6 @@ namespace UnityEngine
 			sFrame++;
 			sTime += deltaTime;
 			Time.deltaTime = deltaTime;
-			Time.time = (float)sTime;
 			MonoBehaviour[] all = sBehaviours.ToArray();
 			foreach (MonoBehaviour b in all)
 			{
@@ -559,7 +534,6 @@ namespace UnityEngine
 			sFrame = 0;
 			sTime = 0;
 			Time.deltaTime = 0f;
-			Time.time = 0f;
 			Application.sLoadedLevel = 0;
 			Application.sQuitRequested = false;
 			Application.sPlatform = RuntimePlatform.LinuxPlayer;

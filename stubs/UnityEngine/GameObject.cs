@@ -69,22 +69,10 @@ namespace UnityEngine
 			return c;
 		}
 
-		// By class name, e.g. "Rigidbody": engine types first, then the loaded assemblies.
+		// By an engine class's name, e.g. "Rigidbody".
 		public Component AddComponent(string className)
 		{
-			Type t = Type.GetType("UnityEngine." + className);
-			foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				if (t != null)
-					break;
-				t = a.GetType(className);
-			}
-			if (t == null || !typeof(Component).IsAssignableFrom(t))
-			{
-				Debug.LogError("AddComponent: no component class named " + className);
-				return null;
-			}
-			return AddComponent(t);
+			return AddComponent(Type.GetType("UnityEngine." + className));
 		}
 
 		public T GetComponent<T>()

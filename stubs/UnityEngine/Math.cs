@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): Mathf, Random, vectors, Quaternion, colours and AnimationCurve.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -257,42 +256,12 @@ namespace UnityEngine
 		}
 	}
 
-	public struct Keyframe
-	{
-		public float time;
-		public float value;
-
-		public Keyframe(float time, float value)
-		{
-			this.time = time;
-			this.value = value;
-		}
-	}
-
-	// Linear between keys (no tangents); with no keys a curve gives back the time.
+	// No keys are set here (a scene would set them): a curve gives back the time.
 	public class AnimationCurve
 	{
-		readonly List<Keyframe> mKeys = new List<Keyframe>();
-
-		public AnimationCurve(params Keyframe[] keys)
-		{
-			mKeys.AddRange(keys);
-			mKeys.Sort((p, q) => p.time.CompareTo(q.time));
-		}
-
 		public float Evaluate(float time)
 		{
-			if (mKeys.Count == 0)
-				return time;
-			if (time <= mKeys[0].time)
-				return mKeys[0].value;
-			for (int i = 1; i < mKeys.Count; i++)
-			{
-				Keyframe p = mKeys[i - 1], q = mKeys[i];
-				if (time <= q.time)
-					return q.time <= p.time ? q.value : p.value + (q.value - p.value) * (time - p.time) / (q.time - p.time);
-			}
-			return mKeys[mKeys.Count - 1].value;
+			return time;
 		}
 	}
 }

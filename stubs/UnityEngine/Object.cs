@@ -64,11 +64,6 @@ namespace UnityEngine
 			return name + " (" + GetType().FullName + ")";
 		}
 
-		internal Object ShallowCopy()
-		{
-			return (Object)MemberwiseClone();
-		}
-
 		public static Object Instantiate(Object original)
 		{
 			return Engine.Clone(original);
@@ -114,11 +109,6 @@ namespace UnityEngine
 	{
 		RequireReceiver,
 		DontRequireReceiver
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute
-	{
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
