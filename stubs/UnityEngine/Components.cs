@@ -66,8 +66,7 @@ namespace UnityEngine
 
 		public bool Play(string animation)
 		{
-			mPlayFrame = Engine.sFrame;
-			return true;
+			return Play();
 		}
 
 		public void Stop()

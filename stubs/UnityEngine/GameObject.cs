@@ -61,8 +61,8 @@ namespace UnityEngine
 		{
 			foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				if (r.m_Type0 != null && (object)GetComponent(r.m_Type0) == null)
-					AddComponent(r.m_Type0);
+				if (r.mType != null && (object)GetComponent(r.mType) == null)
+					AddComponent(r.mType);
 			}
 			Component c = Engine.Create(this, componentType);
 			Engine.Wake(c);
@@ -140,7 +140,7 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
-			Engine.SendMessage(this, methodName, value);
+			SendMessage(methodName, value);
 		}
 
 		// Active objects only, whole scene, by name.

@@ -82,7 +82,7 @@ namespace UnityEngine
 
 		public static void DestroyObject(Object obj)
 		{
-			Engine.Destroy(obj, -1f);
+			Destroy(obj);
 		}
 
 		public static void DestroyImmediate(Object obj)
@@ -114,13 +114,8 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class RangeAttribute : Attribute
 	{
-		public readonly float min;
-		public readonly float max;
-
 		public RangeAttribute(float min, float max)
 		{
-			this.min = min;
-			this.max = max;
 		}
 	}
 
@@ -128,11 +123,11 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0;
+		internal Type mType;
 
 		public RequireComponent(Type requiredComponent)
 		{
-			m_Type0 = requiredComponent;
+			mType = requiredComponent;
 		}
 	}
 }
