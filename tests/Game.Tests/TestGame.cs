@@ -14,12 +14,14 @@ using Xunit;
 
 public static class TestGame
 {
-	public static readonly ServerSettings Settings = new ServerSettings();
+	public static readonly ServerSettings Settings;
 	public static GameServer Server;
 
+	// The data folder is set before the settings are made: they read ResDefine, whose paths read the folder once.
 	static TestGame()
 	{
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId));
+		Settings = new ServerSettings();
 	}
 
 	// A fresh install of the game: the engine ended and the data folder emptied, then level 0 as the Player builds
