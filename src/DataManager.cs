@@ -553,12 +553,11 @@ public class DataManager
             XmlNodeList xl = nodeList[i].ChildNodes;
             mMGBGColor[i].startPos = Utils.ParseString2Int(xl[0].InnerText);
 
-            // Colour is read as a six-digit hex "RRGGBB" with no '#'. Dividing by 256 rather than
-            // 255 makes FF map to about 0.996, not 1.0. A shorter string throws
-            // ArgumentOutOfRangeException.
-            float r=Utils.ParseString2Hex(xl[1].InnerText.Substring(0,2))/256f;
-            float g = Utils.ParseString2Hex(xl[1].InnerText.Substring(2, 2)) /256f;
-            float b = Utils.ParseString2Hex(xl[1].InnerText.Substring(4, 2)) / 256f;
+            // Colour is read as a six-digit hex "RRGGBB" with no '#', FF mapping to 1.0. A shorter
+            // string throws ArgumentOutOfRangeException.
+            float r=Utils.ParseString2Hex(xl[1].InnerText.Substring(0,2))/255f;
+            float g = Utils.ParseString2Hex(xl[1].InnerText.Substring(2, 2)) /255f;
+            float b = Utils.ParseString2Hex(xl[1].InnerText.Substring(4, 2)) / 255f;
 
             mMGBGColor[i].c = new Color(r, g, b);
 

@@ -736,6 +736,7 @@ public class GameRunTimeEnv : MonoBehaviour {
 				if(Application.loadedLevel == (int)LEVEL.LOTTERY)
 				{
 					SetNextLevel(LEVEL.MINIGAME);
+					mInitLotteryUI = false;
 				}
 				else
 				{

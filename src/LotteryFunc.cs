@@ -34,6 +34,9 @@ public class LotteryFunc : MonoBehaviour {
         mInstance.LotteryResultGO.SetActive(false);
         mInstance.LotteryResultGO.SetActive(true);
         int boxIndex = DataManager.Instance.SelectedBoxIndex;
+        // The tutorial draw is box 3's, as SendLotteryFunc asks for it.
+        if (GameRunTimeEnv.tutorialStep == TutorialStep.Lottery2Room)
+            boxIndex = 3;
         SItem item = DataManager.Instance.GetItemData(mItem.id);
 
         // Only one prize model is shown at a time; the previous one is removed.

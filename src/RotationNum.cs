@@ -133,8 +133,9 @@ public class RotationNum : MonoBehaviour {
     }
 
     /// <summary>
-    /// Returns false, and changes no digits, when num already equals the shown value. Otherwise
-    /// Update starts rolling toward num.
+    /// Returns false, and changes no digits, when num already equals the shown value. A lower num
+    /// returns false too and is shown by the next Update, not rolled to. Otherwise Update starts
+    /// rolling up toward num.
     /// </summary>
     public bool SetNumRorationEff(int num)
     {
@@ -146,6 +147,11 @@ public class RotationNum : MonoBehaviour {
 			return false;
 
         mDestNum = num;
+		if (num < mStepNum)
+		{
+			mStepNum = num;
+			return false;
+		}
 		int tempNum = mDestNum - mStepNum;
 		int tempLen = 0;
 		for (int i = 0; i < MaxLength; ++i)

@@ -133,6 +133,7 @@ public class UpdateMessageList : MonoBehaviour
 			if (datalist[i].id == id)
 			{
 				datalist.RemoveAt(i);
+				bChange = true;
 			}
 		}
 	}
@@ -140,5 +141,6 @@ public class UpdateMessageList : MonoBehaviour
 	public static void ClearItem()
 	{
 		datalist.Clear();
+		bChange = true;
 	}
 }

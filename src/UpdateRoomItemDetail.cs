@@ -55,7 +55,7 @@ public class UpdateRoomItemDetail : MonoBehaviour
 		
 		ItemName.text = ExternalTextManager.Instance.EGetStringByStr(TextForEmuType.Item, item.name);
 		ItemDesc.text = ExternalTextManager.Instance.EGetStringByStr(TextForEmuType.Item, item.desc);
-		// With no skills the fever label keeps its old text.
+		// With no skills the fever is 0.
 		if (itemState[itemStateIndex].skillId != null)
 		{
 			float	fever = 0.0f;
@@ -68,6 +68,10 @@ public class UpdateRoomItemDetail : MonoBehaviour
 			// give (5 + 3) * 20 = 160.
 			fever *= 20.0f;
 			ItemFever.text = "" + fever;
+		}
+		else
+		{
+			ItemFever.text = "0";
 		}
 		
 		for (int i = 0; i < ItemRare.childCount; ++i)

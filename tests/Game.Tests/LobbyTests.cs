@@ -378,6 +378,25 @@ public class LobbyTests
         Assert.Empty(a.Items);
     }
 
+    // The drawn fever rolls up to its new number; a number below the shown one ends the roll on it in the next frame.
+    [Fact]
+    public void ARollToALowerNumberEndsOnIt()
+    {
+        EngineHost.Quit();
+        GameObject fever = new GameObject("Fever");
+        RotationNum num = Levels.Child(fever, "Num", false).AddComponent<RotationNum>();
+        num.MaxLength = 8;
+        num.gameObject.SetActive(true);
+        num.SetNumDirectly(50);
+        int finished = 0;
+        num.onFinished = () => finished++;
+
+        num.SetNumRorationEff(20);
+        TestGame.Run(0.2f);
+        Assert.Equal(20, SocialTests.Shown(fever.transform, "Num"));
+        Assert.Equal(1, finished);
+    }
+
     // ---- the way in ----
 
     static GAME_STATE State

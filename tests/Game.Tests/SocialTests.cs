@@ -274,6 +274,11 @@ public class SocialTests
         Assert.True(TestGame.RunUntil(() => Top() == "Hello3001"), "moved up");
         Assert.True(hello.Read);
         Assert.False(UpdateMessageList.GetMessageData(3001).isNew);
+
+        // A message removed by its id leaves the shown list.
+        UpdateMessageList.RemoveMessageItem(3001);
+        EngineHost.Step(1f / 30f);
+        Assert.DoesNotContain("Hello3001", Titles());
     }
 
     // J30: an already read message sends nothing and moves up all the same.
@@ -464,7 +469,7 @@ public class SocialTests
     }
 
     // The number a RotationNum part of a row shows: its shown digit sprites ("<digit>_<set>"), ones first.
-    static int Shown(Component row, string part)
+    internal static int Shown(Component row, string part)
     {
         Transform t = Part(row, part);
         string s = string.Empty;
