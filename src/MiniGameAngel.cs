@@ -140,8 +140,13 @@ public class MiniGameAngel : MonoBehaviour
         }
         else
         {
-            // Outside Flying, everything is hidden and stopped; this requires the Angel, Arrow and
+            // Outside Flying, everything is hidden and stopped, and an attack cut short before its
+            // explosion starts over on the next Flying frame; this requires the Angel, Arrow and
             // Boom children to exist, otherwise it throws.
+            if (state < 3)
+            {
+                state = 0;
+            }
             AngelGO.SetActive(false);
             ArrowGO.SetActive(false);
             BoomGO.SetActive(false);

@@ -65,7 +65,9 @@ public class MiniGameEnergy : MonoBehaviour
 		// playing keeps going.
 		if (DataManager.Instance.HasSound) {
 			if (play) {
-				mAS.Play();
+				if (!mAS.isPlaying) {
+					mAS.Play();
+				}
 			} else {
 				mAS.Stop();
 			}

@@ -153,6 +153,13 @@ public class MiniGameTests
         Assert.Equal(flying.GetComponent<MiniGameItem>().Scroe, Data.levelScore);
         Assert.NotNull(Flying());
 
+        // Paused while an angel's arrow flies: after the count down the angels go on.
+        Assert.True(TestGame.RunUntil(() => GameObject.Find("Angel") == null && GameObject.Find("Arrow") != null), "arrow");
+        Assert.True(EngineHost.Click("PauseButton"));
+        EngineHost.Step(1f / 30f);
+        Under(Ui("Panel_Game_Pause"), "CountDown").SetActive(true);
+        Assert.True(TestGame.RunUntil(() => Data.State == GameState.Flying), "flying");
+
         // The angel knocks down the other; with none left the run goes to its result.
         Assert.True(TestGame.RunUntil(() => Data.State == GameState.Result), "result");
         Assert.Equal(scores[0] + scores[1], Data.levelScore);
