@@ -410,6 +410,7 @@ public class MiniGameItem : MonoBehaviour
 		if(flare) Destroy(flare);
 		Destroy(mGO, DestroyItemTime);
 		GameHook.PlayItemSoundEff(DestroySound);
+		mgd.AddResultGotItem(mGO.name);
 		mEff.SetActive(true);
 		mSprite.gameObject.SetActive(false);
 		if (mSpecialEff != null)

@@ -112,9 +112,8 @@ public abstract class MiniGameSkillBase
                 //永久生效
                 return;
             }
-            // Values at or below zero are ignored, so this setter cannot clear a timer back to
-            // DT_ZERO.
-            if (value.CompareTo(GameDefine.DT_ZERO) > 0)
+            // Values below zero are ignored; DT_ZERO clears the timer.
+            if (value.CompareTo(GameDefine.DT_ZERO) >= 0)
             {
                 mTimeRemain = value;
             }

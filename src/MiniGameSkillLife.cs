@@ -63,7 +63,6 @@ public class MiniGameSkillLife : MiniGameSkillBase
         // AddLife can push above 5; reaching the cap stops the timer.
         if (mLife >= 5)
         {
-            // The TimeRemain setter ignores zero, so this assignment leaves the timer unchanged.
             TimeRemain = GameDefine.DT_ZERO;
         }
     }

@@ -469,7 +469,7 @@ public class MiniGameSkillManager
     }
     public void AddProtectTime(float time, float paytime)
     {
-        // Times are in minutes; the setter ignores results at or below zero.
+        // Times are in minutes; the setter ignores results below zero.
         mProtectSkill.TimeRemain = mProtectSkill.TimeRemain.AddMinutes(time);
         mPayProtectSkill.TimeRemain = mPayProtectSkill.TimeRemain.AddMinutes(paytime);
     }

@@ -149,9 +149,9 @@ public class UpdateDOWNBgPic : MonoBehaviour
                     Vector3 v = mBGItemPicPool[lastItemID].transform.localPosition;
                     v.x = Random.Range(-GameDefine.CAMERA_HALF_WIDTH, GameDefine.CAMERA_HALF_WIDTH);
                     v.y = mBGItemPicPool[firstItemID].transform.localPosition.y + mBGItemScale[firstItemID] / 2 + scaleTemp / 2 + BG_ITEM_SPACE;
-                    // Refused if it would reach the starting height, so the column ends at the
-                    // surface when rising.
-                    if (v.y >= BG_ITEM_START_POSY)
+                    // Refused if its top edge would pass the starting height, so the column ends at
+                    // the surface when rising.
+                    if (v.y + scaleTemp / 2 > BG_ITEM_START_POSY)
                     {
                         isMax1 = true;
                     }

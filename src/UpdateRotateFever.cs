@@ -36,6 +36,7 @@ public class UpdateRotateFever : MonoBehaviour
 				mAs.clip = SoundEff;
 				mAs.loop = true;
 				mAs.Play();
+				mRorateNum.onFinished -= StopSound;
 				mRorateNum.onFinished += StopSound;
 			}
 		}
