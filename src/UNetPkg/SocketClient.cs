@@ -75,11 +75,11 @@ namespace UNetPkg
                 return false;
             }
 
-            mSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-            IPHostEntry hostEntry = Dns.GetHostEntry(mAddr);
-            IPEndPoint endp = new IPEndPoint(hostEntry.AddressList[0], mPort);
             try
             {
+                mSocket = new Socket(SocketType.Stream, ProtocolType.Tcp);
+                IPHostEntry hostEntry = Dns.GetHostEntry(mAddr);
+                IPEndPoint endp = new IPEndPoint(hostEntry.AddressList[0], mPort);
                 //Connect
                 mSocket.Connect(endp);
                 //外网不可达 掉线问题
@@ -106,7 +106,7 @@ namespace UNetPkg
                 return false;
             }
 
-            if (!mSocket.Connected)
+            if (!IsConnected)
             {
                 Close();
                 return false;
@@ -127,7 +127,7 @@ namespace UNetPkg
 
         public virtual bool Receive(ref byte[] data)
         {
-            if (!mSocket.Connected)
+            if (!IsConnected)
             {
                 ErrorOut("Server is disconnected when Receive");
                 Close();
@@ -160,6 +160,13 @@ namespace UNetPkg
 
                 return true;
             }
+            catch (SocketException e) when (e.SocketErrorCode == SocketError.TimedOut && resceiveBufferLen > 0)
+            {
+                // A peer that keeps the connection open ends its reply by sending nothing more in time.
+                data = new byte[resceiveBufferLen];
+                Array.Copy(bs.GetBuffer(), 0, data, 0, resceiveBufferLen);
+                return true;
+            }
             catch (Exception e)
             {
                 ErrorOut("" + e); 
@@ -176,7 +183,7 @@ namespace UNetPkg
 
         public virtual void Close()
         {
-            if (mSocket!=null && mSocket.Connected)
+            if (mSocket!=null)
             {
                 try
                 {
@@ -189,6 +196,7 @@ namespace UNetPkg
             mPort = -1;
             mSendTimeOut = 0;
             mReceiveTimeOut = 0;
+            bInit = false;
             mSocket = null;
             recBuff = null;
         }

@@ -1,5 +1,7 @@
 // Tests of the game's network layer (src/UNetPkg).
 using System;
+using System.Net;
+using System.Net.Sockets;
 using UNetPkg;
 using Xunit;
 
@@ -28,5 +30,47 @@ public class NetworkTests
         Assert.True(r.ReadBool());
         Assert.Equal(1.5, r.ReadDouble());
         Assert.Throws<IndexOutOfRangeException>(() => r.ReadByte());
+    }
+
+    // A socket client on a host that does not resolve, used after that failure, then set again to a local peer that
+    // keeps the connection open after its reply.
+    [Fact]
+    public void SocketClientFailsWithoutThrowingAndReadsAReplyOnAConnectionKeptOpen()
+    {
+        TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+        server.Start();
+        try
+        {
+            Client c = new Client("no-such-host.invalid:1");
+            byte[] data = new byte[0];
+            Assert.False(c.Connect());
+            Assert.False(c.Send(new byte[] { 1 }));
+            Assert.False(c.Receive(ref data));
+
+            c.SetAddress("127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port);
+            Assert.True(c.Connect());
+            using (Socket peer = server.AcceptSocket())
+            {
+                Assert.True(c.Send(new byte[] { 1, 2 }));
+                peer.Send(new byte[] { 3, 4, 5 });
+                Assert.True(c.Receive(ref data));
+                Assert.Equal(new byte[] { 3, 4, 5 }, data);
+            }
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    // Reaches Init, which a client that connects again after a failure calls with the address.
+    class Client : SocketClient
+    {
+        public Client(string address) : base(address, 1, 1) { }
+
+        public void SetAddress(string address)
+        {
+            Init(address, 1, 1);
+        }
     }
 }
