@@ -103,6 +103,13 @@ namespace UNetPkg
         public void Init(string address, bool useShortConnection, bool useHttp, bool usePost, bool useCompress, bool useEncrypt,
             NET_RETRY_FAIL_CALLBACK failCB)
         {
+            // The last thread ends first, so that its exit neither keeps sending nor clears what is set here.
+            Thread last = mNetThread;
+            if (last != null)
+            {
+                mExitThread = true;
+                last.Join();
+            }
             if (mNC == null)
             {
                 mNC = new NetClient(address, useShortConnection, useHttp, usePost, useCompress, useEncrypt);
@@ -241,6 +248,7 @@ namespace UNetPkg
                                     {
                                         mWaitParseQueue.Enqueue(request);
                                     }
+                                    msgbuf.Dispose();
                                     break;
                                 }
                                 else

@@ -2,6 +2,8 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
 using UNetPkg;
 using Xunit;
 
@@ -61,6 +63,24 @@ public class NetworkTests
         {
             server.Stop();
         }
+    }
+
+    // The quit stops the network thread and a new Init follows at once; RestartGame's InitNet calls Init again with
+    // no Stop. Each leaves one send thread, and the game is still answered.
+    [Fact]
+    public void InitAfterStopOrAgainLeavesOneSendThread()
+    {
+        TestGame.Login();
+        NetThread net = NetThread.Instance;
+        FieldInfo worker = typeof(NetThread).GetField("mNetThread", BindingFlags.NonPublic | BindingFlags.Instance);
+        Thread first = (Thread)worker.GetValue(net);
+        net.Stop();
+        net.Init(GameDefine.NET_ADDRESS, true, true, true, false, false, NetWaitingUI.Instance.NetRetryFail);
+        Assert.False(first.IsAlive);
+        Thread second = (Thread)worker.GetValue(net);
+        net.Init(GameDefine.NET_ADDRESS, true, true, true, false, false, NetWaitingUI.Instance.NetRetryFail);
+        Assert.False(second.IsAlive);
+        TestGame.Settle();
     }
 
     // Reaches Init, which a client that connects again after a failure calls with the address.
