@@ -17,7 +17,7 @@ public class Zip
 
         if (zipFilePath == string.Empty)
         {
-            if (dirPath.EndsWith("//"))
+            if (dirPath.EndsWith("/"))
             {
                 dirPath = dirPath.Substring(0, dirPath.Length - 1);
             }

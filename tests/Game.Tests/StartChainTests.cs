@@ -44,4 +44,24 @@ public class StartChainTests
         Assert.Equal(TutorialStep.Start, GameRunTimeEnv.tutorialStep);
         Assert.Equal(5, MiniGameSkillManager.Instance.Life);
     }
+
+    // A folder named with a trailing slash and no zip path given: the zip goes beside the folder, named after it.
+    [Fact]
+    public void ZipOfAFolderGoesBesideIt()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "zip-test-" + System.Environment.ProcessId);
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(Path.Combine(dir, "item.xml"), "<items/>");
+        try
+        {
+            Assert.True(Zip.ZipFile(dir + "/", string.Empty));
+            Assert.True(File.Exists(dir + ".zip"));
+            Assert.False(File.Exists(Path.Combine(dir, ".zip")));
+        }
+        finally
+        {
+            Directory.Delete(dir, true);
+            File.Delete(dir + ".zip");
+        }
+    }
 }
