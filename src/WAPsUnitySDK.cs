@@ -160,7 +160,11 @@ public class WapsUnitySDK
 
     public static bool getOfferWallSwitch()
     {
-        return _getOfferWallSwitch();
+        if (Application.platform != RuntimePlatform.OSXEditor)
+        {
+            return _getOfferWallSwitch();
+        }
+        return false;
     }
     [DllImport("__Internal")]
     private static extern bool _getOfferWallSwitch();  
