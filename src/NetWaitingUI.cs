@@ -162,16 +162,16 @@ public class NetWaitingUI : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Sends first and then shows the wait panel; because the panel is applied in Update, a reply
-	/// that arrives and calls EndWait during SendDelegate is overridden by this Wait state.
+	/// Shows the wait panel and then sends, so a reply that arrives and calls EndWait during
+	/// SendDelegate hides it again.
 	/// </summary>
 	public void RetryButton()
 	{
 		Debug.Log("---------RetryButton---------");
 		if (SendDelegate != null)
 		{
-			SendDelegate();
 			DisplayStep(DisplayType.Wait);
+			SendDelegate();
 		}
 	}
 

@@ -54,6 +54,7 @@ public class OfferWallManager : MonoBehaviour
 	
 	void Awake()
     {
+		_Instance = this;
 	}
 	
 	// Use this for initialization
