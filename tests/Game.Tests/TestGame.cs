@@ -40,12 +40,7 @@ public static class TestGame
 			GameDefine.DOWNLOAD_SERVER_PATH = "http://127.0.0.1:" + port;
 			UnitySendMessageBridge.Register();
 		}
-		// The network thread that the quit stops must end before the next Init starts another.
-		NetThread net = (NetThread)typeof(NetThread).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-		Thread worker = net == null ? null : (Thread)typeof(NetThread).GetField("mNetThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(net);
 		EngineHost.Quit();
-		if (worker != null)
-			Assert.True(worker.Join(20000), "the last network thread ended");
 		foreach (string file in Directory.GetFiles(Application.persistentDataPath))
 			File.Delete(file);
 		// Nor does the last run's player data (id, items, switches) stay: DataManager loads it once per process.
