@@ -294,7 +294,7 @@ public class GameRunTimeEnv : MonoBehaviour {
 			// Otherwise login starts behind the wait UI.
 			if(DataManager.NeedPassCode && (data.id == 0) )
 			{
-				PassCodeUI.Instacne.Display();
+				PassCodeUI.Instance.Display();
 			}
 			else
 			{

@@ -13,11 +13,11 @@ public class GiftCodeUI : MonoBehaviour {
 	/// <summary>
 	/// Static handle set on wake; the last instance to wake wins.
 	/// </summary>
-	public static GiftCodeUI Instacne = null;
+	public static GiftCodeUI Instance = null;
 	
 	void Awake()
 	{
-		Instacne = this;
+		Instance = this;
 	}//Awake
 
 	void OnEnable () {

@@ -6,7 +6,7 @@ using UNetPkg;
 /// the waiting dialog.
 /// </summary>
 public class PassCodeUI : MonoBehaviour {
-	public static PassCodeUI Instacne = null;
+	public static PassCodeUI Instance = null;
 	public UIInput InputBox;
 	
 	private GameObject mChild;
@@ -15,7 +15,7 @@ public class PassCodeUI : MonoBehaviour {
 	void Awake()
 	{
 		mChild = transform.GetChild(0).gameObject;
-		Instacne = this;
+		Instance = this;
 	}
 
 	public void Display()

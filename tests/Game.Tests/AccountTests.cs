@@ -16,8 +16,8 @@ public class AccountTests
         GameObject panel = PassCodePanel("2046");
         try
         {
-            PassCodeUI.Instacne.InputBox.label.text = "20|46";
-            PassCodeUI.Instacne.VerifyPassCode();
+            PassCodeUI.Instance.InputBox.label.text = "20|46";
+            PassCodeUI.Instance.VerifyPassCode();
             Assert.True(TestGame.RunUntil(() => DisplaySplashButton.Instance.gameObject.activeSelf), "splash button");
             Assert.False(panel.activeSelf);
             Assert.NotNull(TestGame.Server.FindAccount(NetThread.Instance.UID));
@@ -34,8 +34,8 @@ public class AccountTests
         GameObject panel = PassCodePanel("2046");
         try
         {
-            PassCodeUI.Instacne.InputBox.label.text = "1234|";
-            PassCodeUI.Instacne.VerifyPassCode();
+            PassCodeUI.Instance.InputBox.label.text = "1234|";
+            PassCodeUI.Instance.VerifyPassCode();
             Assert.True(TestGame.RunUntil(() => NetWaitingUI.Instance.WaitGO.activeSelf), "sent");
             TestGame.Settle();
             Assert.False(NetWaitingUI.Instance.WaitGO.activeSelf); // the refusal ended the wait
@@ -287,7 +287,7 @@ public class AccountTests
     {
         TestGame.Settings.PassCode = code;
         TestGame.Boot();
-        GameObject panel = PassCodeUI.Instacne.transform.GetChild(0).gameObject;
+        GameObject panel = PassCodeUI.Instance.transform.GetChild(0).gameObject;
         Assert.True(TestGame.RunUntil(() => panel.activeSelf), "pass code panel");
         return panel;
     }
