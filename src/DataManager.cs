@@ -903,7 +903,7 @@ public class DataManager
         return this.FriendRankGameScoreList;
     }
 
-    public void RemoveFromeFriendRankGameScoreList(RankGameScore data)
+    public void RemoveFromFriendRankGameScoreList(RankGameScore data)
     {
         if (this.FriendRankGameScoreList.Contains(data))
         {

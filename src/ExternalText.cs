@@ -43,7 +43,7 @@ public class ExternalText
     {
         mStringIndex = new List<StringIndex>();
     }
-    public void DestoryText()
+    public void DestroyText()
     {
         mStringIndex.Clear();
         mStringIndex = null;

@@ -53,14 +53,14 @@ public class ExternalTextManager
 		{
 			// Sets stay in the list after being freed, with their row list gone, so later lookups
 			// on them throw.
-			allTextSet[i].DestoryText();
+			allTextSet[i].DestroyText();
 		}
 	}
 	private void FreeTextSet(int index)
 	{
 		if(index < allTextSet.Count)
 		{
-			allTextSet[index].DestoryText();
+			allTextSet[index].DestroyText();
 		}
 	}
 	

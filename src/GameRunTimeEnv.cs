@@ -50,7 +50,7 @@ public class GameRunTimeEnv : MonoBehaviour {
 		}
 		// DontDestroyOnLoad keeps the controller alive across scene loads. A copy that arrives
 		// with a reloaded scene is destroyed instead.
-		if( KeepSingleIntanceInScene() )
+		if( KeepSingleInstanceInScene() )
 			GameObject.DontDestroyOnLoad(this.gameObject);
     }
 
@@ -367,7 +367,7 @@ public class GameRunTimeEnv : MonoBehaviour {
     /// GameRunTimeEnv must is single instance in Scene
     /// </summary>
     /// <returns>true=OK, false=Need delete this instance</returns>
-    bool KeepSingleIntanceInScene()
+    bool KeepSingleInstanceInScene()
     {
         // Relies on the GameController tag. With more than one tagged object, only this one is
         // destroyed, so a newcomer removes itself. The first instance keeps running because Awake

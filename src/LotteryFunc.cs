@@ -60,7 +60,7 @@ public class LotteryFunc : MonoBehaviour {
                 tempRealItem.SetActive(true);
 
                 LotteryRareAnimation.SetDisplayRare(item.isRare);
-                LotteryRareSound.SetLooteryRareSound(item.isRare);
+                LotteryRareSound.SetLotteryRareSound(item.isRare);
 
                 if(GameRunTimeEnv.tutorialStep == TutorialStep.Lottery2Room)
                 {

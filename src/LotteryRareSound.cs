@@ -52,7 +52,7 @@ public class LotteryRareSound : MonoBehaviour {
         mAS.Stop();
     }
 
-    public static void SetLooteryRareSound(bool useRare)
+    public static void SetLotteryRareSound(bool useRare)
     {
         UseRareAudio = useRare;
     }
