@@ -49,7 +49,7 @@ public struct RankGameScore
     /// </summary>
     public static int Compare(RankGameScore data1,RankGameScore data2)
     {
-        return (int)data1.rank - data2.rank;
+        return data1.rank - data2.rank;
         
     }
 }
@@ -89,8 +89,8 @@ public struct FriendMessage:IComparable
     /// </summary>
     public int CompareTo(object x)
     {
-        FriendMessage FM = (FriendMessage)x;
-        return id-FM.id;
+        FriendMessage other = (FriendMessage)x;
+        return id-other.id;
     }
 }
 
@@ -692,8 +692,8 @@ public class DataManager
         // Runs after itemsState is rebuilt; its own use of that data is not shown here.
         MiniGameData.InitSkill();
         // Music and sound default to on when nothing has been saved.
-        this.mHasMusic = PlayerPrefs.GetInt(LocalRecordDefine.MusicOn, 1) == 1 ? true:false;
-        this.mHasSound = PlayerPrefs.GetInt(LocalRecordDefine.SoundOn, 1) == 1 ? true : false;
+        this.mHasMusic = PlayerPrefs.GetInt(LocalRecordDefine.MusicOn, 1) == 1;
+        this.mHasSound = PlayerPrefs.GetInt(LocalRecordDefine.SoundOn, 1) == 1;
     }
     #endregion
 
@@ -712,11 +712,10 @@ public class DataManager
     }
 
     /// <summary>
-    /// Searches by the item's id field despite the parameter name. An unknown id returns a default
-    /// SItem with id 0 and null arrays, not an error. Before init it only logs, then the loop
-    /// throws on the null array.
+    /// Searches by the item's id field. An unknown id returns a default SItem with id 0 and null
+    /// arrays, not an error. Before init it only logs, then the loop throws on the null array.
     /// </summary>
-    public SItem GetItemData(int itemindex)
+    public SItem GetItemData(int itemID)
     {
         if (!isInit)
         {
@@ -725,16 +724,15 @@ public class DataManager
 
         for (int i = 0; i < mBasicItemData.Length; i++)
         {
-            if (mBasicItemData[i].id == itemindex)
+            if (mBasicItemData[i].id == itemID)
             {
                 return mBasicItemData[i];
             }
         }
-        SItem ret = new SItem();
-        return ret;
+        return new SItem();
     }
 
-    public SGameItem GetMGItemData(int itemindex)
+    public SGameItem GetMGItemData(int itemID)
     {
         if (!isInit)
         {
@@ -743,13 +741,12 @@ public class DataManager
 
         for (int i = 0; i < mMGItemData.Length; i++)
         {
-            if (mMGItemData[i].id == itemindex)
+            if (mMGItemData[i].id == itemID)
             {
                 return mMGItemData[i];
             }
         }
-        SGameItem ret = new SGameItem();
-        return ret;
+        return new SGameItem();
     }
 
     public SGameScene[] MGSceneData
@@ -1033,7 +1030,7 @@ public class DataManager
             Debug.Log("SetMusic =" + mHasMusic);
             if (value)
             {
-                PlayBGM.Play(0);
+                PlayBGM.Play((int)MUSIC.LOBBY);
             }
             else
             {
