@@ -62,8 +62,8 @@ public class GameHook : MonoBehaviour
     Vector3 mLastAcc = Vector3.zero; 
     int mSubState = 0;
 
-    UISpriteAnimation uisa;
-    Transform uisaTrans;
+    UISpriteAnimation mHeadAnim;
+    Transform mHeadTrans;
     
     Camera myCam;
     
@@ -92,9 +92,9 @@ public class GameHook : MonoBehaviour
         mHurt = mHead.GetComponent<TweenColor>();
         mHurt.enabled = false;
         
-        uisaTrans = mHead.transform;
-        uisa = uisaTrans.GetChild(0).GetComponent<UISpriteAnimation>();
-        uisa.enabled = false;
+        mHeadTrans = mHead.transform;
+        mHeadAnim = mHeadTrans.GetChild(0).GetComponent<UISpriteAnimation>();
+        mHeadAnim.enabled = false;
         
         myCam = GameObject.Find("GameCamera").GetComponent<Camera>();
         // Only the latest started instance receives the static Reset and PlayHurt calls.
@@ -108,7 +108,7 @@ public class GameHook : MonoBehaviour
             if (mSubState == 0)
             {
                 mHeadSprite.enabled = false;
-                SetElfSprite(0);
+                SetElfSprite((int)elf_sprite_state.Stand);
                 mHeadSprite.alpha = 1;
                 mHeadCol.enabled = false;
                 mLine.SetActive(true);
@@ -155,7 +155,7 @@ public class GameHook : MonoBehaviour
             // and the collider is resized to the diving sprite.
             if (mSubState == 1)
             {
-                SetElfSprite(3);
+                SetElfSprite((int)elf_sprite_state.Diving);
                 mHeadCol.enabled = true;
                 mHeadCol.center = new Vector3(0.0f, 0.0f, 0.0f);
                 mHeadCol.size = new Vector3(mHeadSprite.width, mHeadSprite.height, 50.0f);
@@ -168,7 +168,7 @@ public class GameHook : MonoBehaviour
                 // This only runs after the turn animation in Diving2Rising has left subState at 6.
                 if (mSubState == 6)
                 {
-                    SetElfSprite(4);
+                    SetElfSprite((int)elf_sprite_state.Rising);
                     mHeadCol.center = new Vector3(0.0f, 0.0f, 0.0f);
                     mHeadCol.size = new Vector3(mHeadSprite.width, mHeadSprite.height, 50.0f);
 
@@ -202,26 +202,26 @@ public class GameHook : MonoBehaviour
                 // finishes the flag is cleared and the scale is restored to 2.
                 if (mgd.PlayHookAnim)
                 {
-                    if (!uisa.enabled)
+                    if (!mHeadAnim.enabled)
                     {
-                        uisa.enabled = true;
-                        uisa.namePrefix = elf_sprite_nameprefix[ElfLV];
-                        uisa.Reset();
-                        uisaTrans.localScale = new Vector3(2.3f, 2.3f, 1);
+                        mHeadAnim.enabled = true;
+                        mHeadAnim.namePrefix = elf_sprite_nameprefix[ElfLV];
+                        mHeadAnim.Reset();
+                        mHeadTrans.localScale = new Vector3(2.3f, 2.3f, 1);
                     }
                     
-                    if (!uisa.isPlaying)
+                    if (!mHeadAnim.isPlaying)
                     {
                         mgd.PlayHookAnim = false;
-                        uisa.enabled = false;
-                        SetElfSprite(4);
-                        uisaTrans.localScale = new Vector3(2f, 2f, 1);
+                        mHeadAnim.enabled = false;
+                        SetElfSprite((int)elf_sprite_state.Rising);
+                        mHeadTrans.localScale = new Vector3(2f, 2f, 1);
                     }
                 }
                 else
                 {
-                    uisa.enabled = false;
-                    uisaTrans.localScale = new Vector3(2f, 2f, 1);
+                    mHeadAnim.enabled = false;
+                    mHeadTrans.localScale = new Vector3(2f, 2f, 1);
                 }
             }
             else
@@ -279,7 +279,7 @@ public class GameHook : MonoBehaviour
                     {
                         mSubState = 5;
 					
-                        SetElfSprite(4);
+                        SetElfSprite((int)elf_sprite_state.Rising);
                         // The head snaps to 90 here, so phase 5 rotates down to 0 without
                         // repeating the first half-turn.
                         mHead.transform.localEulerAngles = new Vector3(0, 0, 90);
@@ -450,7 +450,7 @@ public class GameHook : MonoBehaviour
     void reset()
     {
         mHeadSprite.enabled = false;
-        SetElfSprite(0);
+        SetElfSprite((int)elf_sprite_state.Stand);
         mHeadCol.enabled = false;
         mLine.SetActive(false);
 		mTrans.localPosition = StartPos;
