@@ -41,7 +41,7 @@ public class GameRunTimeEnv : MonoBehaviour {
 			mInstance = this;
 
 			// A negative sleep timeout keeps the screen from dimming while the game runs.
-			Screen.sleepTimeout = (int)(-1.0f);
+			Screen.sleepTimeout = -1;
 
 			GameObject go = GameObject.Find("ChangeScene");
 			if(go) mChangeUITween = go.GetComponent<PlayChangeSceneTween>();
