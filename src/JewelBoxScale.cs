@@ -249,10 +249,9 @@ public class JewelBoxScale : MonoBehaviour {
 			{
 				float min_X = MOVE_RANGE_LIMIT_LEFT;
 				float max_X = MOVE_RANGE_LIMIT_RIGHT;
-				// Despite their names, max_Y holds the lower bound of -1400 and min_Y the upper
-				// bound of 1400.
-				float max_Y = MOVE_RANGE_LIMIT_UP;
-				float min_Y = MOVE_RANGE_LIMIT_DOWN;
+				// min_Y holds the lower bound of -1400 and max_Y the upper bound of 1400.
+				float min_Y = MOVE_RANGE_LIMIT_UP;
+				float max_Y = MOVE_RANGE_LIMIT_DOWN;
 				
 				//centerX、centerY 表示除去后的屏幕大小 的一半
 				float centerX = CAM_RECT_W / ( 2 * CamScaleBase * ScaleFactor );
@@ -275,13 +274,13 @@ public class JewelBoxScale : MonoBehaviour {
 				{
 					temp.x = max_X - centerX;
 				}
-				if ( temp.y < max_Y + centerY )
+				if ( temp.y < min_Y + centerY )
 				{
-					temp.y = max_Y + centerY;
+					temp.y = min_Y + centerY;
 				}
-				else if ( temp.y > min_Y - centerY )
+				else if ( temp.y > max_Y - centerY )
 				{
-					temp.y = min_Y - centerY;
+					temp.y = max_Y - centerY;
 				}
 				
 				ScaleGOs[i].transform.GetChild(0).localPosition = temp;
