@@ -8,12 +8,12 @@ public class ExitHouse : MonoBehaviour
 {
     void OnClick()
     {
-        PlayerGameData ooData = DataManager.Instance.GetRoomInfoNow();
+        PlayerGameData roomData = DataManager.Instance.GetRoomInfoNow();
 
         // In the player's own room the click does nothing.
-        if (!ooData.isMine)
+        if (!roomData.isMine)
         {
-            IAccount.ExitFriendHouse(ooData.id, IAccountHandler.ExitFriendHouseHandler);
+            IAccount.ExitFriendHouse(roomData.id, IAccountHandler.ExitFriendHouseHandler);
         }
     }
 }
