@@ -24,11 +24,11 @@ public class BlackMask : MonoBehaviour {
     /// </summary>
     public static void SetPos(Vector3 pos)
     {
-        Vector3 VectorInt = Vector3.zero;
-        VectorInt.x = Mathf.RoundToInt(pos.x);
-        VectorInt.y = Mathf.RoundToInt(pos.y);
-        VectorInt.z = Mathf.RoundToInt(pos.z);
-        mInstance.setPos(VectorInt);
+        Vector3 roundedPos = Vector3.zero;
+        roundedPos.x = Mathf.RoundToInt(pos.x);
+        roundedPos.y = Mathf.RoundToInt(pos.y);
+        roundedPos.z = Mathf.RoundToInt(pos.z);
+        mInstance.setPos(roundedPos);
     }
 
     public void setPos(Vector3 pos)
@@ -40,17 +40,17 @@ public class BlackMask : MonoBehaviour {
         centerGO.width = width;
         centerGO.height = height;
 
-        Vector3 mPos = leftGO.transform.localPosition;
+        Vector3 sidePos = leftGO.transform.localPosition;
         // The side panels are children of the moved root, so their y is negated to stay put on
         // screen.
-        mPos.y = -pos.y;
-        leftGO.transform.localPosition = mPos;
+        sidePos.y = -pos.y;
+        leftGO.transform.localPosition = sidePos;
         // Example: with a half width of 480 and x = 100, this gives 480 + 100 − 150 = 430.
         leftGO.width = Mathf.CeilToInt(GameDefine.CAMERA_HALF_WIDTH + pos.x - width / 2);
         
-        mPos = rightGO.transform.localPosition;
-        mPos.y = -pos.y;
-        rightGO.transform.localPosition = mPos;
+        sidePos = rightGO.transform.localPosition;
+        sidePos.y = -pos.y;
+        rightGO.transform.localPosition = sidePos;
         rightGO.width = Mathf.CeilToInt(GameDefine.CAMERA_HALF_WIDTH - (pos.x + width / 2));
 
         upGO.width = width;
