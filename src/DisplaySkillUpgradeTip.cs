@@ -22,16 +22,15 @@ public class DisplaySkillUpgradeTip : MonoBehaviour
 
         for (int i = 0; i < MiniGameSkillManager.Skill_Upgrade_Count; i++ )
         {
-            int sserverID = MiniGameSkillManager.ServerSkillType[i];
-            int slevel = MiniGameSkillManager.Instance.GetSkillLV(i);
-            if(slevel < 7)
+            int serverID = MiniGameSkillManager.ServerSkillType[i];
+            int level = MiniGameSkillManager.Instance.GetSkillLV(i);
+            if(level < 7)
             {
-                int sId = DataManager.Instance.GetSkillID(sserverID, slevel);
+                int skillID = DataManager.Instance.GetSkillID(serverID, level);
                 // The next level's cost is read at id+1, as in DisplayCostSkillPoint.
-                SKill sSkill = DataManager.Instance.GetSkillData(sId + 1);
-                int sCpoint = sSkill.upgrade_consume_fever;
+                SKill nextSkill = DataManager.Instance.GetSkillData(skillID + 1);
                 
-                if (points >= sCpoint)
+                if (points >= nextSkill.upgrade_consume_fever)
                 {
                     setVisible = true;
                     break;   
