@@ -66,30 +66,20 @@ public class ExternalTextManager
 	
     public string EGetStringByStr(int setID,string key)
     {
-        string _name = string.Empty;
-
         // Each set keeps its own language, so sets may answer in different languages.
         int _language = allTextSet[setID].GetCurrentLanguage();
 
-        _name = allTextSet[setID].SearchString(key, _language);
-
-
-
-        return _name;
+        return allTextSet[setID].SearchString(key, _language);
     }
     public string GetString(int setID, int key)
     {
-        string _name = string.Empty;
-
         // The key is a row position, not a text key, and follows the set's current language.
-        _name = allTextSet[setID].GetStringByArrayIndex(key);
-
-        return _name;
+        return allTextSet[setID].GetStringByArrayIndex(key);
     }
 	
 	private void SetLanguage(int language)
 	{
-		for(int i=0;i<(int)allTextSet.Count;i++)
+		for(int i=0;i<allTextSet.Count;i++)
 		{
 			allTextSet[i].SetCurrentLanguage(language);
 		}
