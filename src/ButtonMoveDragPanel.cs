@@ -41,11 +41,10 @@ public class ButtonMoveDragPanel :MonoBehaviour
         DragCenterScript.Recenter();
 
         //the next or previous that you want to go
-        GameObject tempCtrlobj = DragCenterScript.centeredObject;
         GameObject go = null;
         // This returns -1 when nothing is centred. Going forward then starts at child 0, and going
         // back finds nothing.
-        int index = mDragGO.IndexOf(tempCtrlobj);
+        int index = mDragGO.IndexOf(DragCenterScript.centeredObject);
 
         if(this.MoveToNext)
         {
