@@ -24,15 +24,15 @@ public class DisplayCostSkillPoint : MonoBehaviour
     /// </summary>
     public static void UpdateCostPoint()
     {
-        int skillID = mInstance.UpdateUpgradeUIScript.GetSelectID();
-        int serID = MiniGameSkillManager.ServerSkillType[skillID];
-        int lv = MiniGameSkillManager.Instance.GetSkillLV(skillID);
+        int selectID = mInstance.UpdateUpgradeUIScript.GetSelectID();
+        int serverID = MiniGameSkillManager.ServerSkillType[selectID];
+        int lv = MiniGameSkillManager.Instance.GetSkillLV(selectID);
         // Level 7 is treated as the maximum. Below it, the next level's row is read, at id+1,
         // which assumes consecutive ids per level.
         if(lv < 7)
         {
-            int id = DataManager.Instance.GetSkillID(serID, lv);
-            SKill skill = DataManager.Instance.GetSkillData(id+1);
+            int skillID = DataManager.Instance.GetSkillID(serverID, lv);
+            SKill skill = DataManager.Instance.GetSkillData(skillID+1);
             PlayerGameData pgd = DataManager.Instance.GetMyGameData();
             // Fever converts to points by integer division, so any remainder is not spendable.
             int points = pgd.feverRemain / GameDefine.Fever2SkillPoint;
