@@ -187,20 +187,20 @@ public class LotteryFunc : MonoBehaviour {
                 userdata.itemsState[c].skillValue = mItem.skillValue;
 
 
-                float fTemp = 0;
+                float prizeFever = 0;
                 for (int cc = 0; cc < mItem.skillId.Length; cc++)
                 {
                     // Fever per skill is the factor times 10 plus its level, and the sum is then
                     // multiplied by 20. A factor of 1 at level 2 gives (10+2)*20 = 240. Skill ids
                     // start at 1, hence the -1.
-                    fTemp += GameDefine.ITEM_FEVER_LV_FACTOR[mItem.skillId[cc] - 1] * 10f;
-                    fTemp += mItem.skilllv[cc];
+                    prizeFever += GameDefine.ITEM_FEVER_LV_FACTOR[mItem.skillId[cc] - 1] * 10f;
+                    prizeFever += mItem.skilllv[cc];
                 }
                 
-                fTemp *= 20f;
+                prizeFever *= 20f;
                 // Fractions are truncated, and fever and feverRemain get the same amount.
-                userdata.fever += (int)fTemp;
-                userdata.feverRemain += (int)fTemp;
+                userdata.fever += (int)prizeFever;
+                userdata.feverRemain += (int)prizeFever;
                 break;
             }
         }
