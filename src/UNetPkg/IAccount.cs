@@ -106,7 +106,7 @@ namespace UNetPkg
 		}
 
 		// 玩家上传自己的分数
-		public static void UploadHighScore(int score, int rivieMoney, int gem, int flag, NET_FINISH_CALL_BACK_HANDLER _callbackHandler)
+		public static void UploadHighScore(int score, int reviveMoney, int gem, int flag, NET_FINISH_CALL_BACK_HANDLER _callbackHandler)
 		{
 			byte[] message = null;
 			ByteStreamWriter buffer = new ByteStreamWriter();
@@ -116,8 +116,8 @@ namespace UNetPkg
 			buffer.WriteInt(MSG_ID);
 			// 写入请求参数
 			buffer.WriteInt(score);
-			buffer.WriteInt(rivieMoney);
-			// Four ints in this order: score, rivieMoney, gem, flag.
+			buffer.WriteInt(reviveMoney);
+			// Four ints in this order: score, reviveMoney, gem, flag.
 			buffer.WriteInt(gem);
 			buffer.WriteInt(flag);
 			
