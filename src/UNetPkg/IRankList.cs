@@ -25,12 +25,10 @@ namespace UNetPkg
 			message = buffer.GetBuffer();
 			buffer.Dispose();
 
-			// The processor name is spelled "Scroe"; any rename has to change both the declaration
-			// and this reference.
-			NetMessage netMessage = new NetMessage(message, _GetWorldScroeRankList_Processor, _callbackHandler);
+			NetMessage netMessage = new NetMessage(message, _GetWorldScoreRankList_Processor, _callbackHandler);
 			NetThread.Instance.AddRequest(netMessage);
 		}
-		public static void _GetWorldScroeRankList_Processor(int code, byte[] result, NET_FINISH_CALL_BACK_HANDLER _callback)
+		public static void _GetWorldScoreRankList_Processor(int code, byte[] result, NET_FINISH_CALL_BACK_HANDLER _callback)
 		{
 			if (code != 20000) return;
 			_callback(result);
@@ -71,10 +69,10 @@ namespace UNetPkg
 			message = buffer.GetBuffer();
 			buffer.Dispose();
 			
-			NetMessage netMessage = new NetMessage(message, _GetFriendScroeRankList_Processor, _callbackHandler);
+			NetMessage netMessage = new NetMessage(message, _GetFriendScoreRankList_Processor, _callbackHandler);
 			NetThread.Instance.AddRequest(netMessage);
 		}
-		public static void _GetFriendScroeRankList_Processor(int code, byte[] result, NET_FINISH_CALL_BACK_HANDLER _callback)
+		public static void _GetFriendScoreRankList_Processor(int code, byte[] result, NET_FINISH_CALL_BACK_HANDLER _callback)
 		{
 			if (code != 20002) return;
 			_callback(result);
