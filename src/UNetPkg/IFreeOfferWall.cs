@@ -34,10 +34,10 @@ namespace UNetPkg
 		/// <summary>
 		/// The reply is handed to the callback only when its code is 25001.
 		/// </summary>
-		public static void _Charge_Processor(int code, byte[] vt, NET_FINISH_CALL_BACK_HANDLER _callback)
+		public static void _Charge_Processor(int code, byte[] result, NET_FINISH_CALL_BACK_HANDLER _callback)
 		{
 			if (code != 25001) return;
-			_callback(vt);
+			_callback(result);
 		}
 	}
 }

@@ -34,7 +34,7 @@ namespace UNetPkg
 		}
 
 		// 判定兑换码是否有效
-		public static void VerifyPassCode(string s, NET_FINISH_CALL_BACK_HANDLER _callbackHandler)
+		public static void VerifyPassCode(string passCode, NET_FINISH_CALL_BACK_HANDLER _callbackHandler)
 		{
 			byte[] message = null;
 			ByteStreamWriter buffer = new ByteStreamWriter();
@@ -43,7 +43,7 @@ namespace UNetPkg
 			int MSG_ID = 16003;
 			buffer.WriteInt(MSG_ID);
 			// 写入请求参数
-			buffer.WriteUTF8WithLength(s);
+			buffer.WriteUTF8WithLength(passCode);
 			
 			message = buffer.GetBuffer();
 			buffer.Dispose();
@@ -58,7 +58,7 @@ namespace UNetPkg
 		}
 
 		// 判定新版Gift Code是否有效
-		public static void VerifyGiftCode(string s, NET_FINISH_CALL_BACK_HANDLER _callbackHandler)
+		public static void VerifyGiftCode(string giftCode, NET_FINISH_CALL_BACK_HANDLER _callbackHandler)
 		{
 			byte[] message = null;
 			ByteStreamWriter buffer = new ByteStreamWriter();
@@ -67,7 +67,7 @@ namespace UNetPkg
 			int MSG_ID = 16004;
 			buffer.WriteInt(MSG_ID);
 			// 写入请求参数
-			buffer.WriteUTF8WithLength(s);
+			buffer.WriteUTF8WithLength(giftCode);
 			
 			message = buffer.GetBuffer();
 			buffer.Dispose();
