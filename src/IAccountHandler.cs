@@ -18,8 +18,8 @@ public class IAccountHandler  {
 
         // A different ID from the one stored means another account, so the saved mini-game list is
         // cleared before the new login fills it again.
-        int olderid = PlayerPrefs.GetInt(LocalRecordDefine.ID, 0);
-        if (olderid != id)
+        int storedId = PlayerPrefs.GetInt(LocalRecordDefine.ID, 0);
+        if (storedId != id)
         {
             PlayerPrefs.SetString(LocalRecordDefine.MGItem, string.Empty);
         }
@@ -48,12 +48,12 @@ public class IAccountHandler  {
         string itemToLogin = string.Empty;
         // Builds a comma-separated list of owned item IDs, e.g. items 3 and 7 give "3,7", and only
         // its MD5 is sent with Login.
-        SAItem[] ms = DataManager.Instance.GetMyGameData().itemsState;
-        for (int li = 0; li < ms.Length; li++)
+        SAItem[] items = DataManager.Instance.GetMyGameData().itemsState;
+        for (int i = 0; i < items.Length; i++)
         {
-            if (ms[li].exist)
+            if (items[i].exist)
             {
-                itemToLogin += ms[li].id.ToString() + ",";
+                itemToLogin += items[i].id.ToString() + ",";
             }
         }
         if (itemToLogin.Length > 0)
@@ -61,8 +61,7 @@ public class IAccountHandler  {
             // Drops the trailing comma; an empty list stays empty and still gets hashed.
             itemToLogin = itemToLogin.Substring(0, itemToLogin.Length - 1);
         }
-        string result = Utils.GetUTF8MD5(itemToLogin);
-        IAccount.Login(result, LoginHandler);
+        IAccount.Login(Utils.GetUTF8MD5(itemToLogin), LoginHandler);
     }
 
     //载入货物回调
@@ -98,38 +97,38 @@ public class IAccountHandler  {
         long feverlastupdatetime = bsr.ReadLong();
         //小游戏
         int mgstate = bsr.ReadInt();
-        string mmschools = string.Empty;
+        string unlockedMiniGames = string.Empty;
         // Bit n of mgstate set means mini-game n is unlocked, for n from 0 to 20; e.g. 0b101 gives
         // "0,2".
         for (int miniGameID = 0; miniGameID < 21; miniGameID++)
         {
             if ((((mgstate >> miniGameID) & 1) == 1))
             {
-                mmschools += miniGameID.ToString()+",";
+                unlockedMiniGames += miniGameID.ToString()+",";
             }
         }
-        if (!string.IsNullOrEmpty(mmschools))
+        if (!string.IsNullOrEmpty(unlockedMiniGames))
         {
-          mmschools =  mmschools.Substring(0, mmschools.Length - 1);
+          unlockedMiniGames =  unlockedMiniGames.Substring(0, unlockedMiniGames.Length - 1);
         }
         // Overwrites the saved list even when it is empty, so locked-out games are cleared locally
         // too.
-        PlayerPrefs.SetString(LocalRecordDefine.MGItem, mmschools);
-        int skillcout = bsr.ReadShort();
+        PlayerPrefs.SetString(LocalRecordDefine.MGItem, unlockedMiniGames);
+        int skillCount = bsr.ReadShort();
         byte itemid = 0;
         byte skilllv = 0;
-        long skillid = 0;
-        byte[] itemids = new byte[skillcout];
-        byte[] skilllvs = new byte[skillcout];
-        long[] skillvalues = new long[skillcout];
-        for (int i = 0; i < skillcout; i++)
+        long skillValue = 0;
+        byte[] itemids = new byte[skillCount];
+        byte[] skilllvs = new byte[skillCount];
+        long[] skillvalues = new long[skillCount];
+        for (int i = 0; i < skillCount; i++)
         {
             itemid = bsr.ReadByte();
             skilllv = bsr.ReadByte();
-            skillid = bsr.ReadLong();
+            skillValue = bsr.ReadLong();
             itemids[i] = itemid;
             skilllvs[i] = skilllv;
-            skillvalues[i] = skillid;
+            skillvalues[i] = skillValue;
         }
         // The skill tables must be set up before the manager receives the per-item skill data.
         MiniGameData.InitSkill();
