@@ -181,8 +181,8 @@ public class IFriendHandler
         //清除消息记录
         DataManager.Instance.ClearFriendMessageList();
         ByteStreamReader bsr = new ByteStreamReader(vt);
-        short messageConut = bsr.ReadShort();
-        for (int i = 0; i < messageConut; i++)
+        short messageCount = bsr.ReadShort();
+        for (int i = 0; i < messageCount; i++)
         {
             FriendMessage tmpMessage = new FriendMessage();
             tmpMessage.id = i;
@@ -192,8 +192,8 @@ public class IFriendHandler
             string tmpText = string.Empty;
             // Each message type has its own extra fields; an unknown type reads none, which would
             // shift the fields after it.
-            MessageType messageTpe = (MessageType)bsr.ReadByte();
-            switch (messageTpe)
+            MessageType messageType = (MessageType)bsr.ReadByte();
+            switch (messageType)
             {
                 //获得稀有物品
                 case MessageType.GivenItem:
@@ -243,7 +243,7 @@ public class IFriendHandler
             UpdateFriendScrollList.Refresh[3] = true;
         }
         //设Layer按钮的感叹号
-        if (messageConut > 0)
+        if (messageCount > 0)
         {
             GameRunTimeEnv.Instance.FriendHasMessage = true;
         }
