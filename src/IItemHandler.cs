@@ -17,46 +17,46 @@ public class IItemHandler  {
             if (restate == (byte)(ResultStat.Success))
             {
             //清除金币或小游戏 掉下来的货物
-            PlayerGameData state = DataManager.Instance.GetMyGameData();
+            PlayerGameData data = DataManager.Instance.GetMyGameData();
             short itemCount = sbr.ReadShort();
-            SAItem[] secItem = new SAItem[itemCount];
+            SAItem[] serverItems = new SAItem[itemCount];
             for (int i = 0; i < itemCount; i++)
             {
                
-                secItem[i].id = sbr.ReadInt();
-                secItem[i].num = sbr.ReadShort();
+                serverItems[i].id = sbr.ReadInt();
+                serverItems[i].num = sbr.ReadShort();
                 short skillNum = sbr.ReadShort();
-                secItem[i].skillId = new int[skillNum];
-                secItem[i].skilllv = new byte[skillNum];
-                secItem[i].skillValue = new double[skillNum];
+                serverItems[i].skillId = new int[skillNum];
+                serverItems[i].skilllv = new byte[skillNum];
+                serverItems[i].skillValue = new double[skillNum];
                 for (int skillCount = 0; skillCount < skillNum; skillCount++)
                 {
-                    secItem[i].skillId[skillCount] = sbr.ReadInt();
-                    secItem[i].skilllv[skillCount] = sbr.ReadByte();
-                    secItem[i].skillValue[skillCount] = sbr.ReadDouble();
+                    serverItems[i].skillId[skillCount] = sbr.ReadInt();
+                    serverItems[i].skilllv[skillCount] = sbr.ReadByte();
+                    serverItems[i].skillValue[skillCount] = sbr.ReadDouble();
                 }
-                secItem[i].isNew = false;
-                secItem[i].exist = true;
+                serverItems[i].isNew = false;
+                serverItems[i].exist = true;
             }
             // Only items already in the local list are updated; each one's exist flag is set from
             // whether the server list holds it, and server IDs unknown locally are dropped.
-            for (int st = 0; st < state.itemsState.Length; st++)
+            for (int i = 0; i < data.itemsState.Length; i++)
             {
-                state.itemsState[st].exist = false;
-                for (int sec = 0; sec < itemCount; sec++)
+                data.itemsState[i].exist = false;
+                for (int j = 0; j < itemCount; j++)
                 {
-                    if (secItem[sec].id == state.itemsState[st].id)
+                    if (serverItems[j].id == data.itemsState[i].id)
                     {
-                        state.itemsState[st].exist = true;
-                        state.itemsState[st].num = secItem[sec].num;
-                        state.itemsState[st].skillId = secItem[sec].skillId;
-                        state.itemsState[st].skilllv = secItem[sec].skilllv;
-                        state.itemsState[st].skillValue = secItem[sec].skillValue;
+                        data.itemsState[i].exist = true;
+                        data.itemsState[i].num = serverItems[j].num;
+                        data.itemsState[i].skillId = serverItems[j].skillId;
+                        data.itemsState[i].skilllv = serverItems[j].skilllv;
+                        data.itemsState[i].skillValue = serverItems[j].skillValue;
                     }
                 }
             }
            
-                DataManager.Instance.SetMyGameData(state);
+                DataManager.Instance.SetMyGameData(data);
         GameRunTimeEnv.Instance.RoomHasNewItem = false;
         }
         else if (restate == (byte)(ResultStat.Error))
