@@ -13,25 +13,25 @@ public class ILotteryHandler  {
         
         if (state == 1)
         {
-            SAItem sectestitem=new SAItem();
-            sectestitem.id = bsr.ReadInt();
-            int n_sn = bsr.ReadShort();
-            sectestitem.skillId = new int[n_sn];
-            sectestitem.skilllv = new byte[n_sn]; ;
-            sectestitem.skillValue = new double[n_sn];
+            SAItem item=new SAItem();
+            item.id = bsr.ReadInt();
+            int skillNum = bsr.ReadShort();
+            item.skillId = new int[skillNum];
+            item.skilllv = new byte[skillNum];
+            item.skillValue = new double[skillNum];
             string msg = string.Empty;
-            for (int i = 0; i < n_sn; i++)
+            for (int i = 0; i < skillNum; i++)
             {
-                sectestitem.skillId[i] = bsr.ReadInt();
-                sectestitem.skilllv[i] = bsr.ReadByte();
-                sectestitem.skillValue[i] = bsr.ReadDouble();
-                msg += "ID" + i + "=" + sectestitem.skillId[i] + " lv=" + sectestitem.skilllv[i] + " value=" + sectestitem.skillValue[i];
+                item.skillId[i] = bsr.ReadInt();
+                item.skilllv[i] = bsr.ReadByte();
+                item.skillValue[i] = bsr.ReadDouble();
+                msg += "ID" + i + "=" + item.skillId[i] + " lv=" + item.skilllv[i] + " value=" + item.skillValue[i];
             }
-            Debug.Log("LotteryHandler : ItemID = " + sectestitem.id + " " + msg);
+            Debug.Log("LotteryHandler : ItemID = " + item.id + " " + msg);
             bsr.Dispose();
             // The drawn item goes to the lottery screen before the draw is logged to TalkingData.
-            LotteryFunc.SetLotteryItem(sectestitem);
-            TalkingDataManager.OnEvent("抽到物品" + sectestitem.id);
+            LotteryFunc.SetLotteryItem(item);
+            TalkingDataManager.OnEvent("抽到物品" + item.id);
         }
         NetWaitingUI.Instance.EndWait(state == 1,state);
     }
