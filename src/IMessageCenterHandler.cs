@@ -19,8 +19,7 @@ public class IMessageCenterHandler {
             MessageData tmpMessageData = new MessageData();
             tmpMessageData.id = bsr.ReadInt();
             tmpMessageData.title = bsr.ReadUTF8WithLength();
-            byte tmphasPrize = bsr.ReadByte();
-            tmpMessageData.hasPrize = (tmphasPrize == 1);
+            tmpMessageData.hasPrize = bsr.ReadByte() == 1;
             tmpMessageData.text = bsr.ReadUTF8WithLength();
             long ltime = bsr.ReadLong();
             double dtime = Convert.ToDouble(ltime);
@@ -43,10 +42,10 @@ public class IMessageCenterHandler {
                 short prizeCount = bsr.ReadShort();
                 tmpMessageData.prizeID = new int[prizeCount];
                 tmpMessageData.prizeNum = new int[prizeCount];
-                for(int prizeCountDepth = 0; prizeCountDepth < prizeCount;++prizeCountDepth)
+                for(int prizeIndex = 0; prizeIndex < prizeCount;++prizeIndex)
                 {
-                    tmpMessageData.prizeID[prizeCountDepth] = bsr.ReadInt();
-                    tmpMessageData.prizeNum[prizeCountDepth] = bsr.ReadInt();
+                    tmpMessageData.prizeID[prizeIndex] = bsr.ReadInt();
+                    tmpMessageData.prizeNum[prizeIndex] = bsr.ReadInt();
                 }
                 
             }
@@ -65,9 +64,9 @@ public class IMessageCenterHandler {
         ByteStreamReader bsr = new ByteStreamReader(vt);
         byte state = bsr.ReadByte();
         // The item data follows only when this byte is 1.
-        bool hascheck = bsr.ReadByte() == 1;
+        bool hasItem = bsr.ReadByte() == 1;
         object result=null;
-        if (hascheck)
+        if (hasItem)
         {
             SAItem tmpitem=  new SAItem();
             tmpitem.id = bsr.ReadInt();
