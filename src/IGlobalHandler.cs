@@ -35,12 +35,12 @@ public class IGlobalHandler
     public static void GetServerTime(byte[] vt)
     {
         ByteStreamReader bsr = new ByteStreamReader(vt);
-        long tl1970 = bsr.ReadLong();
+        long serverMillis = bsr.ReadLong();
         bsr.Dispose();
-        DateTime dt1970 = GameDefine.DT_1970.AddMilliseconds(tl1970);
+        DateTime serverTime = GameDefine.DT_1970.AddMilliseconds(serverMillis);
         // The time since the last saved server time moves the skill, litter and list-refresh
         // timers forward.
-        TimeSpan ts = dt1970.Subtract(GameRunTimeEnv.LastServerTimeOnlyForPause);
+        TimeSpan ts = serverTime.Subtract(GameRunTimeEnv.LastServerTimeOnlyForPause);
         //小游戏技能计时器
         if(MiniGameSkillManager.Instance!=null)
         MiniGameSkillManager.Instance.Update(ts.TotalSeconds);
@@ -49,7 +49,7 @@ public class IGlobalHandler
         GameRunTimeEnv.RefreshMessageListTime -= (float)ts.TotalSeconds;
         UpdateFriendScrollList.UpdateRefreshListTime((float)ts.TotalSeconds);
         // Keeps the same server-minus-local offset that login sets.
-        DataManager.ServerTime =  dt1970.Subtract(DateTime.Now);
+        DataManager.ServerTime =  serverTime.Subtract(DateTime.Now);
     }
 
 }
