@@ -214,17 +214,17 @@ namespace UNetPkg
                 try
                 {
                     NetMessage request = new NetMessage(null, null, null);
-                    bool b_hasrequest = false;
+                    bool hasRequest = false;
                     lock (mSendQueue)
                     {
                         if (mSendQueue != null && mSendQueue.Count > 0)
                         {
                             request = mSendQueue.Dequeue();
-                            b_hasrequest = true;
+                            hasRequest = true;
                         }
                     }
 
-                    if (b_hasrequest)
+                    if (hasRequest)
                     {
                         if (request.State == NetDefine.NET_MESSAGE_STATE.Ready)
                         {
@@ -327,17 +327,17 @@ namespace UNetPkg
             try
             {
                 NetMessage request = new NetMessage(null, null, null);
-                bool b_hasrequest = false;
+                bool hasRequest = false;
                 lock (mWaitParseQueue)
                 {
                     if (mWaitParseQueue != null && mWaitParseQueue.Count > 0)
                     {
                         request = mWaitParseQueue.Dequeue();
-                        b_hasrequest = true;
+                        hasRequest = true;
                     }
                 }
 
-                if (b_hasrequest)
+                if (hasRequest)
                 {
                     if (request.State == NetDefine.NET_MESSAGE_STATE.Finished)
                     {

@@ -137,7 +137,7 @@ namespace UNetPkg
 
             ByteStreamWriter bs = new ByteStreamWriter();
 
-            int resceiveBufferLen = 0;
+            int receivedLen = 0;
             try
             {
                 while (true)
@@ -148,23 +148,23 @@ namespace UNetPkg
                     {
                         break;
                     }
-                    resceiveBufferLen += len;
+                    receivedLen += len;
                     byte[] chunk = new byte[len];
                     Array.Copy(recBuff, 0, chunk, 0, len);
                     bs.WriteBytes(chunk);
                 }
               
                 byte[] bytes = bs.GetBuffer();
-                data = new byte[resceiveBufferLen];
-                Array.Copy(bytes, 0, data, 0, resceiveBufferLen);
+                data = new byte[receivedLen];
+                Array.Copy(bytes, 0, data, 0, receivedLen);
 
                 return true;
             }
-            catch (SocketException e) when (e.SocketErrorCode == SocketError.TimedOut && resceiveBufferLen > 0)
+            catch (SocketException e) when (e.SocketErrorCode == SocketError.TimedOut && receivedLen > 0)
             {
                 // A peer that keeps the connection open ends its reply by sending nothing more in time.
-                data = new byte[resceiveBufferLen];
-                Array.Copy(bs.GetBuffer(), 0, data, 0, resceiveBufferLen);
+                data = new byte[receivedLen];
+                Array.Copy(bs.GetBuffer(), 0, data, 0, receivedLen);
                 return true;
             }
             catch (Exception e)
