@@ -49,12 +49,12 @@ public class UpdateResourceManager : MonoBehaviour
             if (mStep == UpdateProgressDefine.UpdateProgressMessage_PROGRESS_BEGIN)
             {
                 mStep = UpdateProgressDefine.UpdateProgressMessage_PROGRESS_CHECK;
-                yield return (object)0.1f;
+                yield return 0.1f;
             }
             else if(mStep == UpdateProgressDefine.UpdateProgressMessage_PROGRESS_CHECK)
             {
                 NetWaitingUI.Instance.StartWait(SendGetResVersion, null);
-                yield return (object)0.1f;
+                yield return 0.1f;
             } 
             else if (mStep == UpdateProgressDefine.UpdateProgressMessage_PROGRESS_UPDATING)
             {
@@ -82,7 +82,7 @@ public class UpdateResourceManager : MonoBehaviour
             }
             else
             {
-                yield return (object)0.1f;
+                yield return 0.1f;
             }
         }
         yield break;
