@@ -15,11 +15,11 @@ public class OfferWallItem : MonoBehaviour {
                 // MobiSage is SDK type 1 and Wanpu type 0; the same numbers come back in
                 // _ChargeCallback.
                 OfferWallManager.Instance.setCallBackSpendPointsResult(_ChargeCallback);
-                OfferWallManager.Instance.showOfferWall(1);
+                OfferWallManager.Instance.showOfferWall(OfferWallManager.OFFER_WALL_TYPE_MOBISAGE);
                 break;
             case FreeOfferWallChannel.Wanpu:
                 OfferWallManager.Instance.setCallBackSpendPointsResult(_ChargeCallback);
-                OfferWallManager.Instance.showOfferWall(0);
+                OfferWallManager.Instance.showOfferWall(OfferWallManager.OFFER_WALL_TYPE_WAPS);
                 break;
         }
     }
@@ -60,10 +60,10 @@ public class OfferWallItem : MonoBehaviour {
         {
             case FreeOfferWallChannel.MobiSage:
                 // Each exchange spends 100 wall points.
-                OfferWallManager.Instance.spendPoints(1, 100);
+                OfferWallManager.Instance.spendPoints(OfferWallManager.OFFER_WALL_TYPE_MOBISAGE, 100);
                 break;
             case FreeOfferWallChannel.Wanpu:
-                OfferWallManager.Instance.spendPoints(0, 100);
+                OfferWallManager.Instance.spendPoints(OfferWallManager.OFFER_WALL_TYPE_WAPS, 100);
                 break;
         }
     }
@@ -75,20 +75,20 @@ public class OfferWallItem : MonoBehaviour {
         // Result 0 or -1 ends the wait as failed, and any other value leaves it open.
         switch (_result)
         {
-            case 1:
-                if (_type == 1)
+            case OfferWallManager.RESULT_SUCCESS:
+                if (_type == OfferWallManager.OFFER_WALL_TYPE_MOBISAGE)
                 {
-                    IFreeOfferWall.Charge(2, IFreeOfferWallHandler.ChargeHandler);
+                    IFreeOfferWall.Charge((byte)FreeOfferWallChannel.MobiSage, IFreeOfferWallHandler.ChargeHandler);
                 }
-                else if (_type == 0)
+                else if (_type == OfferWallManager.OFFER_WALL_TYPE_WAPS)
                 {
-                    IFreeOfferWall.Charge(1, IFreeOfferWallHandler.ChargeHandler);
+                    IFreeOfferWall.Charge((byte)FreeOfferWallChannel.Wanpu, IFreeOfferWallHandler.ChargeHandler);
                 }
                 break;
-            case 0:
+            case OfferWallManager.RESULT_FAILED:
                 NetWaitingUI.Instance.EndWait(false, null);
                 break;
-            case -1:
+            case OfferWallManager.RESULT_NETWORK_ERROR:
                 NetWaitingUI.Instance.EndWait(false, null);
                 break;
         }

@@ -76,13 +76,13 @@ public class OfferWallManager : MonoBehaviour
     // 显示积分广告墙
     public void showOfferWall(int _type)
     {
-        // Cases 0 and 1 match the OFFER_WALL_TYPE constants; other values do nothing.
+        // Other values do nothing.
         switch(_type)
         {
-        	case 0:
+        	case OFFER_WALL_TYPE_WAPS:
         		WapsUnitySDK.offerShowAction();
         	break;
-        	case 1:
+        	case OFFER_WALL_TYPE_MOBISAGE:
         		mobiSageSDK.offerShowAction();
         	break;
         }
@@ -101,10 +101,10 @@ public class OfferWallManager : MonoBehaviour
 	{
 		switch(_type)
 		{
-        	case 0:
+        	case OFFER_WALL_TYPE_WAPS:
 				WapsUnitySDK.spendPointsAction(_points);
 			break;
-			case 1:
+			case OFFER_WALL_TYPE_MOBISAGE:
 				mobiSageSDK.spendPointsAction(_points);
 			break;
 		}
@@ -115,11 +115,11 @@ public class OfferWallManager : MonoBehaviour
 	{
 		switch(_type)
 		{
-        	case 0:
+        	case OFFER_WALL_TYPE_WAPS:
 				return WapsUnitySDK.getOfferWallSwitch();
 			
 			// MobiSage always reports no wall.
-			case 1:
+			case OFFER_WALL_TYPE_MOBISAGE:
 				return  false;
 				
 			default:

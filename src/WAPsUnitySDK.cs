@@ -125,7 +125,7 @@ public class WapsUnitySDK
             Debug.Log("callBackGetPoints:POINTS_SPEND NetWork Error!!!");
             // The first argument, 0, identifies this service. The second is -1 for failure, 0 for
             // too few points and 1 for success.
-            OfferWallManager.spendPointsDelegate(0, -1);
+            OfferWallManager.spendPointsDelegate(OfferWallManager.OFFER_WALL_TYPE_WAPS, OfferWallManager.RESULT_NETWORK_ERROR);
             showAlertMessageWaps("积分获取失败，请检测网络连接是否正常！");
             return;
         }
@@ -141,7 +141,7 @@ public class WapsUnitySDK
                 _costPoints(spendPointsValue);
                 pointsAction = POINTS_ACTION_UPDATE;
 
-                OfferWallManager.spendPointsDelegate(0, 1);
+                OfferWallManager.spendPointsDelegate(OfferWallManager.OFFER_WALL_TYPE_WAPS, OfferWallManager.RESULT_SUCCESS);
                 showAlertMessageWaps("宝石兑换成功！");
             }
             else
@@ -149,7 +149,7 @@ public class WapsUnitySDK
                 Debug.Log("callBackGetPoints:POINTS_SPEND Failed!!!");
                 showAlertMessageWaps("积分不足，无法兑换！");
                 pointsAction = POINTS_ACTION_UPDATE;
-                OfferWallManager.spendPointsDelegate(0, 0);
+                OfferWallManager.spendPointsDelegate(OfferWallManager.OFFER_WALL_TYPE_WAPS, OfferWallManager.RESULT_FAILED);
             }
         }
         else

@@ -100,25 +100,25 @@ public class mobiSageSDK
                 _costPointsMobiSage(spendPointsValue);
                 showAlertMessageMobiSage("积分兑换成功！");
                 pointsAction = POINTS_ACTION_UPDATE;
-                OfferWallManager.spendPointsDelegate(1, 1);
+                OfferWallManager.spendPointsDelegate(OfferWallManager.OFFER_WALL_TYPE_MOBISAGE, OfferWallManager.RESULT_SUCCESS);
             }
             else if(mobiSagePoints == -1)
             {
                 showAlertMessageMobiSage("积分获取失败！请检查网络连接是否正常！");
                 pointsAction = POINTS_ACTION_UPDATE;
-                OfferWallManager.spendPointsDelegate(1, -1);
+                OfferWallManager.spendPointsDelegate(OfferWallManager.OFFER_WALL_TYPE_MOBISAGE, OfferWallManager.RESULT_NETWORK_ERROR);
             }
             else if (mobiSagePoints == -2)
             {
                 pointsAction = POINTS_ACTION_UPDATE;
-                OfferWallManager.spendPointsDelegate(1, 0);
+                OfferWallManager.spendPointsDelegate(OfferWallManager.OFFER_WALL_TYPE_MOBISAGE, OfferWallManager.RESULT_FAILED);
             }
             else
             {
                 Debug.Log("callBackGetPoints:POINTS_SPEND Failed!!!");
                 showAlertMessageMobiSage("积分不足，无法兑换！");
                 pointsAction = POINTS_ACTION_UPDATE;
-                OfferWallManager.spendPointsDelegate(1, 0);
+                OfferWallManager.spendPointsDelegate(OfferWallManager.OFFER_WALL_TYPE_MOBISAGE, OfferWallManager.RESULT_FAILED);
             }
         }      
         // Logged on every callback, including after a spend.
