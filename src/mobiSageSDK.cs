@@ -32,7 +32,7 @@ public class mobiSageSDK
     [DllImport("__Internal")]
     public static extern bool isInitOfferWall();
 
-    static int POINTS_ACTION_GET = 0;
+    static int POINTS_ACTION_SPEND = 0;
     static int POINTS_ACTION_UPDATE = 1;
     static int pointsAction = POINTS_ACTION_UPDATE;
 
@@ -74,7 +74,7 @@ public class mobiSageSDK
     {
         if (Application.platform != RuntimePlatform.OSXEditor)
         {
-            pointsAction = POINTS_ACTION_GET;
+            pointsAction = POINTS_ACTION_SPEND;
             spendPointsValue = _pointsValue;
 
             _spendPointsMobiSage(_pointsValue);
@@ -89,7 +89,7 @@ public class mobiSageSDK
         mobiSagePoints = int.Parse(pointsValue);
 
         // The balance is acted on only while a spend is pending; otherwise the callback just logs.
-        if(pointsAction == POINTS_ACTION_GET)
+        if(pointsAction == POINTS_ACTION_SPEND)
         {
             // Every branch resets pointsAction, so each spend is settled exactly once. Example: a
             // balance of 50 and a spend of 30 charges 30 and reports 1.
