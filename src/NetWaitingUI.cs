@@ -149,7 +149,7 @@ public class NetWaitingUI : MonoBehaviour {
 	/// The callback is cleared before it is invoked, so a callback that starts a new wait keeps its
 	/// own callback instead of having it wiped here.
 	/// </summary>
-	public void EndWait(bool b,object param = null)
+	public void EndWait(bool success,object param = null)
 	{
 		SendDelegate = null;
 		DisplayStep(DisplayType.None);
@@ -157,7 +157,7 @@ public class NetWaitingUI : MonoBehaviour {
 		{
 			NetWaitingResultDelegate cb = ResultCallBack;
 			ResultCallBack = null;
-			cb(b,param);
+			cb(success,param);
 		}
 	}
 
