@@ -42,7 +42,7 @@ public class AppRate : MonoBehaviour {
     {
         Rate(AppID, Title, Content, OKBtn, CancelBtn);
     }
-    public void Rate(string appID, string title, string message, string comfirmText, string cancelText)
+    public void Rate(string appID, string title, string message, string confirmText, string cancelText)
     {
         // Reread so a result saved by callBackResult takes effect this session.
         IsAppRated = PlayerPrefs.GetInt(AppRateRecordName, 0) == 1;
