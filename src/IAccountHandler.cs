@@ -92,7 +92,7 @@ public class IAccountHandler  {
         DataManager.Instance.SetMyGameData(data);
         // Stores the server-minus-local offset in place of an absolute time, so the server time is
         // DateTime.Now plus this span.
-        DataManager.ServerTime = GameDefine.DT_1970.AddMilliseconds(Convert.ToDouble(bsr.ReadLong())).Subtract(DateTime.Now);
+        DataManager.ServerTime = GameDefine.DT_1970.AddMilliseconds(bsr.ReadLong()).Subtract(DateTime.Now);
         int remainTime = bsr.ReadInt();
         long feverlastupdatetime = bsr.ReadLong();
         //小游戏

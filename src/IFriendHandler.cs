@@ -237,7 +237,7 @@ public class IFriendHandler
             }
             // Every message ends with its time as milliseconds since 1970.
             long time = bsr.ReadLong();
-            tmpMessage.time = GameDefine.DT_1970.AddMilliseconds(Convert.ToDouble(time));
+            tmpMessage.time = GameDefine.DT_1970.AddMilliseconds(time);
             tmpMessage.text = tmpMessage.name + "在" + tmpMessage.time.ToShortDateString() + "\n" + tmpText;
             DataManager.Instance.Add2FriendMessageList(tmpMessage);
             UpdateFriendScrollList.Refresh[3] = true;

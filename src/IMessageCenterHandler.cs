@@ -21,9 +21,7 @@ public class IMessageCenterHandler {
             tmpMessageData.title = bsr.ReadUTF8WithLength();
             tmpMessageData.hasPrize = bsr.ReadByte() == 1;
             tmpMessageData.text = bsr.ReadUTF8WithLength();
-            long ltime = bsr.ReadLong();
-            double dtime = Convert.ToDouble(ltime);
-            tmpMessageData.time = GameDefine.DT_1970.AddMilliseconds(dtime);
+            tmpMessageData.time = GameDefine.DT_1970.AddMilliseconds(bsr.ReadLong());
             // A byte of 0 means the message is unread.
             tmpMessageData.isNew = bsr.ReadByte() == 0;
 
