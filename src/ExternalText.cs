@@ -20,7 +20,7 @@ struct StringIndex
             case ResDefine.Language_Japanese:
                 mJapanese = str;
                 break;
-            case ResDefine.Language_Chiness:
+            case ResDefine.Language_Chinese:
                 mChinese = str;
                 break;
             case ResDefine.Language_English:
@@ -106,7 +106,7 @@ public class ExternalText
             {
                 switch (lan)
                 {
-                    case ResDefine.Language_Chiness:
+                    case ResDefine.Language_Chinese:
                         return mStringIndex[i].mChinese;
                     case ResDefine.Language_English:
                         return mStringIndex[i].mEnglish;
@@ -151,7 +151,7 @@ public class ExternalText
                 case ResDefine.Language_English:
                     rStr = mStringIndex[index].mEnglish;
                     break;
-                case ResDefine.Language_Chiness:
+                case ResDefine.Language_Chinese:
                     rStr = mStringIndex[index].mChinese;
                     break;
                 default:

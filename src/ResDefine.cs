@@ -44,7 +44,7 @@ public class ResDefine
     /// <summary>
     /// These values are the language ids passed to ExternalText and used as switch cases there.
     /// </summary>
-    public const int Language_Chiness = 0;
+    public const int Language_Chinese = 0;
     public const int Language_English = 1;
     public const int Language_Japanese = 2;
 }
