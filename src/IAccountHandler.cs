@@ -276,8 +276,8 @@ public class IAccountHandler  {
         ByteStreamReader bsr = new ByteStreamReader(vt);
         byte restartType = bsr.ReadByte();
         string value = string.Empty;
-        // Only restart type 2 carries a text value.
-        if (restartType == 2)
+        // Only UpdatePrograme carries a text value.
+        if (restartType == (byte)ReStartGameType.UpdatePrograme)
         {
             value = bsr.ReadUTF8WithLength();
         }
@@ -294,8 +294,8 @@ public class IAccountHandler  {
         bsr.Dispose();
         NetThread.Instance.ResVersion = version;
         Debug.Log("GetResVersion Code = " + version);
-        // 255 is passed to the restart screen before the resource update step starts.
-        ReStartGameUI.SetReStartGameUI(255, string.Empty);
+        // None is passed to the restart screen before the resource update step starts.
+        ReStartGameUI.SetReStartGameUI((byte)ReStartGameType.None, string.Empty);
         UpdateResourceManager.SetUpdateStep(UpdateProgressDefine.UpdateProgressMessage_PROGRESS_UPDATING);
         
     }
