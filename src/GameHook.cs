@@ -302,7 +302,7 @@ public class GameHook : MonoBehaviour
 
                 // This condition always holds in this branch because the state is Diving2Rising,
                 // so factor is always 0.05 here.
-                if (mgd.RivieCount > 1 || mgd.State == GameState.Diving2Rising || GameRunTimeEnv.tutorialStep == TutorialStep.MiniGameUp)
+                if (mgd.ReviveCount > 1 || mgd.State == GameState.Diving2Rising || GameRunTimeEnv.tutorialStep == TutorialStep.MiniGameUp)
                 {
                     factor = 0.05f;
                 }

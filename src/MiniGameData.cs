@@ -65,7 +65,7 @@ public class MiniGameData
 	bool mPlayHookAnim = false;
 	
 	private int mFinalScore = 0;
-	private int mRivieCount = 0;
+	private int mReviveCount = 0;
 	
 	public void Init ()
 	{
@@ -222,7 +222,7 @@ public class MiniGameData
 					// outside the MiniGameUp tutorial step, and with fewer than 2 revives used.
 					if (MiniGameSkillManager.Instance.DistanceNow <= MiniGameSkillManager.Instance.DistanceMax) {
 						if (GameRunTimeEnv.tutorialStep != TutorialStep.MiniGameUp) {
-							if (RivieCount < 2) {
+							if (ReviveCount < 2) {
 								mGameReviveUI.SetActive(true);
 							}
 						}
@@ -456,7 +456,7 @@ public class MiniGameData
 		
 		mCancelGame = true;
 		
-		mRivieCount = 0;
+		mReviveCount = 0;
 		mGetGemCount = 0;
 		
 		UpdateItemLayerPos.Reset();
@@ -826,11 +826,11 @@ public class MiniGameData
 	public void SendHighScore()
 	{
 		mFinalScore = UpdateGameResult.CalculateScore ();
-		int riviecount =  0;
+		int reviveCost =  0;
 		// Each revive costs 10 times its number, so 2 revives cost 10 + 20 = 30. GotoResult takes
 		// the same amount from money.
-		for (int i= 1; i <= RivieCount; i++) {
-			riviecount += i * 10;
+		for (int i= 1; i <= ReviveCount; i++) {
+			reviveCost += i * 10;
 		}
 		MiniGameData.ResultBuffItem[] bitem = ResultGotItem;
 		int itemvalue = 0;
@@ -840,15 +840,15 @@ public class MiniGameData
 				itemvalue |= (1 << (i&0x1f));	
 			}
 		}
-		UNetPkg.IAccount.UploadHighScore(mFinalScore, riviecount, mGetGemCount, itemvalue,IAccountHandler. UploadHighScoreHandler);
+		UNetPkg.IAccount.UploadHighScore(mFinalScore, reviveCost, mGetGemCount, itemvalue,IAccountHandler. UploadHighScoreHandler);
 	}
 	
 	public void GotoResult(bool b, object param)
 	{
 		if (b) {
-			int rivieCost = 0;
-			for (int i = 1; i <= RivieCount; i++) {
-				rivieCost += i * 10;
+			int reviveCost = 0;
+			for (int i = 1; i <= ReviveCount; i++) {
+				reviveCost += i * 10;
 				TalkingDataManager.OnEvent("复活" + i + "次");
 			}
 			State = GameState.Result;
@@ -856,7 +856,7 @@ public class MiniGameData
 			// Money is changed after the Result state is entered, and only when the upload
 			// succeeded.
 			pgd.money += mGetGemCount;
-			pgd.money -= rivieCost;
+			pgd.money -= reviveCost;
 			DataManager.Instance.SetMyGameData(pgd);
 			
 		} else {
@@ -864,16 +864,16 @@ public class MiniGameData
 		}
 	}
 	
-	public int RivieCount {
+	public int ReviveCount {
 		get {
-			return mRivieCount;
+			return mReviveCount;
 		}
 		set {
-			mRivieCount = value;
+			mReviveCount = value;
 		}
 	}
 	
-	public void SetRiviveDisplay(bool b)
+	public void SetReviveDisplay(bool b)
 	{
 		mGameReviveUI.SetActive(b);
 	}

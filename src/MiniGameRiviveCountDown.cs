@@ -20,7 +20,7 @@ public class MiniGameRiviveCountDown : MonoBehaviour {
 		// Start is called by hand because OnEnable runs before Start and mgd would still be null.
 		Start();
 		// Each revive costs 10 more than the last, e.g. 10, 20, 30 coins.
-		prize = (mgd.RivieCount + 1) * 10;
+		prize = (mgd.ReviveCount + 1) * 10;
 		Prize.text = prize.ToString();
 	}
 	// Update is called once per frame
@@ -33,7 +33,7 @@ public class MiniGameRiviveCountDown : MonoBehaviour {
 		// With enough money the revive resumes the dive and fires a blast that clears nearby
 		// items; otherwise gameplay pauses behind the confirm dialog.
 		if(DataManager.Instance.GetMyGameData().money >= prize){
-			MiniGameData.Instance.RivieCount++;
+			MiniGameData.Instance.ReviveCount++;
 	        mgd.State = GameState.Diving;
 	        MiniGameSkillManager.Instance.BoomItem();
 		}else{

@@ -103,7 +103,7 @@ public class MiniGameTests
         Assert.Equal("10", GameObject.Find("Prize").GetComponent<UILabel>().text);
         Assert.True(EngineHost.Click("ReviveButton"));
         Assert.Equal(GameState.Diving, Data.State);
-        Assert.Equal(1, Data.RivieCount);
+        Assert.Equal(1, Data.ReviveCount);
 
         // The second costs 20.
         Catch(Food());
@@ -117,7 +117,7 @@ public class MiniGameTests
 
         GameObject.Find("CloseButton").GetComponent<IapInGamingPause>().Change();
         Assert.True(TestGame.RunUntil(() => Data.State == GameState.Rising), "rising");
-        Assert.Equal(1, Data.RivieCount);
+        Assert.Equal(1, Data.ReviveCount);
         Assert.Equal(15, DataManager.Instance.GetMyGameData().money);
     }
 
