@@ -25,7 +25,7 @@ public class DisplayScoreBuffNumber : MonoBehaviour
             int skilllevel = MiniGameSkillManager.Instance.GetSkillLV(MiniGameSkillManager.Skill_ScoreBuff);
             // The buff fraction is shown as a percentage on two digit sprites, so for example 0.35
             // gives "3_5" and "5_5". It assumes 0 to 99 percent.
-            int percent = Mathf.RoundToInt(MiniGameSkillScoreBuff.ScroeBuffData[skilllevel] * 100);
+            int percent = Mathf.RoundToInt(MiniGameSkillScoreBuff.ScoreBuffData[skilllevel] * 100);
 
             int ten = percent / 10;
             int one = percent % 10;

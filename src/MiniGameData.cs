@@ -647,7 +647,7 @@ public class MiniGameData
 		MiniGameItem mgi1 = go1.GetComponent<MiniGameItem>();
 		MiniGameItem mgi2 = go2.GetComponent<MiniGameItem>();
 		
-		return (Mathf.Abs(mgi1.Scroe) - Mathf.Abs(mgi2.Scroe));
+		return (Mathf.Abs(mgi1.Score) - Mathf.Abs(mgi2.Score));
 	}
 	#endregion
 	

@@ -62,7 +62,7 @@ public class MiniGameItem : MonoBehaviour
 	private bool mPulling;
 
 	public int ID { get { return mId; } }
-	public int Scroe { get { return mScore; } }
+	public int Score { get { return mScore; } }
 
 	private Transform mBaseTrans;
 

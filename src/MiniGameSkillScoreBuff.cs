@@ -10,7 +10,7 @@ public class MiniGameSkillScoreBuff : MiniGameSkillBase
         ResetSkill(lv);
     }
 
-    public static float[] ScroeBuffData = new float[] { 0f, 0.1f, 0.15f, 0.2f, 0.25f, 0.3f, 0.35f, 0.4f };
+    public static float[] ScoreBuffData = new float[] { 0f, 0.1f, 0.15f, 0.2f, 0.25f, 0.3f, 0.35f, 0.4f };
 
     public override bool Upgrade()
     {
@@ -28,7 +28,7 @@ public class MiniGameSkillScoreBuff : MiniGameSkillBase
         // A level above 7 only logs and keeps the previous value.
         if (lv < 8)
         {
-            mScoreBuff = ScroeBuffData[lv];
+            mScoreBuff = ScoreBuffData[lv];
         }
         else
         {

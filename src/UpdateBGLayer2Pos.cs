@@ -174,7 +174,7 @@ public class UpdateBGLayer2Pos : MonoBehaviour
                 if (io.activeSelf)
                 {
                     // Items with negative score are never chosen to follow.
-                    if (io.GetComponent<MiniGameItem>().Scroe < 0)
+                    if (io.GetComponent<MiniGameItem>().Score < 0)
                     {
                         continue;
                     }

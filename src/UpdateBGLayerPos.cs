@@ -173,7 +173,7 @@ public class UpdateBGLayerPos : MonoBehaviour
                 if (io.activeSelf)
                 {
                     // Negative-score items are skipped when picking the one to follow.
-                    if (io.GetComponent<MiniGameItem>().Scroe < 0)
+                    if (io.GetComponent<MiniGameItem>().Score < 0)
                     {
                         continue;
                     }

@@ -245,7 +245,7 @@ public class UpdateItemLayerPos : MonoBehaviour
                 {
                     flying = true;
                     // Negative-score items are skipped when picking the one to follow.
-                    if (io.GetComponent<MiniGameItem>().Scroe < 0)
+                    if (io.GetComponent<MiniGameItem>().Score < 0)
                     {
                         continue;
                     }

@@ -64,7 +64,7 @@ public class MiniGameTests
         Catch(Place("AccBuff"));
         EngineHost.Step(1f / 30f);
         Assert.True(MiniGameSkillManager.Instance.IsAccing);
-        int score = food.GetComponent<MiniGameItem>().Scroe;
+        int score = food.GetComponent<MiniGameItem>().Score;
         Catch(food);
         Assert.Equal(score, Data.levelScore);
         Assert.True(TestGame.RunUntil(() => !MiniGameSkillManager.Instance.IsAccing), "boost over");
@@ -75,7 +75,7 @@ public class MiniGameTests
         Assert.True(TestGame.RunUntil(() => a.BuffEnd[4] > before), "22002");
         Assert.True(GameObject.Find("GameHook").GetComponent<GameHook>().ProtectL.activeSelf);
         food = Food();
-        score += food.GetComponent<MiniGameItem>().Scroe;
+        score += food.GetComponent<MiniGameItem>().Score;
         Catch(food);
         Assert.Equal(score, Data.levelScore);
         Assert.Equal(0, MiniGameSkillManager.Instance.ProtectCount);
@@ -132,13 +132,13 @@ public class MiniGameTests
         Rise();
         GameObject second = Food();
         Catch(second);
-        int[] scores = { first.GetComponent<MiniGameItem>().Scroe, second.GetComponent<MiniGameItem>().Scroe };
+        int[] scores = { first.GetComponent<MiniGameItem>().Score, second.GetComponent<MiniGameItem>().Score };
 
         // The most valuable catch flies off first; the tap on it knocks the other out of it.
         GameObject flying = null;
         Assert.True(TestGame.RunUntil(() => Data.State == GameState.Flying && (flying = Flying()) != null), "flying");
         Assert.Equal(2, Data.sendItem.size);
-        Assert.Equal(Mathf.Max(scores[0], scores[1]), flying.GetComponent<MiniGameItem>().Scroe);
+        Assert.Equal(Mathf.Max(scores[0], scores[1]), flying.GetComponent<MiniGameItem>().Score);
         // A two-life catch (3_Food) only bounces up at the first tap.
         for (int i = 0; i < 2 && Data.levelScore == 0; i++)
         {
@@ -150,7 +150,7 @@ public class MiniGameTests
             EngineHost.Step(1f / 30f);
             GameObject.Find("FullScreenTouch").SendMessage("OnPress", false);
         }
-        Assert.Equal(flying.GetComponent<MiniGameItem>().Scroe, Data.levelScore);
+        Assert.Equal(flying.GetComponent<MiniGameItem>().Score, Data.levelScore);
         Assert.NotNull(Flying());
 
         // Paused while an angel's arrow flies: after the count down the angels go on.
@@ -191,7 +191,7 @@ public class MiniGameTests
         int sum = 0;
         for (int i = 0; i < 3; i++)
         {
-            sum += caught[i].GetComponent<MiniGameItem>().Scroe;
+            sum += caught[i].GetComponent<MiniGameItem>().Score;
             if (Array.FindIndex(caught, c => c.name == caught[i].name) == i)
                 kinds += 0.01f;
         }
