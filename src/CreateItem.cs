@@ -52,7 +52,7 @@ public class CreateItem : MonoBehaviour
 
         //create noko
         SGameItem itemdata = DataManager.Instance.GetMGItemData(21);
-        GameObject pfb = ScenePrefabList.Instance.GetSceneGOPrefab(itemdata.profabName);
+        GameObject pfb = ScenePrefabList.Instance.GetSceneGOPrefab(itemdata.prefabName);
         // It gets SetItemData only here. The copies placed from scene data are just activated.
         GameObject go = CreateNK(pfb);
         MiniGameItem mgItem = go.GetComponent<MiniGameItem>();
@@ -124,7 +124,7 @@ public class CreateItem : MonoBehaviour
 
             SGameItem itemdata = DataManager.Instance.GetMGItemData(id);
 
-            GameObject pfb = ScenePrefabList.Instance.GetSceneGOPrefab(itemdata.profabName);
+            GameObject pfb = ScenePrefabList.Instance.GetSceneGOPrefab(itemdata.prefabName);
 
             if(id == 21)
             {

@@ -465,7 +465,7 @@ public class DataManager
 
             mMGItemData[i].id = Utils.ParseString2Int(xl[0].InnerText);
             mMGItemData[i].score = Utils.ParseString2Int(xl[1].InnerText);
-            mMGItemData[i].profabName = xl[2].InnerText;
+            mMGItemData[i].prefabName = xl[2].InnerText;
             mMGItemData[i].life = Utils.ParseString2Int(xl[3].InnerText);
         }
 
@@ -559,7 +559,7 @@ public class DataManager
             float g = Utils.ParseString2Hex(xl[1].InnerText.Substring(2, 2)) /255f;
             float b = Utils.ParseString2Hex(xl[1].InnerText.Substring(4, 2)) / 255f;
 
-            mMGBGColor[i].c = new Color(r, g, b);
+            mMGBGColor[i].color = new Color(r, g, b);
 
         }
 

@@ -7,6 +7,6 @@ public struct SGameItem
     /// <summary>
     /// A prefab name used when the item is spawned.
     /// </summary>
-    public string profabName;
+    public string prefabName;
     public int life;
 }

@@ -6,5 +6,5 @@ public struct SGrandientColorData
     /// Position of this colour stop along the gradient.
     /// </summary>
     public float startPos;
-    public Color c;
+    public Color color;
 }

@@ -53,7 +53,7 @@ public class UpdateBGColor : MonoBehaviour {
             // curve, blending the first colour straight into the last.
             float maxBgDis = gcd[gcd.Length - 1].startPos - gcd[0].startPos;
             float timefra = BeforeStartAnimCurve.Evaluate(Mathf.Clamp01(sState/maxBgDis));
-            mCam.backgroundColor = Color.Lerp(gcd[0].c, gcd[gcd.Length - 1].c, timefra);
+            mCam.backgroundColor = Color.Lerp(gcd[0].color, gcd[gcd.Length - 1].color, timefra);
         }
         else
         {
@@ -80,7 +80,7 @@ public class UpdateBGColor : MonoBehaviour {
 
             // Example: stops at 0 and 100, distance 25, gives a quarter of the way between their
             // colours.
-            mCam.backgroundColor = Color.Lerp(gcd[i - 1].c, gcd[i].c, Mathf.Clamp01(nowDistance/SingleBGDistance));
+            mCam.backgroundColor = Color.Lerp(gcd[i - 1].color, gcd[i].color, Mathf.Clamp01(nowDistance/SingleBGDistance));
 
         }
 
