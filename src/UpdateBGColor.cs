@@ -46,13 +46,13 @@ public class UpdateBGColor : MonoBehaviour {
         {
             return;
         }
-        float sState = MiniGameSkillManager.Instance.DistanceNow;
+        float distance = MiniGameSkillManager.Instance.DistanceNow;
         if (mgd.State == GameState.StartBefore)
         {
             // Before the dive, depth is mapped across the whole table span and shaped by the
             // curve, blending the first colour straight into the last.
             float maxBgDis = gcd[gcd.Length - 1].startPos - gcd[0].startPos;
-            float timefra = BeforeStartAnimCurve.Evaluate(Mathf.Clamp01(sState/maxBgDis));
+            float timefra = BeforeStartAnimCurve.Evaluate(Mathf.Clamp01(distance/maxBgDis));
             mCam.backgroundColor = Color.Lerp(gcd[0].color, gcd[gcd.Length - 1].color, timefra);
         }
         else
@@ -62,7 +62,7 @@ public class UpdateBGColor : MonoBehaviour {
             int i = 1;
             for (; i < gcd.Length; ++i)
             {
-                if (sState < gcd[i].startPos)
+                if (distance < gcd[i].startPos)
                 {
                     break;
                 }
@@ -76,7 +76,7 @@ public class UpdateBGColor : MonoBehaviour {
             }
 
             float SingleBGDistance = gcd[i].startPos - gcd[i - 1].startPos;
-            float nowDistance = sState - gcd[i - 1].startPos;
+            float nowDistance = distance - gcd[i - 1].startPos;
 
             // Example: stops at 0 and 100, distance 25, gives a quarter of the way between their
             // colours.
