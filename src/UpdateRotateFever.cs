@@ -4,17 +4,17 @@ public class UpdateRotateFever : MonoBehaviour
 {
 	public bool					UseRotateEff;
 	public AudioClip			SoundEff;
-	private RotationNum			mRorateNum;
+	private RotationNum			mRotateNum;
 	private AudioSource			mAs;
 
 	void OnEnable()
 	{
-		if (mRorateNum == null)
+		if (mRotateNum == null)
 		{
-			mRorateNum = transform.GetComponent<RotationNum>();
+			mRotateNum = transform.GetComponent<RotationNum>();
 		}
 		PlayerGameData	myGameData = DataManager.Instance.GetMyGameData();
-		mRorateNum.SetNumDirectly(myGameData.fever);
+		mRotateNum.SetNumDirectly(myGameData.fever);
 		// The AudioSource is added only when the roll effect is used. playOnAwake is off so it
 		// stays silent until a roll starts.
 		if (UseRotateEff && mAs == null)
@@ -31,19 +31,19 @@ public class UpdateRotateFever : MonoBehaviour
 			PlayerGameData myGameData = DataManager.Instance.GetMyGameData();
 			// The looping clip starts only when the roll effect reports a change and sound is
 			// enabled. StopSound, hooked to onFinished, ends it.
-			if (mRorateNum.SetNumRorationEff(myGameData.fever) && DataManager.Instance.HasSound)
+			if (mRotateNum.SetNumRorationEff(myGameData.fever) && DataManager.Instance.HasSound)
 			{
 				mAs.clip = SoundEff;
 				mAs.loop = true;
 				mAs.Play();
-				mRorateNum.onFinished -= StopSound;
-				mRorateNum.onFinished += StopSound;
+				mRotateNum.onFinished -= StopSound;
+				mRotateNum.onFinished += StopSound;
 			}
 		}
 		else
 		{
 			PlayerGameData myGameData = DataManager.Instance.GetMyGameData();
-			mRorateNum.SetNumDirectly(myGameData.fever);
+			mRotateNum.SetNumDirectly(myGameData.fever);
 		}
 	}
 	
