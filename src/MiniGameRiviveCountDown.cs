@@ -10,7 +10,7 @@ public class MiniGameRiviveCountDown : MonoBehaviour {
     private float mTimeRemain;
     private MiniGameData mgd;
 	public static float Progress = 0;
-	int prize;
+	int cost;
 	// Use this for initialization
 	void Start () {
         mgd = MiniGameData.Instance;
@@ -20,8 +20,8 @@ public class MiniGameRiviveCountDown : MonoBehaviour {
 		// Start is called by hand because OnEnable runs before Start and mgd would still be null.
 		Start();
 		// Each revive costs 10 more than the last, e.g. 10, 20, 30 coins.
-		prize = (mgd.ReviveCount + 1) * 10;
-		Prize.text = prize.ToString();
+		cost = (mgd.ReviveCount + 1) * 10;
+		Prize.text = cost.ToString();
 	}
 	// Update is called once per frame
 	void Update () {
@@ -32,7 +32,7 @@ public class MiniGameRiviveCountDown : MonoBehaviour {
     {
 		// With enough money the revive resumes the dive and fires a blast that clears nearby
 		// items; otherwise gameplay pauses behind the confirm dialog.
-		if(DataManager.Instance.GetMyGameData().money >= prize){
+		if(DataManager.Instance.GetMyGameData().money >= cost){
 			MiniGameData.Instance.ReviveCount++;
 	        mgd.State = GameState.Diving;
 	        MiniGameSkillManager.Instance.BoomItem();
