@@ -95,17 +95,17 @@ public class MiniGameProtectItem : MonoBehaviour
 					if(mgd.State == GameState.Diving) MiniGameSkillManager.Instance.ResetProtect(false);
 					// The server buff request goes out at most once per item instance, even if the
 					// trigger fires again before destruction.
-					if (!senddata)
+					if (!buffRequestSent)
 					{
 						IBuff.AddBuffTime(DataManager.Instance.GetSkillID(MiniGameSkillManager.ServerSkillType[MiniGameSkillManager.Skill_Protect],MiniGameSkillManager.Instance.GetSkillLV(MiniGameSkillManager.Skill_Protect)), new NET_FINISH_CALL_BACK_HANDLER(IBuffHandler.AddBuffTimeHandler));
-						senddata = true;
+						buffRequestSent = true;
 					}
 					break;
 			}
 			mgd.DestroyItem(mGO);
 		}
 	}
-	private bool senddata = false;
+	private bool buffRequestSent = false;
 	public void SetSpeed()
 	{
 		mSpeed = Random.Range(SPEED_MIN, SPEED_MAX);

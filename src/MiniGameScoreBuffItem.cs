@@ -32,7 +32,7 @@ public class MiniGameScoreBuffItem : MonoBehaviour
     /// Guards the server call so one item sends at most one buff request even if several triggers
     /// fire before it is destroyed.
     /// </summary>
-    private bool senddata = false;
+    private bool buffRequestSent = false;
 
     void Update()
     {
@@ -106,11 +106,11 @@ public class MiniGameScoreBuffItem : MonoBehaviour
                     {
                         // Five minutes of free score buff; the paid buff gets nothing.
                         MiniGameSkillManager.Instance.AddScoreBuffTime(5.0f, 0);
-                        if (!senddata)
+                        if (!buffRequestSent)
                         {
                             UNetPkg.IBuff.AddBuffTime(DataManager.Instance.GetSkillID(MiniGameSkillManager.ServerSkillType[MiniGameSkillManager.Skill_ScoreBuff], MiniGameSkillManager.Instance.GetSkillLV(MiniGameSkillManager.Skill_ScoreBuff))
                                 , new UNetPkg.NET_FINISH_CALL_BACK_HANDLER(IBuffHandler.AddBuffTimeHandler));
-                            senddata = true;
+                            buffRequestSent = true;
                         }
 
                         break;
