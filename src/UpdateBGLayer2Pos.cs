@@ -43,7 +43,7 @@ public class UpdateBGLayer2Pos : MonoBehaviour
             case GameState.Diving:
             case GameState.Diving2Rising:
             case GameState.Rising:
-                UpdateGameingPos();
+                UpdateGamingPos();
                 break;
             case GameState.Flying:
                 // Held at zero during flying.
@@ -69,28 +69,28 @@ public class UpdateBGLayer2Pos : MonoBehaviour
     private void UpdateFastPos()
     {
         float s = GameDefine.GAME_BG_LAYER2_SPEED_NORMAL_DOWN;
-        float para = 0;
+        float extraSpeed = 0;
         // In the last 5 distance units before DistanceStart the extra speed ramps from 0 up to
         // three times the base speed; deeper it stays at three times.
         if (MiniGameSkillManager.Instance.DistanceNow >= (MiniGameSkillManager.Instance.DistanceStart - 5f))
         {
             // Example: 2.5 units below DistanceStart gives half of the tripled speed as extra.
-            para = Mathf.Lerp(0, GameDefine.GAME_BG_LAYER2_SPEED_NORMAL_DOWN * 3.0f,
+            extraSpeed = Mathf.Lerp(0, GameDefine.GAME_BG_LAYER2_SPEED_NORMAL_DOWN * 3.0f,
                  (MiniGameSkillManager.Instance.DistanceStart - MiniGameSkillManager.Instance.DistanceNow) / 5f);
         }
         else
         {
-            para = GameDefine.GAME_BG_LAYER2_SPEED_NORMAL_DOWN * 3.0f;
+            extraSpeed = GameDefine.GAME_BG_LAYER2_SPEED_NORMAL_DOWN * 3.0f;
         }
 
-        s += para;
+        s += extraSpeed;
 
         Vector3 lp = mTrans.localPosition;
         lp.y += s * Time.deltaTime;
         mTrans.localPosition = lp;
     }
 
-    private void UpdateGameingPos()
+    private void UpdateGamingPos()
     {
         if (mgd.IsPauseGaming)
         {
@@ -98,7 +98,7 @@ public class UpdateBGLayer2Pos : MonoBehaviour
         }
 
         float s = 0.0f;
-        float para = 0;
+        float extraSpeed = 0;
 
         // Diving2Rising gets no base speed, so the layer only moves if sprint applies, and sprint
         // needs Diving.
@@ -119,17 +119,17 @@ public class UpdateBGLayer2Pos : MonoBehaviour
             if (MiniGameSkillManager.Instance.EnergyNearlyEnd)
             {
                 lastAccTime += Time.deltaTime * 2;
-                para = Mathf.Lerp(GameDefine.GAME_BG_LAYER2_SPEED_NORMAL_DOWN * GameDefine.GAME_SPRINT_FACTOR, 0, lastAccTime);
+                extraSpeed = Mathf.Lerp(GameDefine.GAME_BG_LAYER2_SPEED_NORMAL_DOWN * GameDefine.GAME_SPRINT_FACTOR, 0, lastAccTime);
             }
             else
             {
-                para = GameDefine.GAME_BG_LAYER2_SPEED_NORMAL_DOWN * GameDefine.GAME_SPRINT_FACTOR;
+                extraSpeed = GameDefine.GAME_BG_LAYER2_SPEED_NORMAL_DOWN * GameDefine.GAME_SPRINT_FACTOR;
                 // Resetting here lets the next fade start from the full boost.
                 lastAccTime = 0;
             }
         }
 
-        s += para;
+        s += extraSpeed;
 
         Vector3 lp = mTrans.localPosition;
         lp.y += s * Time.deltaTime;

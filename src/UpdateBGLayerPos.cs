@@ -46,7 +46,7 @@ public class UpdateBGLayerPos : MonoBehaviour
             case GameState.Diving:
             case GameState.Diving2Rising:
             case GameState.Rising:
-                UpdateGameingPos();
+                UpdateGamingPos();
                 break;
             case GameState.Flying:
                 mTrans.localPosition = Vector3.zero;
@@ -70,28 +70,28 @@ public class UpdateBGLayerPos : MonoBehaviour
     private void UpdateFastPos()
     {
         float s = GameDefine.GAME_BG_LAYER_SPEED_NORMAL_DOWN;
-        float para = 0;
+        float extraSpeed = 0;
         // Extra speed ramps from 0 to three times base over the last 5 units before DistanceStart,
         // then stays tripled.
         if (MiniGameSkillManager.Instance.DistanceNow >= (MiniGameSkillManager.Instance.DistanceStart - 5f))
         {
             // Example: at DistanceStart minus 5 the extra is the full tripled speed.
-            para = Mathf.Lerp(0, GameDefine.GAME_BG_LAYER_SPEED_NORMAL_DOWN * 3.0f,
+            extraSpeed = Mathf.Lerp(0, GameDefine.GAME_BG_LAYER_SPEED_NORMAL_DOWN * 3.0f,
                  (MiniGameSkillManager.Instance.DistanceStart - MiniGameSkillManager.Instance.DistanceNow) / 5f);
         }
         else
         {
-            para = GameDefine.GAME_BG_LAYER_SPEED_NORMAL_DOWN * 3.0f;
+            extraSpeed = GameDefine.GAME_BG_LAYER_SPEED_NORMAL_DOWN * 3.0f;
         }
 
-        s += para;
+        s += extraSpeed;
 
         Vector3 lp = mTrans.localPosition;
         lp.y += s * Time.deltaTime;
         mTrans.localPosition = lp;
     }
 
-    private void UpdateGameingPos()
+    private void UpdateGamingPos()
     {
         if (mgd.IsPauseGaming)
         {
@@ -99,7 +99,7 @@ public class UpdateBGLayerPos : MonoBehaviour
         }
 
         float s = 0.0f;
-        float para = 0;
+        float extraSpeed = 0;
 
         if (mgd.State == GameState.Diving)//下潜中
         {
@@ -118,17 +118,17 @@ public class UpdateBGLayerPos : MonoBehaviour
             if (MiniGameSkillManager.Instance.EnergyNearlyEnd)
             {
                 lastAccTime += Time.deltaTime * 2;
-                para = Mathf.Lerp(GameDefine.GAME_BG_LAYER_SPEED_NORMAL_DOWN * GameDefine.GAME_SPRINT_FACTOR, 0, lastAccTime);
+                extraSpeed = Mathf.Lerp(GameDefine.GAME_BG_LAYER_SPEED_NORMAL_DOWN * GameDefine.GAME_SPRINT_FACTOR, 0, lastAccTime);
             }
             else
             {
-                para = GameDefine.GAME_BG_LAYER_SPEED_NORMAL_DOWN * GameDefine.GAME_SPRINT_FACTOR;
+                extraSpeed = GameDefine.GAME_BG_LAYER_SPEED_NORMAL_DOWN * GameDefine.GAME_SPRINT_FACTOR;
                 // Resetting here makes the next fade start from the full boost.
                 lastAccTime = 0;
             }
         }
 
-        s += para;
+        s += extraSpeed;
 
         Vector3 lp = mTrans.localPosition;
         lp.y += s * Time.deltaTime;

@@ -67,7 +67,7 @@ public class UpdateItemLayerPos : MonoBehaviour
             case GameState.Diving:
             case GameState.Diving2Rising:
             case GameState.Rising:
-                UpdateGameingPos();
+                UpdateGamingPos();
                 break;
             case GameState.Flying:
                 UpdateFlyPos();
@@ -82,18 +82,18 @@ public class UpdateItemLayerPos : MonoBehaviour
     private void UpdateFastPos()
     {
         float s = GameDefine.GAME_ITEM_LAYER_SPEED_NORMAL_DOWN;
-        float para = 0;
+        float extraSpeed = 0;
         if (MiniGameSkillManager.Instance.DistanceNow >= (MiniGameSkillManager.Instance.DistanceStart - 5f))
         {
-            para = Mathf.Lerp(0, GameDefine.GAME_ITEM_LAYER_SPEED_NORMAL_DOWN * 3.0f,
+            extraSpeed = Mathf.Lerp(0, GameDefine.GAME_ITEM_LAYER_SPEED_NORMAL_DOWN * 3.0f,
                  (MiniGameSkillManager.Instance.DistanceStart - MiniGameSkillManager.Instance.DistanceNow) / 5f);
         }
         else
         {
-            para = GameDefine.GAME_ITEM_LAYER_SPEED_NORMAL_DOWN * 3.0f;
+            extraSpeed = GameDefine.GAME_ITEM_LAYER_SPEED_NORMAL_DOWN * 3.0f;
         }
 
-        MoveDown(s + para);
+        MoveDown(s + extraSpeed);
 
         if (MiniGameSkillManager.Instance.DistanceNow >= MiniGameSkillManager.Instance.DistanceStart)
         {
@@ -101,7 +101,7 @@ public class UpdateItemLayerPos : MonoBehaviour
         }
     }
 
-    private void UpdateGameingPos()
+    private void UpdateGamingPos()
     {
         if (mgd.IsPauseGaming)
         {
@@ -115,7 +115,7 @@ public class UpdateItemLayerPos : MonoBehaviour
         }
 
         float s = 0.0f;
-        float para = 0;
+        float extraSpeed = 0;
 
         // Diving2Rising holds the layer while the hook turns.
         if (mgd.State == GameState.Diving)
@@ -129,16 +129,16 @@ public class UpdateItemLayerPos : MonoBehaviour
             if (MiniGameSkillManager.Instance.EnergyNearlyEnd)
             {
                 lastAccTime += Time.deltaTime * 2;
-                para = Mathf.Lerp(GameDefine.GAME_ITEM_LAYER_SPEED_NORMAL_DOWN * GameDefine.GAME_SPRINT_FACTOR, 0, lastAccTime);
+                extraSpeed = Mathf.Lerp(GameDefine.GAME_ITEM_LAYER_SPEED_NORMAL_DOWN * GameDefine.GAME_SPRINT_FACTOR, 0, lastAccTime);
             }
             else
             {
-                para = GameDefine.GAME_ITEM_LAYER_SPEED_NORMAL_DOWN * GameDefine.GAME_SPRINT_FACTOR;
+                extraSpeed = GameDefine.GAME_ITEM_LAYER_SPEED_NORMAL_DOWN * GameDefine.GAME_SPRINT_FACTOR;
                 lastAccTime = 0;
             }
         }
 
-        MoveDown(s + para);
+        MoveDown(s + extraSpeed);
 
         // Past the depth limit the dive ends (DistanceNow is then above DistanceMax, so no revive
         // is offered).
