@@ -532,16 +532,16 @@ public class MiniGameSkillManager
     /// </summary>
     public void ResetScoreBuff()
     {
-        float N = 0f;
+        float buff = 0f;
         if (mScoreBuffSkill.IsEffect)
         {
-            N += mScoreBuffSkill.Buff;
+            buff += mScoreBuffSkill.Buff;
         }
         if (mPayScoreBuffSkill.IsEffect)
         {
-            N += mPayScoreBuffSkill.Buff;
+            buff += mPayScoreBuffSkill.Buff;
         }
-        mScoreBuff = N;
+        mScoreBuff = buff;
     }
 
     /// <summary>
