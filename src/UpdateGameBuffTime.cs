@@ -70,25 +70,25 @@ public class UpdateGameBuffTime : MonoBehaviour {
             // day and time are only initialised here and never read.
             day = time = string.Empty;
             //找到技能时间段剩余多少时间
-            TimeSpan tss = MiniGameSkillManager.Instance.GetSkillTimeRemain(type).Subtract(GameDefine.DT_ZERO);
+            TimeSpan remain = MiniGameSkillManager.Instance.GetSkillTimeRemain(type).Subtract(GameDefine.DT_ZERO);
 
             //显示处理
-            if (tss.TotalHours >= 24)
+            if (remain.TotalHours >= 24)
             {
                 // 24 hours or more shows whole days rounded down, for example 50 hours gives
                 // ">2D".
-                TimeLabel.text = ">" + Mathf.FloorToInt((float)tss.TotalDays).ToString() + "D";
+                TimeLabel.text = ">" + Mathf.FloorToInt((float)remain.TotalDays).ToString() + "D";
             }
-            else if (tss.TotalHours >= 1)
+            else if (remain.TotalHours >= 1)
             {
                 // From 1 to 24 hours it shows whole hours, for example 90 minutes gives ">1h".
-                TimeLabel.text = ">" + Mathf.FloorToInt((float)tss.TotalHours).ToString() + "h";
+                TimeLabel.text = ">" + Mathf.FloorToInt((float)remain.TotalHours).ToString() + "h";
             }
             else
             {
                 // Under an hour it shows mm:ss, for example 5m7s gives "05:07". Minutes never
                 // exceed 59 in this branch.
-                TimeLabel.text = tss.Minutes.ToString("D2") + ":" + tss.Seconds.ToString("D2");
+                TimeLabel.text = remain.Minutes.ToString("D2") + ":" + remain.Seconds.ToString("D2");
             }
 
             //显示动画
