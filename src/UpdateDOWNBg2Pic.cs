@@ -147,7 +147,7 @@ public class UpdateDOWNBg2Pic : MonoBehaviour
                 // screen and placed above the highest.
                 if (mBGItemPicPool[lastItemID].transform.localPosition.y + mBGItemScale[lastItemID] / 2 <= SCREEN_POS_MIN)
                 {
-                    bool isMax1 = false;
+                    bool aboveStart = false;
                     int scaleTemp = Random.Range(BG_ITEM_SCALE_MIN, BG_ITEM_SCALE_MAX);
                     Vector3 v = mBGItemPicPool[lastItemID].transform.localPosition;
                     v.x = Random.Range(-GameDefine.CAMERA_HALF_WIDTH, GameDefine.CAMERA_HALF_WIDTH);
@@ -156,9 +156,9 @@ public class UpdateDOWNBg2Pic : MonoBehaviour
                     // above the surface area.
                     if (v.y >= BG_ITEM_START_POSY)
                     {
-                        isMax1 = true;
+                        aboveStart = true;
                     }
-                    if (!isMax1)
+                    if (!aboveStart)
                     {
                         mBGItemScale[lastItemID] = scaleTemp;
                         mBGItemPicPool[lastItemID].GetComponentInChildren<UISprite>().width = scaleTemp;

@@ -144,7 +144,7 @@ public class UpdateDOWNBgPic : MonoBehaviour
                 // below the screen.
                 if (mBGItemPicPool[lastItemID].transform.localPosition.y + mBGItemScale[lastItemID] / 2 <= SCREEN_POS_MIN)
                 {
-                    bool isMax1 = false;
+                    bool aboveStart = false;
                     int scaleTemp = Random.Range(BG_ITEM_SCALE_MIN, BG_ITEM_SCALE_MAX);
                     Vector3 v = mBGItemPicPool[lastItemID].transform.localPosition;
                     v.x = Random.Range(-GameDefine.CAMERA_HALF_WIDTH, GameDefine.CAMERA_HALF_WIDTH);
@@ -153,9 +153,9 @@ public class UpdateDOWNBgPic : MonoBehaviour
                     // the surface when rising.
                     if (v.y + scaleTemp / 2 > BG_ITEM_START_POSY)
                     {
-                        isMax1 = true;
+                        aboveStart = true;
                     }
-                    if (!isMax1)
+                    if (!aboveStart)
                     {
                         mBGItemScale[lastItemID] = scaleTemp;
                         mBGItemPicPool[lastItemID].GetComponentInChildren<UISprite>().width = scaleTemp;

@@ -116,8 +116,7 @@ public class UpdateDOWNFgPic : MonoBehaviour {
             // Raw quaternion components with x=0, y=180, z=0, w=0. Only the y term is nonzero, so
             // after Unity normalises it this acts as a 180° turn about Y, which mirrors the left
             // column. Only the left side gets this rotation.
-            Quaternion qut = new Quaternion(0f, 2 * 90f, 0f, 0f);
-            mBGItemPicPool[i].transform.localRotation = qut;
+            mBGItemPicPool[i].transform.localRotation = new Quaternion(0f, 2 * 90f, 0f, 0f);
         }
 
         //height
@@ -318,7 +317,7 @@ public class UpdateDOWNFgPic : MonoBehaviour {
                 {
                     // Rising: the bottom item, once fully below the view, is moved above the
                     // topmost item. This is not done if it would land at or above the starting Y.
-                    bool oneMore = false;
+                    bool aboveStart = false;
                     //指派发光子图片
                     mBGItemSprites[lastLeftItemID].spriteName = SPRITE_NAME[Random.Range(0, SPRITE_MAX)];
                     //调整背景图片比例不变形
@@ -334,13 +333,13 @@ public class UpdateDOWNFgPic : MonoBehaviour {
                     {
                         // BG_ITEM_START_POSY is the top limit of the column. Items are never
                         // placed above where the dive began.
-                        oneMore = true;
+                        aboveStart = true;
                     }
 
 
                     // The indices step backward only when the item actually moved, so first/last
                     // still name the real top and bottom.
-                    if (oneMore == false)
+                    if (aboveStart == false)
                     {
                         mBGItemPicPool[lastLeftItemID].transform.localPosition = pos;
 
@@ -362,7 +361,7 @@ public class UpdateDOWNFgPic : MonoBehaviour {
                 if (mBGItemPicPool[lastRightItemID].transform.localPosition.y + mBGItemSprites[lastRightItemID].height / 2 <= minY)
                 {
                     // This is the same rising rule for the right ring.
-                    bool oneMore2 = false;
+                    bool aboveStart = false;
                     //指派发光子图片
                     mBGItemSprites[lastRightItemID].spriteName = SPRITE_NAME[Random.Range(0, SPRITE_MAX)];
                     //调整背景图片比例不变形
@@ -372,11 +371,11 @@ public class UpdateDOWNFgPic : MonoBehaviour {
                     pos.y = mBGItemPicPool[firstRightItemID].transform.localPosition.y + mBGItemSprites[firstRightItemID].height / 2 + mBGItemSprites[lastRightItemID].height / 2 + Random.Range(BG_ITEM_SPACE_MIN, BG_ITEM_SPACE_MAX);
                     if (pos.y >= BG_ITEM_START_POSY)
                     {
-                        oneMore2 = true;
+                        aboveStart = true;
                     }
 
 
-                    if (oneMore2 == false)
+                    if (aboveStart == false)
                     {
 
                         mBGItemPicPool[lastRightItemID].transform.localPosition = pos;
