@@ -82,44 +82,44 @@ public class UpdateGameResult : MonoBehaviour {
             {
                 list.Add(GotItemsRoot.GetChild(i));
             }
-            list.Sort(delegate(Transform itmp, Transform jtmp)
+            list.Sort(delegate(Transform a, Transform b)
             {
                 char split = '_';
-                int i = int.Parse(itmp.name.Substring(0,itmp.name.IndexOf(split)));
-                int j = int.Parse(jtmp.name.Substring(0,jtmp.name.IndexOf(split)));
+                int i = int.Parse(a.name.Substring(0,a.name.IndexOf(split)));
+                int j = int.Parse(b.name.Substring(0,b.name.IndexOf(split)));
                 // Subtraction is used as the comparer. This is fine for small name numbers but
                 // overflows for extreme ones.
                 return i-j;
             });
-            Transform[] itmps=list.ToArray();
+            Transform[] sorted=list.ToArray();
             list.Clear();
             list = null;
-            for (int i = 0; i < itmps.Length; i++)
+            for (int i = 0; i < sorted.Length; i++)
             {
-                gotItems[i] = itmps[i].gameObject;
+                gotItems[i] = sorted[i].gameObject;
                 gotItemsTweenScale[i] = gotItems[i].GetComponent<TweenScale>();
                 gotItemsTweenScale[i].enabled = false;
                 gotItemsSprite[i] = gotItems[i].GetComponent<UISprite>();
                 gotItemsSprite[i].enabled = false;
-                for (int j = 0; j < itmps[i].childCount; j++)
+                for (int j = 0; j < sorted[i].childCount; j++)
                 {
-                    Transform item_j = itmps[i].GetChild(j);
+                    Transform child = sorted[i].GetChild(j);
                     // Children are recognised only by the exact names "Number", "new" and
                     // "Sprite". Any of these left unmatched stays null and is dereferenced later.
-                    if (item_j.name.CompareTo("Number")==0)
+                    if (child.name.CompareTo("Number")==0)
                     {
-                        gotItemNum[i] = item_j.gameObject;
+                        gotItemNum[i] = child.gameObject;
                         gotItemNum[i].SetActive(false);
-                        gotItemNumTweenPosition[i] = item_j.GetComponent<TweenPosition>();
+                        gotItemNumTweenPosition[i] = child.GetComponent<TweenPosition>();
                     }
-                    else if (item_j.name.CompareTo("new")==0)
+                    else if (child.name.CompareTo("new")==0)
                     {
-                        gotItemNew[i] = item_j.gameObject;
+                        gotItemNew[i] = child.gameObject;
                         gotItemNew[i].SetActive(false);
                     }
-                    else if (item_j.name.CompareTo("Sprite")==0)
+                    else if (child.name.CompareTo("Sprite")==0)
                     {
-                        gotItemsNone[i] = item_j.gameObject;
+                        gotItemsNone[i] = child.gameObject;
                     }
                 }
             }
@@ -176,8 +176,7 @@ public class UpdateGameResult : MonoBehaviour {
     /// </summary>
     public void UpdateStep1()
     {
-        int score1 = mgd.levelScore;
-        bool b = LevelScore.SetNumRorationEff(score1);
+        bool b = LevelScore.SetNumRorationEff(mgd.levelScore);
         //加分
         LevelScore.onFinished = UpdateStep2;
         if(b && DataManager.Instance.HasSound)
@@ -198,10 +197,10 @@ public class UpdateGameResult : MonoBehaviour {
         float d = 0;
         TweenScale ts=null;
         // This assumes ResultGotItem has at least as many entries as the icon slots.
-        MiniGameData.ResultBuffItem[] itmps = mgd.ResultGotItem;
+        MiniGameData.ResultBuffItem[] items = mgd.ResultGotItem;
         for (int i = 0; i < gotItems.Length; i++)
         {
-            if (itmps[i].isexist)
+            if (items[i].isexist)
             {
                 gotItemNum[i].SetActive(true);
                 ts = gotItemsTweenScale[i];
@@ -242,13 +241,13 @@ public class UpdateGameResult : MonoBehaviour {
     /// </summary>
     public void UpdateStep3()
     {
-        MiniGameData.ResultBuffItem[] itmps = mgd.ResultGotItem;
+        MiniGameData.ResultBuffItem[] items = mgd.ResultGotItem;
         float multip = 1.0f;
-        for (int i = 0; i < itmps.Length; i++)
+        for (int i = 0; i < items.Length; i++)
         {
-            if (itmps[i].isexist)
+            if (items[i].isexist)
             {
-                multip += itmps[i].buffvalue;
+                multip += items[i].buffvalue;
             }
         }
         mgd.levelScore = Mathf.RoundToInt(mgd.levelScore * multip);
@@ -369,15 +368,15 @@ public class UpdateGameResult : MonoBehaviour {
 
     public void UpdateNewGotItem()
     {
-        MiniGameData.ResultBuffItem[] itmps=mgd.ResultGotItem;
+        MiniGameData.ResultBuffItem[] items=mgd.ResultGotItem;
         for (int i = 0; i < gotItems.Length; i++)
         {
-            if (itmps[i].isexist)
+            if (items[i].isexist)
             {
                 gotItemsSprite[i].enabled = true;
                 gotItemsNone[i].SetActive(false);
                 gotItemNum[i].SetActive(false);
-                if (itmps[i].isnew)
+                if (items[i].isnew)
                 {
                     gotItemNew[i].SetActive(true);
                 }
@@ -403,17 +402,17 @@ public class UpdateGameResult : MonoBehaviour {
     /// </summary>
     public static int CalculateScore()
     {
-        MiniGameData.ResultBuffItem[] itmps = MiniGameData.Instance.ResultGotItem;
+        MiniGameData.ResultBuffItem[] items = MiniGameData.Instance.ResultGotItem;
         int score = MiniGameData.Instance.levelScore;
         if (score > 0)
         {
             //获取道具加倍值
             float multip =1.0f;
-            for (int i = 0; i < itmps.Length; i++)
+            for (int i = 0; i < items.Length; i++)
             {
-                if (itmps[i].isexist)
+                if (items[i].isexist)
                 {
-                    multip += itmps[i].buffvalue;
+                    multip += items[i].buffvalue;
                 }
             }
 
