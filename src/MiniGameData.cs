@@ -109,8 +109,7 @@ public class MiniGameData
 			}
 		}
 		
-		go = GameObject.Find ("Game");
-		mGame = go;
+		mGame = GameObject.Find ("Game");
 		
 		InitResultBuffItem ();
 		// Going through None first means the Ready assignment differs from the current state and
@@ -471,7 +470,7 @@ public class MiniGameData
 	#region Skill and Tech
 	public static void InitSkill()
 	{
-		MiniGameSkillManager sm = new MiniGameSkillManager();
+		new MiniGameSkillManager();
 	}
 	#endregion
 
@@ -622,7 +621,7 @@ public class MiniGameData
 			realcount = sendItem.size;
 		}
 		
-		int excute = 0;
+		int launched = 0;
 		for (int i = sendItem.size - 1; i >= 0; i--) {
 			GameObject go = sendItem[i];
 			if (!go.activeSelf) {
@@ -630,10 +629,10 @@ public class MiniGameData
 				go.transform.localScale = Vector3.one;
 				go.transform.localPosition = trans.localPosition;
 				go.GetComponent<MiniGameItem>().SetItemFlySpeed(UnityEngine.Random.Range(speedmin, speedmax), UnityEngine.Random.Range(anglemin, anglemax));
-				excute++;
+				launched++;
 			}
 			
-			if (excute == realcount) {
+			if (launched == realcount) {
 				break;
 			}
 		}
@@ -832,15 +831,15 @@ public class MiniGameData
 		for (int i= 1; i <= ReviveCount; i++) {
 			reviveCost += i * 10;
 		}
-		MiniGameData.ResultBuffItem[] bitem = ResultGotItem;
-		int itemvalue = 0;
-		for (int i= 0; i < bitem.Length; i++) {
-			if (bitem[i].isexist) {
+		MiniGameData.ResultBuffItem[] items = ResultGotItem;
+		int itemFlags = 0;
+		for (int i= 0; i < items.Length; i++) {
+			if (items[i].isexist) {
 				// Bit i marks owned item i. Indices wrap at 32, so item 32 shares bit 0.
-				itemvalue |= (1 << (i&0x1f));	
+				itemFlags |= (1 << (i&0x1f));	
 			}
 		}
-		UNetPkg.IAccount.UploadHighScore(mFinalScore, reviveCost, mGetGemCount, itemvalue,IAccountHandler. UploadHighScoreHandler);
+		UNetPkg.IAccount.UploadHighScore(mFinalScore, reviveCost, mGetGemCount, itemFlags,IAccountHandler. UploadHighScoreHandler);
 	}
 	
 	public void GotoResult(bool b, object param)
