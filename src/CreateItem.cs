@@ -77,7 +77,7 @@ public class CreateItem : MonoBehaviour
         // numMin is 0, num can be 0, which makes the gap infinite and no item is spawned.
         int num = UnityEngine.Random.Range(data.numMin, data.numMax);
         // For example, start 100, end 200 and num 4 give a gap of 25 and a first slot at 112.5.
-        float everyPosGap = (endPos - startPos) / (float)num;
+        float everyPosGap = (endPos - startPos) / num;
         float posY = startPos + everyPosGap / 2f;
         float posX = 0;
 

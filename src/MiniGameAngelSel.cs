@@ -47,7 +47,7 @@ public class MiniGameAngelSel : MonoBehaviour
                     {
                         // The integer Range(-1, 1) excludes 1, so it returns -1 or 0, giving a
                         // 50/50 choice of side.
-                        bool isLeft = (Random.Range(-1, 1) < 0) ? true : false;
+                        bool isLeft = Random.Range(-1, 1) < 0;
                         if (isLeft)
                         {
                             LeftAngel.SetActive(true);
