@@ -50,7 +50,7 @@ public class UpdateDOWNBg2Pic : MonoBehaviour
         mBGItemPicPool = new GameObject[BG_ITEM_MAX];
         mBGItemSprites = new UISprite[BG_ITEM_MAX];
         mBGItemScale = new int[BG_ITEM_MAX];
-        float BG_ITEM_POSY = BG_ITEM_START_POSY;
+        float posy = BG_ITEM_START_POSY;
         for (int i = 0; i < BG_ITEM_MAX; ++i)
         {
             mBGItemPicPool[i] = Instantiate(BG_ITEM) as GameObject;
@@ -63,16 +63,16 @@ public class UpdateDOWNBg2Pic : MonoBehaviour
             {
                 // Stacks downward: each picture sits its half size plus the previous half size and
                 // a random gap below the last.
-                BG_ITEM_POSY -= mBGItemScale[i] / 2;
+                posy -= mBGItemScale[i] / 2;
             }
             else
             {
                 // Example: sizes 400 then 500 with gap 300 put the centres 750 apart.
-                BG_ITEM_POSY -= mBGItemScale[i] / 2 + mBGItemScale[i - 1] / 2 + Random.Range(BG_ITEM_SPACE_MIN, BG_ITEM_SPACE_MAX);
+                posy -= mBGItemScale[i] / 2 + mBGItemScale[i - 1] / 2 + Random.Range(BG_ITEM_SPACE_MIN, BG_ITEM_SPACE_MAX);
             }
             Vector3 v = mBGItemPicPool[i].transform.localPosition;
             v.x = Random.Range(-GameDefine.CAMERA_HALF_WIDTH, GameDefine.CAMERA_HALF_WIDTH);
-            v.y = BG_ITEM_POSY;
+            v.y = posy;
             v.z = 0;
             mBGItemPicPool[i].transform.localPosition = v;
             mBGItemSprites[i] = mBGItemPicPool[i].GetComponentInChildren<UISprite>();
@@ -90,7 +90,7 @@ public class UpdateDOWNBg2Pic : MonoBehaviour
             {
                 firstItemID = 0;
                 lastItemID = BG_ITEM_MAX - 1;
-                float BG_ITEM_POSY = BG_ITEM_START_POSY;
+                float posy = BG_ITEM_START_POSY;
                 for (int i = 0; i < BG_ITEM_MAX; ++i)
                 {
                     mBGItemScale[i] = Random.Range(BG_ITEM_SCALE_MIN, BG_ITEM_SCALE_MAX);
@@ -98,15 +98,15 @@ public class UpdateDOWNBg2Pic : MonoBehaviour
                     mBGItemPicPool[i].GetComponentInChildren<UISprite>().height = mBGItemScale[i];
                     if (i == 0)
                     {
-                        BG_ITEM_POSY -= mBGItemScale[i] / 2;
+                        posy -= mBGItemScale[i] / 2;
                     }
                     else
                     {
-                        BG_ITEM_POSY -= mBGItemScale[i] / 2 + mBGItemScale[i - 1] / 2 + Random.Range(BG_ITEM_SPACE_MIN, BG_ITEM_SPACE_MAX);
+                        posy -= mBGItemScale[i] / 2 + mBGItemScale[i - 1] / 2 + Random.Range(BG_ITEM_SPACE_MIN, BG_ITEM_SPACE_MAX);
                     }
                     Vector3 v = mBGItemPicPool[i].transform.localPosition;
                     v.x = Random.Range(-GameDefine.CAMERA_HALF_WIDTH, GameDefine.CAMERA_HALF_WIDTH);
-                    v.y = BG_ITEM_POSY;
+                    v.y = posy;
                     v.z = 0;
                     mBGItemPicPool[i].transform.localPosition = v;
                     mBGItemSprites[i].spriteName = SPRITE_NAME[Random.Range(0, SPRITE_MAX)];
@@ -118,14 +118,14 @@ public class UpdateDOWNBg2Pic : MonoBehaviour
         {
             // Visible band in this object's space, from the scene offset and half the camera
             // height.
-            float SCREEN_POS_MAX = -ScenePos.localPosition.y + GameDefine.CAMERA_HALF_HEIGHT;
-            float SCREEN_POS_MIN = -ScenePos.localPosition.y - GameDefine.CAMERA_HALF_HEIGHT;
+            float maxY = -ScenePos.localPosition.y + GameDefine.CAMERA_HALF_HEIGHT;
+            float minY = -ScenePos.localPosition.y - GameDefine.CAMERA_HALF_HEIGHT;
 
             if (mgd.State == GameState.Starting || mgd.State == GameState.Diving || mgd.State == GameState.Diving2Rising)
             {
                 // Going down, the top picture is recycled once its bottom edge passes the top of
                 // the screen, and moved below the lowest one.
-                if (mBGItemPicPool[firstItemID].transform.localPosition.y - mBGItemScale[firstItemID] / 2 >= SCREEN_POS_MAX)
+                if (mBGItemPicPool[firstItemID].transform.localPosition.y - mBGItemScale[firstItemID] / 2 >= maxY)
                 {
                     mBGItemScale[firstItemID] = Random.Range(BG_ITEM_SCALE_MIN, BG_ITEM_SCALE_MAX);
                     mBGItemPicPool[firstItemID].GetComponentInChildren<UISprite>().width = mBGItemScale[firstItemID];
@@ -145,7 +145,7 @@ public class UpdateDOWNBg2Pic : MonoBehaviour
             {
                 // Going up, the lowest picture is recycled once its top edge drops below the
                 // screen and placed above the highest.
-                if (mBGItemPicPool[lastItemID].transform.localPosition.y + mBGItemScale[lastItemID] / 2 <= SCREEN_POS_MIN)
+                if (mBGItemPicPool[lastItemID].transform.localPosition.y + mBGItemScale[lastItemID] / 2 <= minY)
                 {
                     bool aboveStart = false;
                     int scaleTemp = Random.Range(BG_ITEM_SCALE_MIN, BG_ITEM_SCALE_MAX);

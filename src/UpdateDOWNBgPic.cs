@@ -49,7 +49,7 @@ public class UpdateDOWNBgPic : MonoBehaviour
         mBGItemPicPool = new GameObject[BG_ITEM_MAX];
         mBGItemSprites = new UISprite[BG_ITEM_MAX];
         mBGItemScale = new int[BG_ITEM_MAX];
-        float BG_ITEM_POSY = BG_ITEM_START_POSY;
+        float posy = BG_ITEM_START_POSY;
         for (int i = 0; i < BG_ITEM_MAX; ++i)
         {
             mBGItemPicPool[i] = Instantiate(BG_ITEM) as GameObject;
@@ -60,16 +60,16 @@ public class UpdateDOWNBgPic : MonoBehaviour
             mBGItemPicPool[i].GetComponentInChildren<UISprite>().height = mBGItemScale[i];
             if (i == 0)
             {
-                BG_ITEM_POSY -= mBGItemScale[i] / 2;
+                posy -= mBGItemScale[i] / 2;
             }
             else
             {
                 // Example: sizes 600 then 800 put the centres 300 + 400 + 400 = 1100 apart.
-                BG_ITEM_POSY -= mBGItemScale[i] / 2 + mBGItemScale[i - 1] / 2 + BG_ITEM_SPACE;
+                posy -= mBGItemScale[i] / 2 + mBGItemScale[i - 1] / 2 + BG_ITEM_SPACE;
             }
             Vector3 v = mBGItemPicPool[i].transform.localPosition;
             v.x = Random.Range(-GameDefine.CAMERA_HALF_WIDTH, GameDefine.CAMERA_HALF_WIDTH);
-            v.y = BG_ITEM_POSY;
+            v.y = posy;
             v.z = 0;
             mBGItemPicPool[i].transform.localPosition = v;
             mBGItemSprites[i] = mBGItemPicPool[i].GetComponentInChildren<UISprite>();
@@ -87,7 +87,7 @@ public class UpdateDOWNBgPic : MonoBehaviour
             {
                 firstItemID = 0;
                 lastItemID = BG_ITEM_MAX - 1;
-                float BG_ITEM_POSY = BG_ITEM_START_POSY;
+                float posy = BG_ITEM_START_POSY;
                 for (int i = 0; i < BG_ITEM_MAX; ++i)
                 {
                     mBGItemScale[i] = Random.Range(BG_ITEM_SCALE_MIN, BG_ITEM_SCALE_MAX);
@@ -95,15 +95,15 @@ public class UpdateDOWNBgPic : MonoBehaviour
                     mBGItemPicPool[i].GetComponentInChildren<UISprite>().height = mBGItemScale[i];
                     if (i == 0)
                     {
-                        BG_ITEM_POSY -= mBGItemScale[i] / 2;
+                        posy -= mBGItemScale[i] / 2;
                     }
                     else
                     {
-                        BG_ITEM_POSY -= mBGItemScale[i] / 2 + mBGItemScale[i - 1] / 2 + BG_ITEM_SPACE;
+                        posy -= mBGItemScale[i] / 2 + mBGItemScale[i - 1] / 2 + BG_ITEM_SPACE;
                     }
                     Vector3 v = mBGItemPicPool[i].transform.localPosition;
                     v.x = Random.Range(-GameDefine.CAMERA_HALF_WIDTH, GameDefine.CAMERA_HALF_WIDTH);
-                    v.y = BG_ITEM_POSY;
+                    v.y = posy;
                     v.z = 0;
                     mBGItemPicPool[i].transform.localPosition = v;
                     mBGItemSprites[i].spriteName = SPRITE_NAME[Random.Range(0, SPRITE_MAX)];
@@ -115,14 +115,14 @@ public class UpdateDOWNBgPic : MonoBehaviour
         {
             // Visible band in this object's space, from the scene offset and half the camera
             // height.
-            float SCREEN_POS_MAX = -ScenePos.localPosition.y + GameDefine.CAMERA_HALF_HEIGHT;
-            float SCREEN_POS_MIN = -ScenePos.localPosition.y - GameDefine.CAMERA_HALF_HEIGHT;
+            float maxY = -ScenePos.localPosition.y + GameDefine.CAMERA_HALF_HEIGHT;
+            float minY = -ScenePos.localPosition.y - GameDefine.CAMERA_HALF_HEIGHT;
 
             if (mgd.State == GameState.Starting || mgd.State == GameState.Diving || mgd.State == GameState.Diving2Rising)
             {
                 // Diving: the top picture goes below the lowest one once its bottom edge clears
                 // the top of the screen.
-                if (mBGItemPicPool[firstItemID].transform.localPosition.y - mBGItemScale[firstItemID] / 2 >= SCREEN_POS_MAX)
+                if (mBGItemPicPool[firstItemID].transform.localPosition.y - mBGItemScale[firstItemID] / 2 >= maxY)
                 {
                     mBGItemScale[firstItemID] = Random.Range(BG_ITEM_SCALE_MIN, BG_ITEM_SCALE_MAX);
                     mBGItemPicPool[firstItemID].GetComponentInChildren<UISprite>().width = mBGItemScale[firstItemID];
@@ -142,7 +142,7 @@ public class UpdateDOWNBgPic : MonoBehaviour
             {
                 // Rising: the lowest picture goes above the highest one once its top edge falls
                 // below the screen.
-                if (mBGItemPicPool[lastItemID].transform.localPosition.y + mBGItemScale[lastItemID] / 2 <= SCREEN_POS_MIN)
+                if (mBGItemPicPool[lastItemID].transform.localPosition.y + mBGItemScale[lastItemID] / 2 <= minY)
                 {
                     bool aboveStart = false;
                     int scaleTemp = Random.Range(BG_ITEM_SCALE_MIN, BG_ITEM_SCALE_MAX);
