@@ -76,35 +76,35 @@ public class MiniGameData
 			return;
 		}
 		for (int i = 0; i < go.transform.childCount; i++) {
-			GameObject gog = go.transform.GetChild (i).gameObject;
+			GameObject panel = go.transform.GetChild (i).gameObject;
 			
-			switch (gog.name) {
+			switch (panel.name) {
 			case "Panel_Game":
-				mInstance.mGameUI = gog;
+				mInstance.mGameUI = panel;
 				break;
 			case "Panel_Game_result":
-				mInstance.mGameResultUI = gog;
+				mInstance.mGameResultUI = panel;
 				break;
 			case "Panel_Game_Upgread":
-				mInstance.mGameUpgradeUI = gog;
+				mInstance.mGameUpgradeUI = panel;
 				break;
 			case "Panel_Game_Pause":
-				mInstance.mGamePauseUI = gog;
+				mInstance.mGamePauseUI = panel;
 				break;
 			case "Panel_Game_Quit_confirm":
-				mInstance.mGamePauseConfirmUI = gog;
+				mInstance.mGamePauseConfirmUI = panel;
 				break;
 			case "Panel_Game_Revive":
-				mInstance.mGameReviveUI = gog;
+				mInstance.mGameReviveUI = panel;
 				break;
 			case "Panel_Game_Iap":
-				mInstance.mGameIapUI = gog;
+				mInstance.mGameIapUI = panel;
 				break;
 			case "Panel_Game_ready":
-				mInstance.mGameReadyUI = gog;
+				mInstance.mGameReadyUI = panel;
 				break;
 			case "Panel_Game_Enough_coin_confirm":
-				mInstance.mGame2LotteryUI = gog;
+				mInstance.mGame2LotteryUI = panel;
 				break;
 			}
 		}
