@@ -38,17 +38,17 @@ public class MiniGameEnergy : MonoBehaviour
 			return;
 		}
 		
-		bool b = MiniGameSkillManager.Instance.IsAccing;
-		PS.enableEmission = b;
-		Effect.SetActive(b);
+		bool boosting = MiniGameSkillManager.Instance.IsAccing;
+		PS.enableEmission = boosting;
+		Effect.SetActive(boosting);
 		bool pause = false;
 		if (MiniGameData.Instance.State == GameState.Pause || MiniGameData.Instance.State == GameState.PauseConfirm) {
 			pause = true;
 		}
 		// The boost sound stops while the pause or quit-confirm screen is showing.
-		PlaySoundEff(b && !pause);
-		SetDisplay(b);
-		if (b) {
+		PlaySoundEff(boosting && !pause);
+		SetDisplay(boosting);
+		if (boosting) {
 			FG.fillAmount = MiniGameSkillManager.Instance.Clamp01EnergyRemain;
 		}
 	}
