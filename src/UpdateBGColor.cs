@@ -75,12 +75,12 @@ public class UpdateBGColor : MonoBehaviour {
                 i = gcd.Length - 1;
             }
 
-            float SingleBGDistance = gcd[i].startPos - gcd[i - 1].startPos;
+            float stopGap = gcd[i].startPos - gcd[i - 1].startPos;
             float nowDistance = distance - gcd[i - 1].startPos;
 
             // Example: stops at 0 and 100, distance 25, gives a quarter of the way between their
             // colours.
-            mCam.backgroundColor = Color.Lerp(gcd[i - 1].color, gcd[i].color, Mathf.Clamp01(nowDistance/SingleBGDistance));
+            mCam.backgroundColor = Color.Lerp(gcd[i - 1].color, gcd[i].color, Mathf.Clamp01(nowDistance/stopGap));
 
         }
 
