@@ -70,12 +70,12 @@ public class MiniGameEnergyItem : MonoBehaviour
 					}
 					mTrans.localPosition = tempPosition;
 				}
-				Vector3 hp = myCam.WorldToScreenPoint(GameHook.HookPos);
-				Vector3 fp = myCam.WorldToScreenPoint(mTrans.position);
+				Vector3 screenHookPos = myCam.WorldToScreenPoint(GameHook.HookPos);
+				Vector3 screenItemPos = myCam.WorldToScreenPoint(mTrans.position);
 
 				// The pull radius is 500 pixels at a 1280-wide screen and scales with width, e.g.
 				// 250 pixels on a 640-wide screen.
-				if ((fp - hp).magnitude < 500f * myCam.pixelWidth / 1280f)
+				if ((screenItemPos - screenHookPos).magnitude < 500f * myCam.pixelWidth / 1280f)
 				{
 					// Moving 20% of the remaining distance each frame eases the item toward the
 					// hook; mPulling stops the sideways drift meanwhile.

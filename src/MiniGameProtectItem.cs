@@ -65,11 +65,11 @@ public class MiniGameProtectItem : MonoBehaviour
 					}
 					mTrans.localPosition = tempPosition;
 				}
-				Vector3 hp = myCam.WorldToScreenPoint(GameHook.HookPos);
-				Vector3 fp = myCam.WorldToScreenPoint(mTrans.position);
+				Vector3 screenHookPos = myCam.WorldToScreenPoint(GameHook.HookPos);
+				Vector3 screenItemPos = myCam.WorldToScreenPoint(mTrans.position);
 
 				// Pull radius is 500 pixels at a 1280-wide screen and scales with actual width.
-				if ((fp - hp).magnitude < 500f * myCam.pixelWidth/1280f)
+				if ((screenItemPos - screenHookPos).magnitude < 500f * myCam.pixelWidth/1280f)
 				{
 					mTrans.position = Vector3.Lerp(mTrans.position, GameHook.HookPos, 0.2f);
 					mPulling = true;
