@@ -18,7 +18,7 @@ public class UpdateCleanRoomItem : MonoBehaviour
 	private static int sMyRoomLitterMax = 5;
 	private static DateTime myRoomCreateLitterTime = GameDefine.DT_ZERO;
 	private static DateTime myRoomCreateLitterTimeMax = DateTime.MinValue.AddMinutes(1);
-	private static TimeSpan myRoomCreateListterTimeIntv = new TimeSpan(0, 1, 0); 
+	private static TimeSpan myRoomCreateLitterTimeIntv = new TimeSpan(0, 1, 0); 
 
     void Awake()
     {
@@ -129,7 +129,7 @@ public class UpdateCleanRoomItem : MonoBehaviour
 					{
 						mInstance.AddItem();
 					}
-					myRoomCreateLitterTime = myRoomCreateLitterTime.Subtract(myRoomCreateListterTimeIntv);
+					myRoomCreateLitterTime = myRoomCreateLitterTime.Subtract(myRoomCreateLitterTimeIntv);
 					if (myRoomCreateLitterTime < myRoomCreateLitterTimeMax || sMyRoomLitter >= sMyRoomLitterMax)
 					{
 						break;
