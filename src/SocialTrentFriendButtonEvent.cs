@@ -9,7 +9,7 @@ public class SocialTrentFriendButtonEvent : MonoBehaviour
     private bool mInit;
 
     private GameObject mGO;
-    private UIGrid mPerentGrid;
+    private UIGrid mParentGrid;
 
     void Start()
     {
@@ -25,7 +25,7 @@ public class SocialTrentFriendButtonEvent : MonoBehaviour
             }
         }
         mGO = gameObject;
-        mPerentGrid = tran.parent.GetComponent<UIGrid>();
+        mParentGrid = tran.parent.GetComponent<UIGrid>();
         mInit = true;
     }
 
@@ -79,7 +79,7 @@ public class SocialTrentFriendButtonEvent : MonoBehaviour
         if (b)
         {
             mGO.SetActive(false);
-            mPerentGrid.Reposition();
+            mParentGrid.Reposition();
             DataManager.Instance.RemoveFromFriendMessageList(mData);
             GameObject.DestroyImmediate(mGO);
         }
