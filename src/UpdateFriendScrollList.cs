@@ -133,8 +133,8 @@ public class UpdateFriendScrollList : MonoBehaviour
             go.transform.parent = GridTrans1;
             go.transform.localPosition = Vector3.zero;
             go.transform.localScale = Vector3.one;
-            SocialLeaderWorldButtonEvent slfbEvent = go.GetComponent<SocialLeaderWorldButtonEvent>();
-            slfbEvent.SetListDetail(temp.id, temp.rank, temp.name, temp.fever);
+            SocialLeaderWorldButtonEvent slwbEvent = go.GetComponent<SocialLeaderWorldButtonEvent>();
+            slwbEvent.SetListDetail(temp.id, temp.rank, temp.name, temp.fever);
         }
 
         if (GridTrans0)
