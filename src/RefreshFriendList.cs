@@ -43,7 +43,7 @@ public class RefreshFriendList : MonoBehaviour {
 
 	public void SendRefreshList()
 	{
-		if ((int)type == 0)
+		if (type == UpdateFriendScrollList.FriendScrollListType.World)
 		{
 			IRankList.GetWorldScoreRankList(IRankListHandler.GetWorldScoreRankListHandler);
 		}
