@@ -633,7 +633,7 @@ public class GameRunTimeEnv : MonoBehaviour {
 				RoomItemClickLock = false;
 				mShowItemDetail = false;
                 RoomTouchMoving = false;
-                RoomOpenSecUI.RoomSceUIOpening = false;
+                RoomOpenSecUI.RoomSecUIOpening = false;
 				if(Application.platform == RuntimePlatform.Android)
 				{
 					TalkingDataManager.Init(TalkingDataManager.TALKINGDATA_APP_ID_BAIDU_DUOKU, 
@@ -949,7 +949,7 @@ public class GameRunTimeEnv : MonoBehaviour {
 
 			break;
 		case TutorialStep.Detail2MiniGame:
-			RoomOpenSecUI.RoomSceUIOpening = false;
+			RoomOpenSecUI.RoomSecUIOpening = false;
 			break;
 		case TutorialStep.MiniGameDown:
 			break;

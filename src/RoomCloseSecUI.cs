@@ -12,6 +12,6 @@ public class RoomCloseSecUI : MonoBehaviour {
         }
         SecUIGO.SetActive(false);
 
-        RoomOpenSecUI.RoomSceUIOpening = false;
+        RoomOpenSecUI.RoomSecUIOpening = false;
     }
 }

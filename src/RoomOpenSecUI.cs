@@ -4,7 +4,7 @@ public class RoomOpenSecUI : MonoBehaviour
 {
     public GameObject SecUI;
 
-    public static bool RoomSceUIOpening = false;
+    public static bool RoomSecUIOpening = false;
 
     /// <summary>
     /// Blocked during the lottery tutorial step; during the item detail step it also hides the
@@ -23,7 +23,7 @@ public class RoomOpenSecUI : MonoBehaviour
                 Step5_MaskArrow.mIntance.SetMask(false);
             }
             SecUI.SetActive(true);
-            RoomSceUIOpening = true;
+            RoomSecUIOpening = true;
         }
     }
 }

@@ -78,7 +78,7 @@ public class RoomScale : MonoBehaviour {
 		grte.RoomTouchMoving = false;
 		if (grte.GameStateNow != GAME_STATE.ROOM ||
             grte.ShowItemDetail ||
-            RoomOpenSecUI.RoomSceUIOpening) {			
+            RoomOpenSecUI.RoomSecUIOpening) {			
 			return;
 		}
 
