@@ -20,7 +20,7 @@ public class RoomOpenSecUI : MonoBehaviour
             }
             if (GameRunTimeEnv.tutorialStep == TutorialStep.RoomItemDetail && Step5_MaskArrow.InBox)
             {
-                Step5_MaskArrow.mIntance.SetMask(false);
+                Step5_MaskArrow.mInstance.SetMask(false);
             }
             SecUI.SetActive(true);
             RoomSecUIOpening = true;

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class Step5_MaskArrow : MonoBehaviour {
-    public static Step5_MaskArrow mIntance;
+    public static Step5_MaskArrow mInstance;
     /// <summary>
     /// The static values must be set before Start runs, which reads them to place the mask once.
     /// </summary>
@@ -13,7 +13,7 @@ public class Step5_MaskArrow : MonoBehaviour {
 
     void Awake()
 	{
-        mIntance = this;
+        mInstance = this;
 	}
 
     void Start()
