@@ -137,7 +137,7 @@ public class RotationNum : MonoBehaviour {
     /// returns false too and is shown by the next Update, not rolled to. Otherwise Update starts
     /// rolling up toward num.
     /// </summary>
-    public bool SetNumRorationEff(int num)
+    public bool SetNumRotationEff(int num)
     {
         bDisplayEff = true;
         mStepMask = 1;

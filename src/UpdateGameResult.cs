@@ -171,12 +171,12 @@ public class UpdateGameResult : MonoBehaviour {
     }
 
     /// <summary>
-    /// The result of SetNumRorationEff gates the looped sound. When it returns false, no sound
+    /// The result of SetNumRotationEff gates the looped sound. When it returns false, no sound
     /// starts, but step 2 still stops mAS.
     /// </summary>
     public void UpdateStep1()
     {
-        bool b = LevelScore.SetNumRorationEff(mgd.levelScore);
+        bool b = LevelScore.SetNumRotationEff(mgd.levelScore);
         //加分
         LevelScore.onFinished = UpdateStep2;
         if(b && DataManager.Instance.HasSound)
@@ -251,7 +251,7 @@ public class UpdateGameResult : MonoBehaviour {
             }
         }
         mgd.levelScore = Mathf.RoundToInt(mgd.levelScore * multip);
-        bool b = LevelScore.SetNumRorationEff(mgd.levelScore);
+        bool b = LevelScore.SetNumRotationEff(mgd.levelScore);
         //加分
         LevelScore.onFinished = UpdateStep4;
         if (b&& DataManager.Instance.HasSound)
@@ -301,7 +301,7 @@ public class UpdateGameResult : MonoBehaviour {
         if (multip > 1)
         {
             mgd.levelScore = Mathf.RoundToInt(mgd.levelScore * multip);
-            bool b = LevelScore.SetNumRorationEff(mgd.levelScore);
+            bool b = LevelScore.SetNumRotationEff(mgd.levelScore);
             //加分
             LevelScore.onFinished = UpdateStep6;
             if (b && DataManager.Instance.HasSound)

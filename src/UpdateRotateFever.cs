@@ -31,7 +31,7 @@ public class UpdateRotateFever : MonoBehaviour
 			PlayerGameData myGameData = DataManager.Instance.GetMyGameData();
 			// The looping clip starts only when the roll effect reports a change and sound is
 			// enabled. StopSound, hooked to onFinished, ends it.
-			if (mRotateNum.SetNumRorationEff(myGameData.fever) && DataManager.Instance.HasSound)
+			if (mRotateNum.SetNumRotationEff(myGameData.fever) && DataManager.Instance.HasSound)
 			{
 				mAs.clip = SoundEff;
 				mAs.loop = true;

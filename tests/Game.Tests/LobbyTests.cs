@@ -391,7 +391,7 @@ public class LobbyTests
         int finished = 0;
         num.onFinished = () => finished++;
 
-        num.SetNumRorationEff(20);
+        num.SetNumRotationEff(20);
         TestGame.Run(0.2f);
         Assert.Equal(20, SocialTests.Shown(fever.transform, "Num"));
         Assert.Equal(1, finished);
