@@ -117,10 +117,10 @@ public class RotationNum : MonoBehaviour {
 
         for (int i = 0; i < MaxLength; ++i)
         {
-            int n1 = num % 10;
+            int digit = num % 10;
             num = num / 10;
 
-            float newPosX = SetDisplayNumAndTransform(i, n1, posx, show);
+            float newPosX = SetDisplayNumAndTransform(i, digit, posx, show);
 
             // This check runs after the current digit is placed, so the highest non-zero digit
             // stays visible.
@@ -174,17 +174,17 @@ public class RotationNum : MonoBehaviour {
         return true;
     }
 
-    float SetDisplayNumAndTransform(int id1, int num, float posx, bool bShow)
+    float SetDisplayNumAndTransform(int index, int num, float posx, bool bShow)
     {
-        var temp = DisplayNum[id1].GetComponent<UISprite>();
-        temp.spriteName = numName[num] + NumSet;
-        temp.MakePixelPerfect();
+        var sprite = DisplayNum[index].GetComponent<UISprite>();
+        sprite.spriteName = numName[num] + NumSet;
+        sprite.MakePixelPerfect();
 
         Vector3 pos = Vector3.zero;
         pos.x = posx;
 
-        DisplayNum[id1].transform.localPosition = pos;
-        DisplayNum[id1].SetActive(bShow);
+        DisplayNum[index].transform.localPosition = pos;
+        DisplayNum[index].SetActive(bShow);
 
         posx -= HInterval[NumSet];
         return posx;
