@@ -210,7 +210,7 @@ public class Utils
             return null;
     }
 
-    public static bool CheckIfNetwordkReached() 
+    public static bool CheckIfNetworkReached() 
     {
         Debug.Log("Connect result is " + Application.internetReachability);
 
