@@ -217,10 +217,10 @@ public class DataManager
         }
         else
         {
-            // filePath is reassigned here but the bundled bytes come from GetFileFromApkAseet by
+            // filePath is reassigned here but the bundled bytes come from GetFileFromApkAsset by
             // name only.
             filePath = ResDefine.BinaryResPath + ResDefine.ResItemXml;
-            byte[] bd = Utils.GetFileFromApkAseet(ResDefine.ResItemXml);
+            byte[] bd = Utils.GetFileFromApkAsset(ResDefine.ResItemXml);
 
             MemoryStream ms = new MemoryStream(bd);
             xmlCon.Load(ms);
@@ -300,7 +300,7 @@ public class DataManager
         else
         {
             filePath = ResDefine.BinaryResPath + ResDefine.ResLoginPrize;
-            byte[] bd = Utils.GetFileFromApkAseet(ResDefine.ResLoginPrize);
+            byte[] bd = Utils.GetFileFromApkAsset(ResDefine.ResLoginPrize);
 
             MemoryStream ms = new MemoryStream(bd);
             xmlCon.Load(ms);
@@ -332,7 +332,7 @@ public class DataManager
         else
         {
             filePath = ResDefine.BinaryResPath + ResDefine.ResBasicSKillXml;
-            byte[] bd = Utils.GetFileFromApkAseet(ResDefine.ResBasicSKillXml);
+            byte[] bd = Utils.GetFileFromApkAsset(ResDefine.ResBasicSKillXml);
 
             MemoryStream ms = new MemoryStream(bd);
             xmlCon.Load(ms);
@@ -371,7 +371,7 @@ public class DataManager
         else
         {
             filePath = ResDefine.BinaryResPath + ResDefine.ResNoticeXml;
-            byte[] bd = Utils.GetFileFromApkAseet(ResDefine.ResNoticeXml);
+            byte[] bd = Utils.GetFileFromApkAsset(ResDefine.ResNoticeXml);
 
             MemoryStream ms = new MemoryStream(bd);
             xmlCon.Load(ms);
@@ -410,7 +410,7 @@ public class DataManager
         else
         {
             filePath = ResDefine.BinaryResPath + ResDefine.ResShopXml;
-            byte[] bd = Utils.GetFileFromApkAseet(ResDefine.ResShopXml);
+            byte[] bd = Utils.GetFileFromApkAsset(ResDefine.ResShopXml);
 
             MemoryStream ms = new MemoryStream(bd);
             xmlCon.Load(ms);
@@ -449,7 +449,7 @@ public class DataManager
         else
         {
             filePath = ResDefine.BinaryResPath + ResDefine.ResMGItemXml;
-            byte[] bd = Utils.GetFileFromApkAseet(ResDefine.ResMGItemXml);
+            byte[] bd = Utils.GetFileFromApkAsset(ResDefine.ResMGItemXml);
 
             MemoryStream ms = new MemoryStream(bd);
             xmlCon.Load(ms);
@@ -478,7 +478,7 @@ public class DataManager
         else
         {
             filePath = ResDefine.BinaryResPath + ResDefine.ResMGSceneXml;
-            byte[] bd = Utils.GetFileFromApkAseet(ResDefine.ResMGSceneXml);
+            byte[] bd = Utils.GetFileFromApkAsset(ResDefine.ResMGSceneXml);
 
             MemoryStream ms = new MemoryStream(bd);
             xmlCon.Load(ms);
@@ -537,7 +537,7 @@ public class DataManager
         else
         {
             filePath = ResDefine.BinaryResPath + ResDefine.ResMGSceneColorXml;
-            byte[] bd = Utils.GetFileFromApkAseet(ResDefine.ResMGSceneColorXml);
+            byte[] bd = Utils.GetFileFromApkAsset(ResDefine.ResMGSceneColorXml);
 
             MemoryStream ms = new MemoryStream(bd);
             xmlCon.Load(ms);

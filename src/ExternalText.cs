@@ -69,7 +69,7 @@ public class ExternalText
             //加载的文件.
             filePath = ResDefine.BinaryResPath + filename;
             //加载二进制文件
-            byte[] bytes = Utils.GetFileFromApkAseet(filename);
+            byte[] bytes = Utils.GetFileFromApkAsset(filename);
             MemoryStream stream = new MemoryStream(bytes);
             doc.Load(stream);
             stream.Dispose();

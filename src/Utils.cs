@@ -191,7 +191,7 @@ public class Utils
         return string.Empty;
     }
 
-    public static byte[] GetFileFromApkAseet(string filename)
+    public static byte[] GetFileFromApkAsset(string filename)
     {
         if (Application.platform == RuntimePlatform.Android)
         {

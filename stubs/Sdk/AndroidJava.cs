@@ -1,5 +1,5 @@
 // Stand-in for Unity's Android Java bridge (UnityEngine.AndroidJavaClass, AndroidJavaObject), only as
-// Utils.GetFileFromApkAseet uses it: UnityPlayer.currentActivity gives an object standing for the activity, and
+// Utils.GetFileFromApkAsset uses it: UnityPlayer.currentActivity gives an object standing for the activity, and
 // the game's asset helper GetFile(name, activity) returns the bytes of that file from the assets folder shipped
 // beside the programs (AppContext.BaseDirectory/assets), or null when there is no such file.
 using System;
