@@ -198,7 +198,7 @@ public class Utils
             AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
             AndroidJavaClass helperClass = new AndroidJavaClass("com.braralix.AndroidAssetHelper");
-            byte[] bytes = (byte[])helperClass.CallStatic<byte[]>("GetFile", new object[] { filename, jo });
+            byte[] bytes = helperClass.CallStatic<byte[]>("GetFile", new object[] { filename, jo });
             jc.Dispose();
             jo.Dispose();
             helperClass.Dispose();
