@@ -75,12 +75,12 @@ public class SecUIMoveDragPanel : MonoBehaviour
             (dpTrans.localPosition - offset), springStrength);
 
         //注意OnFinished是按顺序执行的，不是同步的
-		sp.onFinished = EnabelCenterScript;
+		sp.onFinished = EnableCenterScript;
         sp.onFinished += mDragCenterScript.UpdateCenteredObject;
         sp.onFinished += mDragCenterScript.onFinished;
     }
 
-	public void EnabelCenterScript(){
+	public void EnableCenterScript(){
 		mDragCenterScript.enabled = true;
 	}
 
