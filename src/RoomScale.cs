@@ -83,7 +83,7 @@ public class RoomScale : MonoBehaviour {
 		}
 
         Vector2 off = Vector2.zero;
-        bool bDisable = false;
+        bool bChanged = false;
 		if (Input.touchCount == 0) {
 			return;
 		}
@@ -101,7 +101,7 @@ public class RoomScale : MonoBehaviour {
 					off.x = touchOff.x;
 					off.y = touchOff.y;
 				}
-                bDisable = true;
+                bChanged = true;
 				grte.RoomTouchMoving = true;
 			}
 		}
@@ -131,7 +131,7 @@ public class RoomScale : MonoBehaviour {
 					{
 	                    // Pinches that hit a limit make no update at all, so any pan is dropped
 	                    // with them.
-	                    bDisable = true;
+	                    bChanged = true;
 		                ScaleFactor = tempFactor;
 					}
 					lastTouchPos0 = curTouchPos0;
@@ -141,7 +141,7 @@ public class RoomScale : MonoBehaviour {
 			}
 		}
 
-        if (bDisable) {
+        if (bChanged) {
             UpdateRoomScaleAndPos(off);
         }
 	}
