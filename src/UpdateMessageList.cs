@@ -66,15 +66,15 @@ public class UpdateMessageList : MonoBehaviour
 	
 	void addItem(MessageData md)
 	{
-		GameObject		trans = Instantiate(ScenePrefabList.Instance.GetSceneGOPrefab(DragItemPrefab)) as GameObject;
-		MessageButtonEvent	lbe = trans.GetComponent<MessageButtonEvent>();
-		lbe.Init(md);
-		trans.transform.parent = mDragGrid;
-		trans.transform.localPosition = Vector3.zero;
-		trans.transform.localScale = Vector3.one;
+		GameObject		go = Instantiate(ScenePrefabList.Instance.GetSceneGOPrefab(DragItemPrefab)) as GameObject;
+		MessageButtonEvent	mbe = go.GetComponent<MessageButtonEvent>();
+		mbe.Init(md);
+		go.transform.parent = mDragGrid;
+		go.transform.localPosition = Vector3.zero;
+		go.transform.localScale = Vector3.one;
 		// The zero-padded index keeps text order equal to add order, e.g. MessageDragItem007
 		// before MessageDragItem010.
-		trans.name = DragItemPrefab + mIndex.ToString("D3");
+		go.name = DragItemPrefab + mIndex.ToString("D3");
 		++mIndex;
 	}
 	
