@@ -152,21 +152,21 @@ public class RotationNum : MonoBehaviour {
 			mStepNum = num;
 			return false;
 		}
-		int tempNum = mDestNum - mStepNum;
-		int tempLen = 0;
+		int diff = mDestNum - mStepNum;
+		int diffDigits = 0;
 		for (int i = 0; i < MaxLength; ++i)
 		{
-			if (tempNum > 0)
+			if (diff > 0)
 			{
-				tempLen++;
+				diffDigits++;
 			}
-			tempNum = tempNum / 10;
+			diff = diff / 10;
 		}
 
 		// mStepMask becomes 10^(digits of the difference - 1). Going 120 to 155 gives a difference
 		// of 35, two digits, so the mask is 10 and the tens digit steps while the ones digit
 		// flickers.
-		for (int i = 0; i < tempLen - 1; ++ i)
+		for (int i = 0; i < diffDigits - 1; ++ i)
 		{
 			mStepMask = mStepMask * 10;
 		}
